@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the frame count once about a second has passed.
+/// </summary>
+public class FPSDisplay : MonoBehaviour 
+{
+	private float timeA;
+	public int fps;
+	public UILabel FpsLabel;
+
+	// Use this for initialization
+	void Start () 
+	{
+		timeA = 0;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		fps++;
+		
+		if (Time.time - timeA > 1)
+		{
+			timeA = Time.time;  
+			// The count is multiplied by timeScale, so the shown value reads 0 while the game is
+			// paused (timeScale 0).
+			float fefpps = (float)((float)fps * Time.timeScale);
+			FpsLabel.text = "" + fefpps;
+			fps = 0;
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class LobbyBGWindow : MonoBehaviour
+{
+  GameObject  m_MainPanel;
+  UILabel     m_LoginStateLabel;
+  bool        m_InitGUI = false;
+  GameObject  m_pTitleObj;
+  public void InitGUI()
+  {
+    if ( m_InitGUI )
+      return;
+
+    m_InitGUI = true;
+
+    m_MainPanel         = NGUI_IDManager.FindInID<Transform>( 1400 ).gameObject;
+    m_LoginStateLabel   = NGUI_IDManager.FindInID<UILabel>  ( 1401 );
+
+    LoadTitle();
+  }
+
+  void LoadTitle() {
+    string m_strTitlePath = string.Format( "Title" );
+    m_pTitleObj = (GameObject)GameObject.Instantiate(Resources.Load( m_strTitlePath ));
+
+    if (m_pTitleObj != null) {
+      Transform m_pTitleTransform = m_pTitleObj.transform;
+      Transform m_pRootTransform = NGUI_IDManager.FindInID<Transform>( 1400 );
+      m_pTitleTransform.parent = ( m_pRootTransform );
+      m_pTitleTransform.localPosition = new Vector3( -239, -419, 0 );
+      m_pTitleTransform.localRotation = Quaternion.identity;
+      m_pTitleTransform.localScale = new Vector3( 111, 111, 1 );
+    }
+  }
+
+
+  public void SetLoadingText( string _Message )
+  {
+    m_LoginStateLabel.text = _Message;
+  }
+
+
+  public void OpenWindow()
+  {
+    m_MainPanel.SetActive( true );
+
+  }
+
+  public void CloseWindow()
+  {
+    if ( m_MainPanel != null ) {
+      m_MainPanel.SetActive( false );
+      GameObject.Destroy( m_pTitleObj );
+      Resources.UnloadUnusedAssets();
+    }
+  }
+
+}

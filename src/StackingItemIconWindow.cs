@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic.
+/// </summary>
+public class StackingItemIconWindow : MonoBehaviour
+{
+    void Start() {}
+    void Update() {}
+}
