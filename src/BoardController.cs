@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class BoardController : MonoBehaviour {
+	public enum ARMYTYPE { KNIGHT, ARCHER, MAGICIAN, HEALER, EXPLORER, RAINBOW }
+
 	public GameType m_gameType;
 	public PlayerInput m_playerInput = null;
 

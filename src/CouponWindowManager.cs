@@ -239,7 +239,7 @@ public class CouponWindowManager : MonoBehaviour {
 				Main.m_CouponWindowManager.LoadCouponData(CouponData);
 
 				
-				string StrKind = string.Format(ErrorList.GetErrorText(402),iChickenCouponCnt);
+				StrKind = string.Format(ErrorList.GetErrorText(402),iChickenCouponCnt);
 				Main.m_NPCNotice.Add_Message(25 ,GameMessageType.NorMessage,StrKind);
 				UpdateWindow();
 			}	

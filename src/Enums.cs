@@ -5,7 +5,8 @@ public enum GameMode
 }
 
 public enum GameType {
-	DEFAULT
+	DEFAULT,
+	KIDS
 }
 
 /// <summary>
@@ -33,7 +34,7 @@ public enum GAMEROOMSTATE
 /// Each member is a distinct bit, so values can be OR-combined into masks and tested with &amp;; a
 /// new member needs an unused bit.
 /// </summary>
-public enum OBJECTTYPE
+public enum OBJECTTYPE : long
 {
 	NONE = 0,				//0000000000000000000000000000000b
     OTHER = 1,				//0000000000000000000000000000001b
@@ -72,11 +73,11 @@ public enum OBJECTTYPE
     HOSPITAL = 1 << 29,
     PRINCESS = 1 << 30,
 
-	/// <summary>
-	/// 1 &lt;&lt; 31 sets the sign bit of the underlying int, so this value is negative and checks
-	/// like "mask &gt; 0" miss it; no higher bit remains.
-	/// </summary>
-	TERRAINPATCH =  1 << 31
+	TERRAINPATCH =  1L << 31,
+
+    SLOWPOINT = 1L << 32,
+    // A unit number (the BST row of the boss that the in-game shop calls), not a flag.
+    BOSS = 5
 }
 
 public enum CharTalkType {
@@ -161,22 +162,6 @@ public enum GODIRECTION
     DOWN
 }
 
-/// <summary>
-/// Bit flags; a unit can hold several roles at once, e.g. MOVE | ATTACK = 3.
-/// </summary>
-public enum SPECIFICTYPE
-{
-    NONE = 0,
-    MOVE = 1 << 0,           // 001
-    ATTACK = 1 << 1,         // 010
-    HEAL = 1 << 2,           // 100
-
-    MINE = 1 << 3,           // 광산
-
-    PLAYER_RESPAWN = 1 << 4, // 플레이어 리스폰
-    AUTO_SEARCH_TARGET = 1 << 5, //슬라임 (타겟을 자동으로 서치)
-    ENEMY_RESPAWN = 1 << 6       //적의 리스폰
-}
 
 public enum DEBUGMESSAGETYPE
 {
@@ -338,7 +323,8 @@ public enum MISSIONTYPE
     COLLECT_MONEY,
     DESTORY_BASE_INTIME,
     DEFENCE_WAVE_CNT,
-    DESTROY_BASE_INALLIESCNT
+    DESTROY_BASE_INALLIESCNT,
+    NONE
 }
 
 public enum RESOURCETYPE
@@ -449,7 +435,8 @@ public enum ObstacleType {
 
 public enum GotchaOpenType {
     StageClear,
-    Yabawe
+    Yabawe,
+    StageOfLevelUp
 }
 
 /// <summary>

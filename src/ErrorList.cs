@@ -11,6 +11,9 @@ class ErrorListStruct {
 
 public static class ErrorList
 {
+	public const int CAHLLENGE_ERROR_NOCOUPON_20 = 20;
+	public const int UPGRADE_ERROR_DONE_EXECUTE_23 = 23;
+
 	static List<ErrorListStruct> m_ErrorList = new List<ErrorListStruct>();
 	
 	public static string GetErrorText(int _Index)

@@ -16,26 +16,6 @@ public enum SPECIFICTYPE
 	ENEMY_RESPAWN = 256
 }
 
-public enum DIRENUM
-{
-	LEFT = 0,
-	RIGHT = 1,	
-	UP = 2,
-	DOWN = 3
-}
-
-
-public class AnimationInfo
-{
-	public string m_AniName;
-	public int m_FrameRate;
-	public string m_NamePreFix;
-	public int m_Depth;
-	public bool m_Loop;
-	public bool m_Reverse;
-}
-
-
 public class InMapObject : MonoBehaviour
 {
 	[HideInInspector]
@@ -49,38 +29,6 @@ public class InMapObject : MonoBehaviour
 
 	public string m_CurAnimationName;
 
-	[System.Flags]
-	public enum OBJECTTYPE
-	{
-		NONE = 0x0000,
-		PLAYER = 1 << 2,
-		ENEMY = 1 << 3,
-		MINE = 1 << 0,
-		TILE	 = 1 << 1,
-		EMPTYTOWER = 1 << 4,
-		PLAYERCASTLE = 1 << 5,
-		ENEMYCASTLE = 1 << 6,
-		TOUCHPAD = 1 << 7,
-		BOMB = 1 << 8,
-		PLAYERTOWER = 1 << 9,
-		ENEMYTOWER = 1 << 10,
-		EDITTILE = 1 << 11,
-		ARROW = 1 << 12,
-		FIREBALL = 1 << 13,
-		HEALBALL = 1 << 14,
-		COIN = 1 << 15,
-		SWORDTRACE = 1 << 16,
-		BLUEBALL = 1 << 17,
-		SLOWPOINT = 1 << 18,
-		HEALPOINT = 1 << 19,
-		JEELY = 1 << 20,
-		LASERTOWER = 1 << 21,
-		OTHER = 1 << 22,
-		GOAL = 1 << 23,
-		MAINDOOR = 1 << 24,
-		VILLAGE = 1 << 25,
-		NOOVERLAPABLEOBJ = 1 << 26,
-	};
 	
 	[HideInInspector]
 	public int StackCharIndex = -1;
@@ -657,13 +605,13 @@ public class InMapObject : MonoBehaviour
 	{
 		switch (m_ObjectType)
 		{
-		case InMapObject.OBJECTTYPE.TILE:
+		case OBJECTTYPE.TILE:
 			break;
-		case InMapObject.OBJECTTYPE.EMPTYTOWER:
-		case InMapObject.OBJECTTYPE.LASERTOWER:
+		case OBJECTTYPE.EMPTYTOWER:
+		case OBJECTTYPE.LASERTOWER:
 			Main.m_TowerPopupWindowManager.OpenWindow(this);
 			break;
-		case InMapObject.OBJECTTYPE.ENEMY:
+		case OBJECTTYPE.ENEMY:
 			List<InMapObject> PlayerList = Main.m_Stage.FindObjs(OBJECTTYPE.PLAYER, -1);			
 
 			for (int i = 0; i < PlayerList.Count; i++)
@@ -676,7 +624,7 @@ public class InMapObject : MonoBehaviour
 				PlayerList[i].SetState(OBJECTSTATE.FIGHTING);
 			}
 			break;
-		case InMapObject.OBJECTTYPE.MINE:
+		case OBJECTTYPE.MINE:
 			break;
 		}
 	}
@@ -1401,7 +1349,7 @@ public class InMapObject : MonoBehaviour
 		int GoldCnt = 0;
 		switch (m_ObjectType)
 		{
-		case InMapObject.OBJECTTYPE.ENEMY:
+		case OBJECTTYPE.ENEMY:
 			if (m_CharStatInfo.m_isBoss)
 			{
 				GoldCnt = 100;
@@ -1631,11 +1579,11 @@ public class InMapObject : MonoBehaviour
 	{
 		switch (_TargetObj.m_ObjectType)
 		{
-		case InMapObject.OBJECTTYPE.PLAYER:
+		case OBJECTTYPE.PLAYER:
 			if (m_ObjectType == OBJECTTYPE.ENEMY || m_ObjectType == OBJECTTYPE.BOMB)
 				return;
 			break;
-		case InMapObject.OBJECTTYPE.ENEMY:
+		case OBJECTTYPE.ENEMY:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 				return;
 			if (m_ObjectType == OBJECTTYPE.BOMB)
@@ -1648,7 +1596,7 @@ public class InMapObject : MonoBehaviour
 				_TargetObj.AddDamage(this, _EffectLength / 5 - _fDistance / 5, false);
 			}
 			break;
-		case InMapObject.OBJECTTYPE.PLAYERCASTLE:
+		case OBJECTTYPE.PLAYERCASTLE:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 			{
 				if (m_ResourceCnt > 0)
@@ -1664,14 +1612,14 @@ public class InMapObject : MonoBehaviour
 				break;
 			}
 			break;
-		case InMapObject.OBJECTTYPE.JEELY:
+		case OBJECTTYPE.JEELY:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 			{
 				SetState(OBJECTSTATE.DELETE);
 				break;
 			}
 			break;
-		case InMapObject.OBJECTTYPE.COIN:
+		case OBJECTTYPE.COIN:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 			{
 				SetState(OBJECTSTATE.DELETE);
@@ -1679,19 +1627,19 @@ public class InMapObject : MonoBehaviour
 				break;
 			}
 			break;
-		case InMapObject.OBJECTTYPE.MAINDOOR:
+		case OBJECTTYPE.MAINDOOR:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 			{
 				break;
 			}
 			break;
-		case InMapObject.OBJECTTYPE.BOMB:
+		case OBJECTTYPE.BOMB:
 			if (m_ObjectType == OBJECTTYPE.PLAYER || m_ObjectType == OBJECTTYPE.BOMB)
 			{
 				SetState(OBJECTSTATE.EXPLOSION);
 			}
 			break;
-		case InMapObject.OBJECTTYPE.HEALPOINT:
+		case OBJECTTYPE.HEALPOINT:
 			if (m_ObjectType == OBJECTTYPE.PLAYER)
 			{
 				m_CharStatInfo.m_CurHP = m_CharStatInfo.m_MaxHP;
@@ -1926,11 +1874,11 @@ public class InMapObject : MonoBehaviour
 
 		switch (m_ObjectType)
 		{
-		case InMapObject.OBJECTTYPE.ENEMYCASTLE:
+		case OBJECTTYPE.ENEMYCASTLE:
 			break;
-		case InMapObject.OBJECTTYPE.ENEMY:
+		case OBJECTTYPE.ENEMY:
 			break;
-		case InMapObject.OBJECTTYPE.PLAYER:
+		case OBJECTTYPE.PLAYER:
 			break;
 		}
 	}

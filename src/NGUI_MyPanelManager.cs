@@ -8,30 +8,6 @@ public enum enum_OpenClosePanelMode
 	Instantiate=1,
 }
 
-public enum enum_Actions
-{
-	DisableAlpha=0,
-	Alpha=1,
-	Left=2,
-	Right=3,
-	Top=4,
-	Bottom=5,
-	X=6,
-	Y=7,
-	XY=8,
-	XYInverse=9,
-	XYExplo=10,
-	LeftToRightCenterSlow=11,
-	RightToLeftCenterSlow=12
-}
-
-public enum enum_InBring_Actions
-{
-	None=0,
-	Up=1,
-	Down=2
-}
-
 public class NGUI_MyPanelManager : MonoBehaviour
 {
 	public bool m_PlayOnStart=false;

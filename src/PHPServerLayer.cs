@@ -13,7 +13,7 @@ public class PHPServerLayer : MonoBehaviour
     /// Every request goes to this single address. The "select" form field picks the server action,
     /// and the reply echoes it back as its tag.
     /// </summary>
-    string url = "https://gameserver.example/gamephp/jellypang2.php";//현재 iOS로 테스트서버일때
+    public static string url = "http://127.0.0.1:8090/";// the game server stand-in; the player sets it from --server URL or GAMESERVER_URL
 
     /// <summary>
     /// This holds only the most recent request. Two REQ_ coroutines running at once leave one reply

@@ -89,6 +89,8 @@ public class TowerCloudManager : MonoBehaviour
 /// </summary>
 public class TowerManager : MonoBehaviour
 {
+    public enum TOWER_STATE { VIEW }
+
     public Transform    m_trTowerSlotRoot;
 
     public GameObject[] m_TowerSlotPrefabs;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The argument of a DataEventHandlerFunction.
+/// </summary>
+public class CEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A path-finding node of a grid cell.
+/// </summary>
+public class MapNode
+{
+}

@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UIScrollBar.
+public class UIScrollBar : UISlider
+{
+}

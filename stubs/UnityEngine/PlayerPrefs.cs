@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine (UnityEngine): PlayerPrefs, kept in memory.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
+
+		public static int GetInt(string key) => GetInt(key, 0);
+		public static int GetInt(string key, int defaultValue) => s_Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static void SetInt(string key, int value) { s_Values[key] = value; }
+		public static float GetFloat(string key) => GetFloat(key, 0f);
+		public static float GetFloat(string key, float defaultValue) => s_Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		public static void SetFloat(string key, float value) { s_Values[key] = value; }
+		public static string GetString(string key) => GetString(key, "");
+		public static string GetString(string key, string defaultValue) => s_Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static void SetString(string key, string value) { s_Values[key] = value; }
+		public static bool HasKey(string key) => s_Values.ContainsKey(key);
+		public static void DeleteKey(string key) { s_Values.Remove(key); }
+		public static void DeleteAll() { s_Values.Clear(); }
+		public static void Save() { }
+	}
+}
