@@ -220,13 +220,19 @@ namespace GameServer
 			return "1&" + user.LoginRecord() + "&";
 		}
 
-		UserRecord AddUser(string _ID)
+		/// <summary>
+		/// A new user with the starting record; a test may add one and change it before its login.
+		/// </summary>
+		public UserRecord AddUser(string _ID)
 		{
-			UserRecord user = new UserRecord();
-			user.m_ID = _ID;
-			user.m_Index = m_Users.Count + 1;
-			m_Users[_ID] = user;
-			return user;
+			lock (m_Lock)
+			{
+				UserRecord user = new UserRecord();
+				user.m_ID = _ID;
+				user.m_Index = m_Users.Count + 1;
+				m_Users[_ID] = user;
+				return user;
+			}
 		}
 
 		string CreateID(Dictionary<string, string> _Form)
@@ -240,7 +246,7 @@ namespace GameServer
 
 		string CreateNickName(UserRecord _User, string _Name)
 		{
-			if (_Name.Length == 0 || m_Users.Values.Any(u => u != _User && u.m_NickName == _Name))
+			if (_Name.Length == 0 || _Name.IndexOfAny(new char[] { '`', '&' }) >= 0 || m_Users.Values.Any(u => u != _User && u.m_NickName == _Name))
 				return "2&";
 			_User.m_NickName = _Name;
 			return Reply(1, _Name);
@@ -422,26 +428,37 @@ namespace GameServer
 			return Reply(_UniqueIndex, _User.m_Gold);
 		}
 
+		/// <summary>
+		/// Costs CommonFuctions.GetUpgradePrice of the destination's value (gold); each source found
+		/// (and not worn) is used up and adds one step of the destination's grade band (GetUpGradeAddValue).
+		/// destUniqueIndex, value, merge count, gold; "2" when the gold is short.
+		/// </summary>
 		string WeaponUpgrade(UserRecord _User, Dictionary<string, string> _Form)
 		{
 			UserRecord.Weapon dest = _User.m_Weapons.FirstOrDefault(x => x.m_UniqueIndex == Field(_Form, "DestWeaponUniqueIndex"));
 			if (dest == null)
-				return "2&";
-			List<string> used = new List<string>();
+				return "0&";
+			List<UserRecord.Weapon> sources = new List<UserRecord.Weapon>();
 			for (int i = 1; i <= 5; ++i)
 			{
 				string id = Field(_Form, "SourceWeapon" + i + "UniqueIndex");
 				UserRecord.Weapon source = _User.m_Weapons.FirstOrDefault(x => x.m_UniqueIndex == id && x != dest);
-				if (source == null)
-					continue;
-				// Each source adds the step of the destination's grade band (CommonFuctions.GetUpGradeAddValue).
-				dest.m_OptionValue += UpgradeStep(dest.m_OptionValue);
-				_User.m_Weapons.Remove(source);
-				used.Add(id);
+				if (source != null && !sources.Contains(source) && !_User.m_Equip.Split(',').Contains(id))
+					sources.Add(source);
 			}
-			if (used.Count == 0)
+			if (sources.Count == 0)
+				return "0&";
+			int price = (int)(dest.m_OptionValue * 100);
+			if (_User.m_Gold < price)
 				return "2&";
-			return Reply(dest.m_UniqueIndex, dest.m_OptionValue, string.Join(",", used));
+			_User.m_Gold -= price;
+			foreach (UserRecord.Weapon source in sources)
+			{
+				dest.m_OptionValue += UpgradeStep(dest.m_OptionValue);
+				dest.m_MergeCnt++;
+				_User.m_Weapons.Remove(source);
+			}
+			return Reply(dest.m_UniqueIndex, dest.m_OptionValue, dest.m_MergeCnt, _User.m_Gold);
 		}
 
 		static int UpgradeStep(float _Value)

@@ -12,6 +12,7 @@ namespace GameServer
 			public string m_UniqueIndex;
 			public float m_OptionValue;
 			public int m_GotchaType;
+			public int m_MergeCnt;
 		}
 
 		public int m_Index;

@@ -52,17 +52,29 @@ namespace UnityEngine
 		bool ComputeLive() => m_ActiveSelf && !m_Dying && ((object)m_Transform.m_Parent == null ? !m_IsAsset : m_Transform.m_Parent.m_GameObject.ComputeLive());
 
 		// Tells the components (and down the tree) when the object starts or stops being live.
+		// The whole subtree changes first, then its components hear of it, so an Awake sees its children live.
 		internal void Refresh()
+		{
+			List<GameObject> changed = new List<GameObject>();
+			Mark(changed);
+			foreach (GameObject go in changed)
+			{
+				bool live = go.m_Live;
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					if (go.m_Live != live) break;
+					if (live) c.Activate(); else c.Deactivate(true);
+				}
+			}
+		}
+
+		void Mark(List<GameObject> changed)
 		{
 			bool live = ComputeLive();
 			if (live == m_Live) return;
 			m_Live = live;
-			foreach (Component c in m_Components.ToArray())
-			{
-				if (m_Live != live) return;
-				if (live) c.Activate(); else c.Deactivate(true);
-			}
-			foreach (Transform t in m_Transform.m_Children.ToArray()) t.m_GameObject.Refresh();
+			changed.Add(this);
+			foreach (Transform t in m_Transform.m_Children) t.m_GameObject.Mark(changed);
 		}
 
 		internal void Attach(Component c)

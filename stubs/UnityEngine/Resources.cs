@@ -41,7 +41,14 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
-		public static Object[] FindObjectsOfTypeAll(Type type) => GameObject.AllObjects().Concat(s_Assets.Values).Where(type.IsInstanceOfType).Distinct().ToArray();
+		// The array's element type is the type asked for, as Unity's, so "as T[]" works on it.
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			Object[] found = GameObject.AllObjects().Concat(s_Assets.Values).Where(type.IsInstanceOfType).Distinct().ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 	}
 
 	public class TextAsset : Object

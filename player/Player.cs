@@ -1,0 +1,318 @@
+// The start: does the Unity player's part. It builds the blank scene (Scene.txt names the UI ids, the
+// prefabs and the inspector references that the scripts read; nothing is placed or drawn), points the
+// game at the server, runs frames and reads typed commands.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Player
+{
+	static readonly Assembly m_Game = typeof(Main).Assembly;
+	static readonly Dictionary<string, string[]> m_Fields = new Dictionary<string, string[]>();
+	static Main m_Main;
+	static StringBuilder m_Output = new StringBuilder();
+
+	public static int Run(string[] args)
+	{
+		string server = Environment.GetEnvironmentVariable("GAMESERVER_URL");
+		for (int i = 0; i + 1 < args.Length; i++)
+			if (args[i] == "--server") server = args[i + 1];
+		BuildScene(server ?? "http://127.0.0.1:8090/");
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string shown = Execute(line, false);
+			if (shown.Length > 0) Console.Write(shown);
+			if (line.Trim() == "quit") break;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// A fresh scene, as a scene load makes it: the UI root with one placeholder a UI id, Main with
+	/// its managers and windows, the prefabs; then Main wakes and the game runs its first second.
+	/// Returns what the game logged.
+	/// </summary>
+	public static string BuildScene(string server)
+	{
+		Host.Reset();
+		Host.Log += line => m_Output.AppendLine(line);
+		PHPServerLayer.url = server;
+		NGUI_IDManager.m_IDList.Clear();
+		typeof(NGUI_IDManager).GetField("m_Init", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		m_Fields.Clear();
+
+		GameObject cameraObj = new GameObject("Main Camera");
+		cameraObj.tag = "MainCamera";
+		Camera camera = cameraObj.AddComponent<Camera>();
+		camera.orthographicSize = Screen.height * 0.5f;
+		camera.nearClipPlane = -10f;
+		UICamera.currentCamera = camera;
+
+		GameObject uiRoot = new GameObject("UI Root (2D)");
+		uiRoot.SetActive(false);
+		GameObject mainObj = new GameObject("Main");
+		mainObj.SetActive(false);
+		m_Main = mainObj.AddComponent<Main>();
+
+		List<Component> filled = new List<Component>();
+		string path = Path.Combine(AppContext.BaseDirectory, "Scene.txt");
+		foreach (string raw in File.ReadAllLines(path))
+		{
+			string[] w = raw.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length < 2 || w[0].StartsWith("#")) continue;
+			string[] types = w.Skip(2).ToArray();
+			switch (w[0])
+			{
+			case "id":
+				foreach (int id in Range(w[1]))
+				{
+					NGUI_ID panel = uiRoot.GetComponentsInChildren<NGUI_ID>(true).FirstOrDefault(p => p.m_ID == id / 100 * 100 && p.m_ID != id);
+					GameObject obj = Child(panel != null ? panel.gameObject : uiRoot, "id" + id);
+					obj.AddComponent<NGUI_ID>().m_ID = id;
+					filled.AddRange(AddComponents(obj, types));
+				}
+				break;
+			case "prefab":
+				GameObject prefab = new GameObject(w[1]);
+				Host.RegisterPrefab(w[1], prefab);
+				filled.AddRange(AddComponents(prefab, types));
+				break;
+			case "field":
+				m_Fields[w[1]] = types;
+				break;
+			}
+		}
+
+		foreach (FieldInfo field in typeof(Main).GetFields().Where(f => f.Name.StartsWith("temp_")))
+		{
+			Component c = Child(mainObj, field.FieldType.Name).AddComponent(field.FieldType);
+			field.SetValue(m_Main, c);
+			filled.Add(c);
+		}
+		for (int i = 0; i < filled.Count; i++)
+			Fill(filled[i], filled);
+		// The sound manager's clip list: a silent clip for each sound that SDT names.
+		string sounds = Path.Combine(AppContext.BaseDirectory, "Resources", "GameTable", "SDT.txt");
+		m_Main.temp_SFXManager.m_AudioSource = File.ReadAllLines(sounds).Skip(1).Select(l => l.Split('|')).Where(c => c.Length > 1).Select(c => new AudioClip { name = c[1] }).ToArray();
+
+		uiRoot.SetActive(true);
+		mainObj.SetActive(true);
+		Host.RunFor(1f);
+		return m_Output.ToString();
+	}
+
+	static IEnumerable<int> Range(string ids)
+	{
+		string[] ends = ids.Split('-');
+		int first = int.Parse(ends[0]), last = int.Parse(ends[ends.Length - 1]);
+		for (int id = first; id <= last; id++)
+			yield return id;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.parent = parent.transform;
+		return obj;
+	}
+
+	static List<Component> AddComponents(GameObject obj, IEnumerable<string> types)
+	{
+		List<Component> added = new List<Component>();
+		foreach (string name in types)
+		{
+			Type type = FindType(name);
+			added.Add(obj.GetComponent(type) ?? obj.AddComponent(type));
+		}
+		return added;
+	}
+
+	static Type FindType(string name)
+	{
+		Type type = m_Game.GetType(name) ?? typeof(UIWidget).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+		if (type == null)
+			throw new ArgumentException("Scene.txt names an unknown type: " + name);
+		return type;
+	}
+
+	/// <summary>
+	/// The inspector references of a script: an unset field of an engine or plugin type gets a
+	/// blank child of that type; a manager type gets Main's; Scene.txt names the rest.
+	/// </summary>
+	static void Fill(Component c, List<Component> filled)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly == m_Game; t = t.BaseType)
+		{
+			foreach (FieldInfo field in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null)
+					continue;
+				Type type = field.FieldType;
+				object value = field.GetValue(c);
+				string[] spec;
+				if (m_Fields.TryGetValue(t.Name + "." + field.Name, out spec))
+				{
+					if (value is UnityEngine.Object && (UnityEngine.Object)value != null)
+						continue;
+					field.SetValue(c, FromSpec(c, field, spec, filled));
+				}
+				else if (type.IsArray && value is Array array && IsBlank(type.GetElementType()))
+				{
+					for (int i = 0; i < array.Length; i++)
+						if (array.GetValue(i) == null || (UnityEngine.Object)array.GetValue(i) == null)
+							array.SetValue(Blank(c.gameObject, type.GetElementType(), field.Name + i), i);
+				}
+				else if ((value == null || (value is UnityEngine.Object o && o == null)) && IsBlank(type))
+					field.SetValue(c, Blank(c.gameObject, type, field.Name));
+				else if (value == null && typeof(Main).GetField("temp_" + type.Name) != null)
+					field.SetValue(c, typeof(Main).GetField("temp_" + type.Name).GetValue(m_Main));
+			}
+		}
+	}
+
+	static bool IsBlank(Type type)
+	{
+		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type.Assembly != m_Game);
+	}
+
+	static UnityEngine.Object Blank(GameObject parent, Type type, string name)
+	{
+		GameObject obj = Child(parent, name);
+		if (type == typeof(GameObject))
+			return obj;
+		return obj.GetComponent(type) ?? obj.AddComponent(type);
+	}
+
+	/// <summary>
+	/// "field Type.m_X A B": a child with components A and B; "prefab" first makes it a blank
+	/// prefab out of the scene, and an array field gets one such element a count ("x3").
+	/// </summary>
+	static object FromSpec(Component c, FieldInfo field, string[] spec, List<Component> filled)
+	{
+		bool prefab = spec.Length > 0 && spec[0] == "prefab";
+		int count = spec.Length > 1 && spec[spec.Length - 1].StartsWith("x") ? int.Parse(spec[spec.Length - 1].Substring(1)) : 1;
+		string[] types = spec.Skip(prefab ? 1 : 0).Take(spec.Length - (prefab ? 1 : 0) - (count > 1 || spec[spec.Length - 1] == "x1" ? 1 : 0)).ToArray();
+		Type elementType = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+		Array items = Array.CreateInstance(elementType, count);
+		for (int i = 0; i < count; i++)
+		{
+			GameObject obj = new GameObject(field.Name + (count > 1 ? i.ToString() : ""));
+			if (prefab)
+				Host.RegisterPrefab(c.GetType().Name + "." + field.Name + i, obj);
+			else
+				obj.transform.parent = c.transform;
+			List<Component> added = AddComponents(obj, types);
+			filled.AddRange(added);
+			items.SetValue(elementType == typeof(GameObject) ? (object)obj : elementType == typeof(Transform) ? obj.transform : obj.GetComponent(elementType), i);
+		}
+		return field.FieldType.IsArray ? items : items.GetValue(0);
+	}
+
+	/// <summary>
+	/// One typed command; then the game runs on (one second, or the wait) and what it logged is
+	/// returned.
+	/// </summary>
+	public static string Execute(string line, bool keepLog = true)
+	{
+		m_Output.Clear();
+		string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		float wait = 1f;
+		StringBuilder answer = new StringBuilder();
+		switch (w.Length > 0 ? w[0] : "")
+		{
+		case "click":
+			GameObject target = Find(w[1]);
+			if (target == null || !Visible(target))
+				answer.AppendLine("not shown: " + w[1]);
+			else
+				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			break;
+		case "type":
+			GameObject input = Find(w[1]);
+			if (input == null || input.GetComponent<UIInput>() == null)
+				answer.AppendLine("no input " + w[1]);
+			else
+				input.GetComponent<UIInput>().value = w.Length > 2 ? w[2] : "";
+			break;
+		case "key":
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+			Host.SetKey(key, true);
+			Host.RunFrame();
+			Host.SetKey(key, false);
+			break;
+		case "drag":
+			Vector3[] points = line.Trim().Split(' ').Skip(1).Select(p => p.Split(',')).Select(p => new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), 0f)).ToArray();
+			for (int i = 0; i < points.Length; i++)
+			{
+				Host.SetMouse(0, true, points[i]);
+				Host.RunFrame();
+			}
+			Host.SetMouse(0, false, points[points.Length - 1]);
+			break;
+		case "wait":
+			wait = float.Parse(w[1], CultureInfo.InvariantCulture);
+			break;
+		case "show":
+			Show(answer);
+			wait = 0f;
+			break;
+		case "quit":
+			Application.Quit();
+			return "";
+		case "":
+			break;
+		default:
+			answer.AppendLine("commands: click <id|name>, type <id> <text>, key <KeyCode>, drag <x,y> <x,y> ..., wait <seconds>, show, quit");
+			wait = 0f;
+			break;
+		}
+		Host.RunFor(wait);
+		return (keepLog ? m_Output.ToString() : "") + answer;
+	}
+
+	static GameObject Find(string idOrName)
+	{
+		int id;
+		if (int.TryParse(idOrName, out id))
+		{
+			NGUI_ID found = NGUI_IDManager.m_IDList.Find(rdm => rdm != null && rdm.m_ID == id);
+			return found != null ? found.gameObject : null;
+		}
+		return GameObject.Find(idOrName);
+	}
+
+	/// <summary>
+	/// Live, and no panel above it faded out or moved off the screen.
+	/// </summary>
+	static bool Visible(GameObject obj)
+	{
+		Vector3 p = UICamera.currentCamera.WorldToScreenPoint(obj.transform.position);
+		if (!obj.activeInHierarchy || p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height)
+			return false;
+		for (Transform t = obj.transform; t != null; t = t.parent)
+			if (t.GetComponent<NGUI_MyPanelManager>() != null && t.GetComponent<NGUI_MyPanelManager>().alpha <= 0f)
+				return false;
+		return true;
+	}
+
+	static void Show(StringBuilder answer)
+	{
+		Camera camera = UICamera.currentCamera;
+		foreach (Component widget in UnityEngine.Object.FindObjectsOfType<Component>())
+		{
+			string what = widget is UILabel ? "label \"" + ((UILabel)widget).text + "\"" : widget is UISprite ? "sprite " + ((UISprite)widget).spriteName : widget is UIButton ? "button" : null;
+			if (what == null || !((Behaviour)widget).enabled || !Visible(widget.gameObject) || widget.transform.root.name != "UI Root (2D)")
+				continue;
+			NGUI_ID id = widget.GetComponent<NGUI_ID>();
+			Vector3 p = camera.WorldToScreenPoint(widget.transform.position);
+			answer.AppendLine((id != null ? id.m_ID.ToString() : widget.name) + " " + what + " at " + (int)p.x + "," + (int)p.y);
+		}
+	}
+}

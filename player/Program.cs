@@ -1,0 +1,1 @@
+return Player.Run(args);

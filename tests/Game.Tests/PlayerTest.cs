@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh game server stand-in on a free loopback port and a fresh scene built by the player,
+/// driven with the player's typed commands.
+/// </summary>
+public abstract class PlayerTest : IDisposable
+{
+	protected readonly GameServer.Server m_Server = new GameServer.Server();
+	protected readonly string m_StartLog;
+
+	protected PlayerTest()
+	{
+		int port = m_Server.Start(0);
+		m_StartLog = Player.BuildScene("http://127.0.0.1:" + port + "/");
+	}
+
+	protected string Do(params string[] commands)
+	{
+		string said = "";
+		foreach (string command in commands)
+			said += Player.Execute(command);
+		return said;
+	}
+
+	public void Dispose()
+	{
+		m_Server.Stop();
+	}
+}
