@@ -27,6 +27,18 @@ public abstract class PlayerTest : IDisposable
 		return said;
 	}
 
+	/// <summary>
+	/// A user who has played before (language and nickname chosen) logs in as a guest.
+	/// </summary>
+	protected GameServer.UserRecord LoginToLobby()
+	{
+		GameServer.UserRecord user = m_Server.AddUser(OpenUDID.GetUDID());
+		user.m_Language = 1;
+		user.m_NickName = "Tester";
+		Do("click 1004", "wait 3");
+		return user;
+	}
+
 	public void Dispose()
 	{
 		m_Server.Stop();
