@@ -76,7 +76,8 @@ public static class Player
 					NGUI_ID panel = uiRoot.GetComponentsInChildren<NGUI_ID>(true).FirstOrDefault(p => p.m_ID == id / 100 * 100 && p.m_ID != id);
 					GameObject obj = Child(panel != null ? panel.gameObject : uiRoot, "id" + id);
 					obj.AddComponent<NGUI_ID>().m_ID = id;
-					filled.AddRange(AddComponents(obj, types));
+					filled.AddRange(AddComponents(obj, types.Where(t => t != "hidden")));
+					obj.SetActive(!types.Contains("hidden"));
 				}
 				break;
 			case "prefab":
