@@ -15,6 +15,7 @@ public static class Player
 {
 	static readonly Assembly m_Game = typeof(Main).Assembly;
 	static readonly Dictionary<string, string[]> m_Fields = new Dictionary<string, string[]>();
+	static readonly Dictionary<string, string[]> m_Values = new Dictionary<string, string[]>();
 	static Main m_Main;
 	static StringBuilder m_Output = new StringBuilder();
 
@@ -46,7 +47,10 @@ public static class Player
 		PHPServerLayer.url = server;
 		NGUI_IDManager.m_IDList.Clear();
 		typeof(NGUI_IDManager).GetField("m_Init", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		// The error texts load after each login and append: a fresh start has none yet.
+		((IList)typeof(ErrorList).GetField("m_ErrorList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		m_Fields.Clear();
+		m_Values.Clear();
 
 		GameObject cameraObj = new GameObject("Main Camera");
 		cameraObj.tag = "MainCamera";
@@ -73,7 +77,11 @@ public static class Player
 			case "id":
 				foreach (int id in Range(w[1]))
 				{
-					NGUI_ID panel = uiRoot.GetComponentsInChildren<NGUI_ID>(true).FirstOrDefault(p => p.m_ID == id / 100 * 100 && p.m_ID != id);
+					// A window of its own (an NGUI_MyPanelManager at N0) holds N1-N9 and sits beside
+					// its N00 window, not in it.
+					NGUI_ID[] placed = uiRoot.GetComponentsInChildren<NGUI_ID>(true);
+					NGUI_ID panel = placed.FirstOrDefault(p => p.m_ID == id / 10 * 10 && p.m_ID != id && p.GetComponent<NGUI_MyPanelManager>() != null)
+						?? (types.Contains("NGUI_MyPanelManager") && id % 100 != 0 ? null : placed.FirstOrDefault(p => p.m_ID == id / 100 * 100 && p.m_ID != id));
 					GameObject obj = Child(panel != null ? panel.gameObject : uiRoot, "id" + id);
 					obj.AddComponent<NGUI_ID>().m_ID = id;
 					filled.AddRange(AddComponents(obj, types.Where(t => t != "hidden")));
@@ -87,6 +95,9 @@ public static class Player
 				break;
 			case "field":
 				m_Fields[w[1]] = types;
+				break;
+			case "value":
+				m_Values[w[1]] = types;
 				break;
 			}
 		}
@@ -129,6 +140,16 @@ public static class Player
 		List<Component> added = new List<Component>();
 		foreach (string name in types)
 		{
+			// "UIButtonMessage:Function[:OnPress]": a relay of a click (or a press) to the object itself.
+			string[] relay = name.Split(':');
+			if (relay.Length > 1)
+			{
+				UIButtonMessage message = obj.AddComponent<UIButtonMessage>();
+				message.functionName = relay[1];
+				message.trigger = relay.Length > 2 ? UIButtonMessage.Trigger.OnPress : UIButtonMessage.Trigger.OnClick;
+				added.Add(message);
+				continue;
+			}
 			Type type = FindType(name);
 			added.Add(obj.GetComponent(type) ?? obj.AddComponent(type));
 		}
@@ -158,7 +179,9 @@ public static class Player
 				Type type = field.FieldType;
 				object value = field.GetValue(c);
 				string[] spec;
-				if (m_Fields.TryGetValue(t.Name + "." + field.Name, out spec))
+				if (m_Values.TryGetValue(t.Name + "." + field.Name, out spec))
+					field.SetValue(c, Value(type, spec[0]));
+				else if (m_Fields.TryGetValue(t.Name + "." + field.Name, out spec))
 				{
 					if (value is UnityEngine.Object && (UnityEngine.Object)value != null)
 						continue;
@@ -170,12 +193,19 @@ public static class Player
 						if (array.GetValue(i) == null || (UnityEngine.Object)array.GetValue(i) == null)
 							array.SetValue(Blank(c.gameObject, type.GetElementType(), field.Name + i), i);
 				}
+				else if (value == null && type.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
+					field.SetValue(c, Array.CreateInstance(type.GetElementType(), 0)); // as Unity's serializer: never null
 				else if ((value == null || (value is UnityEngine.Object o && o == null)) && IsBlank(type))
 					field.SetValue(c, Blank(c.gameObject, type, field.Name));
 				else if (value == null && typeof(Main).GetField("temp_" + type.Name) != null)
 					field.SetValue(c, typeof(Main).GetField("temp_" + type.Name).GetValue(m_Main));
 			}
 		}
+	}
+
+	static object Value(Type type, string text)
+	{
+		return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
 	static bool IsBlank(Type type)
@@ -197,6 +227,17 @@ public static class Player
 	/// </summary>
 	static object FromSpec(Component c, FieldInfo field, string[] spec, List<Component> filled)
 	{
+		// "id N": the scene's placeholder of that UI id.
+		if (spec.Length == 2 && spec[0] == "id")
+		{
+			GameObject found = Resources.FindObjectsOfTypeAll(typeof(NGUI_ID)).Cast<NGUI_ID>().First(n => n.m_ID == int.Parse(spec[1])).gameObject;
+			return field.FieldType == typeof(GameObject) ? (object)found : found.GetComponent(field.FieldType);
+		}
+		// "main": the main camera; "self": the part on the script's own object.
+		if (spec.Length == 1 && spec[0] == "main")
+			return Camera.main;
+		if (spec.Length == 1 && spec[0] == "self")
+			return c.GetComponent(field.FieldType) ?? c.gameObject.AddComponent(field.FieldType);
 		bool prefab = spec.Length > 0 && spec[0] == "prefab";
 		int count = spec.Length > 1 && spec[spec.Length - 1].StartsWith("x") ? int.Parse(spec[spec.Length - 1].Substring(1)) : 1;
 		string[] types = spec.Skip(prefab ? 1 : 0).Take(spec.Length - (prefab ? 1 : 0) - (count > 1 || spec[spec.Length - 1] == "x1" ? 1 : 0)).ToArray();
@@ -210,8 +251,33 @@ public static class Player
 			else
 				obj.transform.parent = c.transform;
 			List<Component> added = AddComponents(obj, types);
+			// A button that is a part of a script's object relays its click to that object.
+			if (!prefab)
+				foreach (UIButtonMessage message in added.OfType<UIButtonMessage>())
+					message.target = c.gameObject;
 			filled.AddRange(added);
 			items.SetValue(elementType == typeof(GameObject) ? (object)obj : elementType == typeof(Transform) ? obj.transform : obj.GetComponent(elementType), i);
+			// "value Type.m_array.m_x.y v0 v1 ...": element i's m_x.y is vi.
+			string prefix = c.GetType().Name + "." + field.Name + ".";
+			if (m_Values.Keys.Any(k => k.StartsWith(prefix)))
+				foreach (Component part in added)
+					Fill(part, filled);
+			foreach (KeyValuePair<string, string[]> v in m_Values.Where(v => v.Key.StartsWith(prefix)))
+			{
+				object target = items.GetValue(i);
+				string[] path = v.Key.Substring(prefix.Length).Split('.');
+				for (int p = 0; p < path.Length; p++)
+				{
+					FieldInfo f = target.GetType().GetField(path[p], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+					PropertyInfo pi = f == null ? target.GetType().GetProperty(path[p]) : null;
+					if (p < path.Length - 1)
+						target = f != null ? f.GetValue(target) : pi.GetValue(target);
+					else if (f != null)
+						f.SetValue(target, Value(f.FieldType, v.Value[i]));
+					else
+						pi.SetValue(target, Value(pi.PropertyType, v.Value[i]));
+				}
+			}
 		}
 		return field.FieldType.IsArray ? items : items.GetValue(0);
 	}
@@ -237,25 +303,37 @@ public static class Player
 			break;
 		case "type":
 			GameObject input = Find(w[1]);
-			if (input == null || input.GetComponent<UIInput>() == null)
+			// A popup list takes the text as the item chosen.
+			if (input != null && input.GetComponent<UIPopupList>() != null)
+				input.GetComponent<UIPopupList>().value = w.Length > 2 ? w[2] : "";
+			else if (input == null || input.GetComponent<UIInput>() == null)
 				answer.AppendLine("no input " + w[1]);
 			else
 				input.GetComponent<UIInput>().value = w.Length > 2 ? w[2] : "";
 			break;
 		case "key":
+			// "key <KeyCode> down" holds it (as a modifier held over the next commands), "up" lets go.
 			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
-			Host.SetKey(key, true);
+			Host.SetKey(key, w.Length < 3 || w[2] == "down");
 			Host.RunFrame();
-			Host.SetKey(key, false);
+			if (w.Length < 3)
+				Host.SetKey(key, false);
 			break;
 		case "drag":
 			Vector3[] points = line.Trim().Split(' ').Skip(1).Select(p => p.Split(',')).Select(p => new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), 0f)).ToArray();
+			// The finger also touches, and what it presses first (a collider under it) hears OnPress, then OnClick on a tap.
+			GameObject pressed = Hit(points[0]);
+			pressed?.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			for (int i = 0; i < points.Length; i++)
 			{
 				Host.SetMouse(0, true, points[i]);
+				Host.SetTouches(new Touch { position = points[i] });
 				Host.RunFrame();
 			}
 			Host.SetMouse(0, false, points[points.Length - 1]);
+			pressed?.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			if (points.Length == 1)
+				pressed?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			break;
 		case "wait":
 			wait = float.Parse(w[1], CultureInfo.InvariantCulture);
@@ -270,12 +348,22 @@ public static class Player
 		case "":
 			break;
 		default:
-			answer.AppendLine("commands: click <id|name>, type <id> <text>, key <KeyCode>, drag <x,y> <x,y> ..., wait <seconds>, show, quit");
+			answer.AppendLine("commands: click <id|name>, type <id> <text>, key <KeyCode> [down|up], drag <x,y> <x,y> ..., wait <seconds>, show, quit");
 			wait = 0f;
 			break;
 		}
 		Host.RunFor(wait);
 		return (keepLog ? m_Output.ToString() : "") + answer;
+	}
+
+	static GameObject Hit(Vector3 point)
+	{
+		Ray ray = UICamera.currentCamera.ScreenPointToRay(point);
+		RaycastHit hit;
+		foreach (Collider collider in UnityEngine.Object.FindObjectsOfType<Collider>())
+			if (collider.transform.root.name == "UI Root (2D)" && Visible(collider.gameObject) && collider.Raycast(ray, out hit, float.MaxValue))
+				return collider.gameObject;
+		return null;
 	}
 
 	static GameObject Find(string idOrName)

@@ -87,18 +87,16 @@ public class EditButtonMenuWindow : MonoBehaviour
 	}
 	void ClickPlayThisMap()
 	{
-		
-		
+		Main.m_Stage.SetPlay(true);
 	}
 	void ClickMapStop()
 	{
-		
-		
+		Main.m_Stage.SetPlay(false);
 	}
 	void ClickPlayFirstMap()
 	{
-		
-		
+		Main.m_MapManager.OpenMap(0);
+		Main.m_Stage.SetPlay(true);
 	}
 	
 	

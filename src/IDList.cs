@@ -20,6 +20,7 @@ public static class IDList
 	public const int TOWER_COUPON_FOCUS = 7014;
 	public const int TOWER_BIT_EFFECT_ROOT = 7015;
 	public const int TOWER_MYTEXTURE = 7016;
+	public const int TOWER_CHALLENGE_BTN = 7017;
 	// Three birds: 7020, 7021, 7022.
 	public const int TOWER_BIRDS = 7020;
 

@@ -18,6 +18,21 @@ public class InGameShopWindowManager : MonoBehaviour {
 	
 	public void InitGUI()
     {
+        if (m_InitGUI)
+            return;
+        m_InitGUI = true;
+
+        m_MainPanel = NGUI_IDManager.FindInID<NGUI_MyPanelManager>(6200);
+        m_Grid = NGUI_IDManager.FindInID<UIGrid>(6201);
+        m_PreviewItemIcon = NGUI_IDManager.FindInID<InGameShopItemIcon>(6202);
+        m_PreviewItemExplain = NGUI_IDManager.FindInID<UILabel>(6203);
+
+        CreateItemIcon(INGAMEITEMTYPE.FOURCARD);
+        CreateItemIcon(INGAMEITEMTYPE.SEVENCARD);
+        CreateItemIcon(INGAMEITEMTYPE.DRAGON);
+        CreateItemIcon(INGAMEITEMTYPE.ALLHEAL);
+        CreateItemIcon(INGAMEITEMTYPE.ALLKILL);
+        m_Grid.repositionNow = true;
     }
 	
 	public void ClickBtn(InGameShopItemIcon _target)

@@ -959,7 +959,7 @@ public class InMapObject : MonoBehaviour
 			m_ShadowAnimationMangerObj.SetActive(true);
 			
 			m_ObjectType = OBJECTTYPE.PLAYER;			
-			AddTargetFlag(OBJECTTYPE.ENEMY | OBJECTTYPE.HEALPOINT | OBJECTTYPE.MAINDOOR);
+			AddTargetFlag(OBJECTTYPE.ENEMY | OBJECTTYPE.HEALPOINT | OBJECTTYPE.MAINDOOR | OBJECTTYPE.ENEMYCASTLE);
 			if (Main.m_ChallengeManger.isChallengeMode())
 			{
 				AddSpecificFlag(SPECIFICTYPE.AUTO_SEARCH_TARGET | SPECIFICTYPE.MOVE);
@@ -1025,7 +1025,7 @@ public class InMapObject : MonoBehaviour
 		case "enemy":
 			m_ShadowAnimationMangerObj.SetActive(true);
 			m_ObjectType = OBJECTTYPE.ENEMY;
-			AddTargetFlag(OBJECTTYPE.PLAYER | OBJECTTYPE.SLOWPOINT | OBJECTTYPE.GOAL);
+			AddTargetFlag(OBJECTTYPE.PLAYER | OBJECTTYPE.SLOWPOINT | OBJECTTYPE.GOAL | OBJECTTYPE.PLAYERCASTLE);
 			AddSpecificFlag(SPECIFICTYPE.AUTO_SEARCH_TARGET | SPECIFICTYPE.AUTO_ATTACK | SPECIFICTYPE.MOVE);
 			m_UISpriteAnimation.enabled = true;
 			m_SmoothTransformConstraint.enabled = true;
@@ -1962,6 +1962,9 @@ public class InMapObject : MonoBehaviour
 				{
 					m_EffectManager.CreateEffect(0);
 				}
+				// The boss's drop: its reply lets the boss be removed and the stage result go out.
+				if (m_CharStatInfo.m_isBoss)
+					Main.m_PHPServerLayer.CoRtn_REQ_GetBossKillItem(Main.m_Stage.m_CurSST.m_Floor, m_UniqueIndex);
 				if (m_Type == 47)
 				{
 					SetAnimation("die");
@@ -2311,7 +2314,7 @@ public class InMapObject : MonoBehaviour
 			m_StateLoop = true;
 			m_IdleTime = 0;
 
-			m_EnemyRespawn.SetRespawnEnemyData(Main.m_Stage.m_CurSST);
+			m_EnemyRespawn.SetRespawnEnemyData(Main.m_Stage.GetCurStageTable());
 		}
 
 		m_EnemyRespawn.EnemyRespawnUpdate(m_CurMapPosition);

@@ -29,6 +29,25 @@ public class ItemGotchaWindow : MonoBehaviour
   //===============================================================================
   public void InitGUI()
   {
+    if ( m_InitGUI ) return;
+    m_InitGUI = true;
+
+    m_MainPanel = NGUI_IDManager.FindInID<NGUI_MyPanelManager>( 9600 );
+
+    m_BtnRootObj = NGUI_IDManager.FindInID<Transform>( 9601 ).gameObject;
+    m_RetryBtnObj = NGUI_IDManager.FindInID<Transform>( 9602 ).gameObject;
+    m_ResetBtnObj = NGUI_IDManager.FindInID<Transform>( 9603 ).gameObject;
+    NGUI_IDManager.SetButtonEvent( 9602, gameObject, "ClickRetry" );
+    NGUI_IDManager.SetButtonEvent( 9603, gameObject, "ClickReset" );
+    NGUI_IDManager.SetButtonEvent( 9604, gameObject, "ClickExit" );
+
+    m_MessgaeLabel = NGUI_IDManager.FindInID<UILabel>( 9605 );
+
+    for ( int i = 0; i < m_Cards.Length; i++ ) {
+      m_Cards[i] = NGUI_IDManager.FindInID<StageClearObtainedItemICon>( 9610 + i );
+      m_Cards[i].m_Index = i;
+      NGUI_IDManager.SetButtonEvent( 9610 + i, m_Cards[i].gameObject, "ClickIcon" );
+    }
   }
 
   void ClickReset() {

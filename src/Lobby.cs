@@ -138,7 +138,7 @@ public class Lobby : MonoBehaviour {
 							Main.m_GameTableManager.LoadGameTable();
 
 							// 서버 점검 체크
-							if(Main.m_UserData.m_MaintenanceStruct.ServerState == 1){
+							if(Main.m_UserData.m_MaintenanceStruct.ServerState == 0){
 								
 								string strMessage = Main.m_UserData.m_MaintenanceStruct.MaintenanceMessage[Main.m_UserData.m_SelectedLanguageIndex];
 

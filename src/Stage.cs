@@ -447,6 +447,7 @@ public class Stage : MonoBehaviour
                         // challenge mode or the stage talk can change them.
                         Main.m_UserData.m_InGameRealGold = 0;
                         Main.m_UserData.m_InGameEnemyKillGold = 0;
+                        Main.m_UserData.m_AddArmyExp = new int[3];
                         Main.m_UserData.m_InGameGoldController.ResetValue();
                         Main.m_UserData.m_InGameGoldController2.SetValue(Main.m_UserData.m_GoldController.GetValue());
                         Main.m_StageResultWindow.Reset();

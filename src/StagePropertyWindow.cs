@@ -76,12 +76,14 @@ public class StagePropertyWindow : MonoBehaviour
 
         if (pCurMapFile != null)
         {
-
+            Main.m_MapManager.SaveMapFile();
         }
+        CloseWindow();
     }
 
     public void OpenWindow()
     {
+        m_MainPanel.BringIn();
     }
 
     public void UpdateWindow()
@@ -90,7 +92,7 @@ public class StagePropertyWindow : MonoBehaviour
 
         if (pCurMapFile != null)
         {
-
+            m_StageNameInput.value = pCurMapFile.m_MapIndex.ToString();
         }
     }
 

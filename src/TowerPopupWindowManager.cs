@@ -24,6 +24,23 @@ public class TowerPopupWindowManager : MonoBehaviour {
 
     public void InitGUI()
     {
+        if (m_InitGUI)
+            return;
+        m_InitGUI = true;
+
+        m_MainPanel = NGUI_IDManager.FindInID<NGUI_MyPanelManager>(6300);
+        m_TowerSettingPanelRoot = NGUI_IDManager.FindInID<Transform>(6301).gameObject;
+        m_TowerUpgradePanelRoot = NGUI_IDManager.FindInID<Transform>(6302).gameObject;
+        for (int i = 0; i < m_BuildTowerPopupBtns.Length; i++)
+        {
+            m_BuildTowerPopupBtns[i] = NGUI_IDManager.FindInID<TowerPopUpBtn>(6310 + i);
+            NGUI_IDManager.SetButtonEvent(6310 + i, m_BuildTowerPopupBtns[i].gameObject, "ClickBtn");
+        }
+        for (int i = 0; i < m_UpgradeTowerPopupBtns.Length; i++)
+        {
+            m_UpgradeTowerPopupBtns[i] = NGUI_IDManager.FindInID<TowerPopUpBtn>(6320 + i);
+            NGUI_IDManager.SetButtonEvent(6320 + i, m_UpgradeTowerPopupBtns[i].gameObject, "ClickBtn");
+        }
     }
     public void OpenWindow(InMapObject _pInMapObj)
     {

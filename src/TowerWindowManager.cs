@@ -77,6 +77,7 @@ public class TowerWindowManager : MonoBehaviour
         NGUI_IDManager.SetButtonEvent(IDList.TOWER_QUEST_BTN, gameObject, "ClickQuest");
         NGUI_IDManager.SetButtonEvent(IDList.TOWER_UPGRADE_BTN, gameObject, "ClickUpgrade");
         NGUI_IDManager.SetButtonEvent(IDList.TOWER_EXCHANGE_COUPON_BTN, gameObject, "ClickExchangeCoupon");
+        NGUI_IDManager.SetButtonEvent(IDList.TOWER_CHALLENGE_BTN, gameObject, "ClickChallenge");
 
         m_FirstFinger  = NGUI_IDManager.FindInID<Transform>(IDList.TOWER_FIRST_FINGER).gameObject;
         m_QuestFocusObj = NGUI_IDManager.FindInID<Transform>(IDList.TOWER_QUEST_FOCUS).gameObject;

@@ -377,7 +377,8 @@ namespace GameServer
 				return "0&";
 			UserRecord.Weapon w = NewWeapon(rows[m_Random.Next(rows.Count)], 0);
 			_User.m_Weapons.Add(w);
-			return Reply(w.m_WeaponIndex, w.m_UniqueIndex, w.m_OptionValue, 0, -1);
+			// The game reads the fourth field as the killed boss's unique index (WeaponGetWindow).
+			return Reply(w.m_WeaponIndex, w.m_UniqueIndex, w.m_OptionValue, _UniqueIndex, -1);
 		}
 
 		UserRecord.Weapon NewWeapon(string[] _WPT, int _GotchaType)
@@ -422,9 +423,9 @@ namespace GameServer
 			UserRecord.Weapon w = _User.m_Weapons.FirstOrDefault(x => x.m_UniqueIndex == _UniqueIndex);
 			if (w == null || _User.m_Equip.Split(',').Contains(_UniqueIndex))
 				return "2&";
-			string[] wpt = Row("WPT", w.m_WeaponIndex);
+			// The price the game shows on the row: the weapon's value times 10.
 			_User.m_Weapons.Remove(w);
-			_User.m_Gold += wpt == null ? 0 : int.Parse(wpt[7]);
+			_User.m_Gold += (int)(w.m_OptionValue * 10);
 			return Reply(_UniqueIndex, _User.m_Gold);
 		}
 

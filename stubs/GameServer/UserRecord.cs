@@ -41,8 +41,8 @@ namespace GameServer
 		public string m_Options = "1,1";
 		public int[] m_CouponData = new int[3];
 		public int m_ClearItems = 3;
-		// The game (Lobby.cs) shows the maintenance exit when this is 1, so 0 lets the player in.
-		public int m_ServerState = 0;
+		// MaintenanceStruct: 1 entry allowed, 0 no entry (the maintenance exit).
+		public int m_ServerState = 1;
 		public string m_MinVersion = "1.0";
 		public string[] m_MaintenanceMessages = { "점검 중입니다.", "The server is under maintenance.", "メンテナンス中です。" };
 		public int m_RainbowBugs = 3;

@@ -28,11 +28,12 @@ public abstract class PlayerTest : IDisposable
 	}
 
 	/// <summary>
-	/// A user who has played before (language and nickname chosen) logs in as a guest.
+	/// A user who has played before (language and nickname chosen) logs in as a guest; one that
+	/// the test has added keeps the rest of its record.
 	/// </summary>
 	protected GameServer.UserRecord LoginToLobby()
 	{
-		GameServer.UserRecord user = m_Server.AddUser(OpenUDID.GetUDID());
+		GameServer.UserRecord user = m_Server.GetUser(OpenUDID.GetUDID()) ?? m_Server.AddUser(OpenUDID.GetUDID());
 		user.m_Language = 1;
 		user.m_NickName = "Tester";
 		Do("click 1004", "wait 3");

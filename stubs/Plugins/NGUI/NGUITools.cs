@@ -4,10 +4,11 @@ using UnityEngine;
 public static class NGUITools
 {
 	/// <summary>
-	/// There is no audio device, so nothing plays.
+	/// There is no audio device: the clip is only recorded as played (Host.PlayedClips).
 	/// </summary>
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
 	{
+		if (clip) Host.PlayedClips.Add(clip.name);
 		return null;
 	}
 
