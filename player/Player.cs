@@ -296,7 +296,8 @@ public static class Player
 		{
 		case "click":
 			GameObject target = Find(w[1]);
-			if (target == null || !Visible(target))
+			// As a finger: a button whose collider the game turned off takes no click.
+			if (target == null || !Visible(target) || (target.collider != null && !target.collider.enabled))
 				answer.AppendLine("not shown: " + w[1]);
 			else
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -19,7 +19,8 @@ public class InteractiveConsole : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A cancelled login brings the login window back, or just ends the link.
+	/// A cancelled login brings the login window back, or just ends the link and frees the option
+	/// window's buttons.
 	/// </summary>
 	void OnLoginComplete(bool _isLoggedIn)
 	{
@@ -31,6 +32,8 @@ public class InteractiveConsole : MonoBehaviour
 				Main.m_LoginWindow.m_FacebookID = FB.UserId;
 				Main.m_OptionWindow.StartCoroutine(Main.m_OptionWindow.SendChangeAccount(FB.UserId));
 			}
+			else
+				Main.m_OptionWindow.m_isSendMessage = false;
 			return;
 		}
 

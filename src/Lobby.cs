@@ -190,6 +190,8 @@ public class Lobby : MonoBehaviour {
 							
 							}
 
+							yield return StartCoroutine(Main.m_PHPServerLayer.REQ_GetWeaponItem());
+							Main.m_PHPServerLayer.ParseDownloadData();
 
 							Main.m_UserData.InitServerData();
 	
@@ -272,6 +274,8 @@ public class Lobby : MonoBehaviour {
                     Main.m_Stage.SetPlay(false);
 
                     Main.m_Stage.ClearStage();
+                    Main.m_MapManager.m_pCurMapFile = null;
+                    Main.m_EditButtonMenuWindow.SetCurMapNameLabel(string.Empty);
 
                     Main.m_StageWindow.CloseWindow();
 

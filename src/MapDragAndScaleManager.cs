@@ -66,10 +66,10 @@ public class MapDragAndScaleManager : MonoBehaviour
 				if((TowerManager.TOWER_STATE)Main.m_TowerWindowManager.m_TowerState==TowerManager.TOWER_STATE.VIEW)
 				{
 					Vector3 _TargetPos = m_MoveCenter.localPosition;
-					// Floors are 186 apart going down. Subtracting 93 before truncating toward
-					// zero snaps to the nearest floor: -300 gives -372, which is floor 2.
-					_TargetPos.y = ((int)((_TargetPos.y-93.0f) / 186.0f)*186.0f);
-					Main.m_TowerManager.m_CurFloor = (int)(_TargetPos.y / 186.0f)*-1;
+					// Floors are 186 apart going down, floor 1 at 0 as TowerManager.UpFloor places
+					// them. Rounding snaps to the nearest floor: -300 gives -372, which is floor 3.
+					_TargetPos.y = Mathf.Round(_TargetPos.y / 186.0f)*186.0f;
+					Main.m_TowerManager.m_CurFloor = 1 - (int)(_TargetPos.y / 186.0f);
 					Main.m_TowerManager.SetTargetFloor(Main.m_TowerManager.m_CurFloor);
 					m_MoveCenter.localPosition = Vector3.Lerp(m_MoveCenter.localPosition, _TargetPos, 1.0f);
 				}

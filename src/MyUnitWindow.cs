@@ -16,7 +16,6 @@ public class MyUnitWindow : MonoBehaviour
 	[HideInInspector]
 	public WeaponUpgradeWindow m_WeaponUpgradeWindow;
 
-	bool m_isLoadedWeaponInven = false;
 	bool m_isSendMessage = false;
 	bool m_InitGUI = false;
 
@@ -42,30 +41,11 @@ public class MyUnitWindow : MonoBehaviour
 		m_WeaponUpgradeWindow.InitGUI();
 	}
 
+	/// <summary>
+	/// The weapons and the equip data were loaded at login (Lobby).
+	/// </summary>
 	public void OpenWindow()
 	{
-		StartCoroutine(OpenWindowProcess());
-	}
-
-	/// <summary>
-	/// The first opening loads the weapons from the server ("getweaponitem"), which also puts the
-	/// login's equip data into the slots. Weapons won before that are in the server's list too, so
-	/// the inventory is emptied first.
-	/// </summary>
-	IEnumerator OpenWindowProcess()
-	{
-		if (m_isLoadedWeaponInven == false)
-		{
-			m_isLoadedWeaponInven = true;
-			Main.m_UserData.m_WeaponInven.m_WeaponInven.Clear();
-
-			yield return StartCoroutine(Main.m_PHPServerLayer.REQ_GetWeaponItem());
-
-			if (Main.m_PHPServerLayer.ParseDownloadData() == "1")
-			{
-			}
-		}
-
 		m_WeaponEquipWindow.UpdateWindow();
 		m_WeaponInvenWindow.m_SlotType = WeaponInvenSlotType.Inven;
 		m_WeaponInvenWindow.UpdateInven();

@@ -15,7 +15,7 @@ public class OptionWindow : MonoBehaviour
     public UIPanel m_MainPanel;
     public bool m_isVisible = false;
 
-    bool m_isSendMessage = false;
+    public bool m_isSendMessage = false;
     public bool m_isChangeAccount = false;
 
     GameObject m_ChangeAccountUIRoot;
@@ -186,7 +186,7 @@ public class OptionWindow : MonoBehaviour
 
 
     /// <summary>
-    /// m_isSendMessage blocks repeated taps until a send coroutine clears it; m_isChangeAccount
+    /// m_isSendMessage blocks repeated taps until a send or a cancelled sign-in clears it; m_isChangeAccount
     /// marks that the social login is for linking this account.
     /// </summary>
     void FaceBookLogin()
@@ -197,8 +197,8 @@ public class OptionWindow : MonoBehaviour
         }
 
         m_isChangeAccount = true;
-        Main.m_InteractiveConsole.CallFBInit();     
         m_isSendMessage = true;
+        Main.m_InteractiveConsole.CallFBInit();     
     }
 
     /// <summary>
@@ -241,6 +241,7 @@ public class OptionWindow : MonoBehaviour
 
         if (Main.m_PHPServerLayer.ParseDownloadData() == "1")
         {
+            Main.m_UserData.m_OptionDataServerData = _OptionData;
         }
         m_isSendMessage = false;
     }

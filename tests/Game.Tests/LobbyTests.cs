@@ -58,13 +58,14 @@ public class LobbyTests : PlayerTest
 		Vector3 p = UICamera.currentCamera.WorldToScreenPoint(floor6.transform.position);
 		string to = string.Format(CultureInfo.InvariantCulture, " {0},{1}", p.x, p.y + 372);
 		Do("drag " + ScreenPoint(floor6) + to + to + to + to + to + to + to + to + to + to);
-		Assert.Equal(3, Main.m_TowerManager.GetCurFloor());
+		Assert.Equal(4, Main.m_TowerManager.GetCurFloor());
 		Assert.Equal(-558f, Main.m_TowerManager.m_trTowerSlotRoot.localPosition.y);
 
-		// A tap on floor 3 selects it for the stage intro.
+		// A tap on floor 3 selects it for the stage intro and leaves the tower on its floor.
 		TowerSlot floor3 = Main.m_TowerManager.m_TowerSlots.Find(s => s.m_FloorNum == 3 && s.m_Enable);
 		Do("drag " + ScreenPoint(floor3));
 		Assert.Same(floor3, Main.m_TowerManager.GetCurFloorSlot());
+		Assert.Equal(4, Main.m_TowerManager.GetCurFloor());
 	}
 
 	[Fact]
