@@ -80,7 +80,8 @@ public static class Player
 					// A window of its own (an NGUI_MyPanelManager at N0) holds N1-N9 and sits beside
 					// its N00 window, not in it.
 					NGUI_ID[] placed = uiRoot.GetComponentsInChildren<NGUI_ID>(true);
-					NGUI_ID panel = placed.FirstOrDefault(p => p.m_ID == id / 10 * 10 && p.m_ID != id && p.GetComponent<NGUI_MyPanelManager>() != null)
+					NGUI_ID panel = placed.FirstOrDefault(p => "in=" + p.m_ID == types.FirstOrDefault(t => t.StartsWith("in=")))
+						?? placed.FirstOrDefault(p => p.m_ID == id / 10 * 10 && p.m_ID != id && p.GetComponent<NGUI_MyPanelManager>() != null)
 						?? (types.Contains("NGUI_MyPanelManager") && id % 100 != 0 ? null : placed.FirstOrDefault(p => p.m_ID == id / 100 * 100 && p.m_ID != id));
 					GameObject obj = Child(panel != null ? panel.gameObject : uiRoot, "id" + id);
 					obj.AddComponent<NGUI_ID>().m_ID = id;
@@ -140,6 +141,15 @@ public static class Player
 		List<Component> added = new List<Component>();
 		foreach (string name in types)
 		{
+			// "field=value": that field of the parts named before it ("in=" is where the object sits).
+			string[] set = name.Split('=');
+			if (set.Length > 1)
+			{
+				foreach (Component part in added)
+					if (part.GetType().GetField(set[0]) != null)
+						part.GetType().GetField(set[0]).SetValue(part, Value(part.GetType().GetField(set[0]).FieldType, set[1]));
+				continue;
+			}
 			// "UIButtonMessage:Function[:OnPress]": a relay of a click (or a press) to the object itself.
 			string[] relay = name.Split(':');
 			if (relay.Length > 1)
@@ -248,6 +258,11 @@ public static class Player
 			GameObject obj = new GameObject(field.Name + (count > 1 ? i.ToString() : ""));
 			if (prefab)
 				Host.RegisterPrefab(c.GetType().Name + "." + field.Name + i, obj);
+			else if (types.Any(t => t.StartsWith("in=")))
+			{
+				object root = c.GetType().GetField(types.First(t => t.StartsWith("in=")).Substring(3)).GetValue(c);
+				obj.transform.parent = root is GameObject ? ((GameObject)root).transform : ((Component)root).transform;
+			}
 			else
 				obj.transform.parent = c.transform;
 			List<Component> added = AddComponents(obj, types);
@@ -360,10 +375,24 @@ public static class Player
 	{
 		Ray ray = UICamera.currentCamera.ScreenPointToRay(point);
 		RaycastHit hit;
-		foreach (Collider collider in UnityEngine.Object.FindObjectsOfType<Collider>())
-			if (collider.transform.root.name == "UI Root (2D)" && Visible(collider.gameObject) && collider.Raycast(ray, out hit, float.MaxValue))
-				return collider.gameObject;
-		return null;
+		// The one on top: the nearest hit, then the one drawn nearest the camera (a collider that
+		// draws nothing of its own lies where its parent is drawn).
+		return UnityEngine.Object.FindObjectsOfType<Collider>()
+			.Where(c => c.transform.root.name == "UI Root (2D)" && Visible(c.gameObject) && c.Raycast(ray, out hit, float.MaxValue))
+			.OrderBy(c => { c.Raycast(ray, out hit, float.MaxValue); return hit.distance; })
+			.ThenBy(c => Front(c.transform) ?? Front(c.transform.parent) ?? c.transform.position.z)
+			.Select(c => c.gameObject).FirstOrDefault();
+	}
+
+	/// <summary>
+	/// The z nearest the camera of what the object and its children draw (a sprite or a text), or
+	/// null where they draw nothing.
+	/// </summary>
+	static float? Front(Transform t)
+	{
+		return t.GetComponentsInChildren<Component>()
+			.Where(d => d is tk2dBaseSprite s ? s.GetCurrentSpriteDef().name != null : d is UILabel l ? !string.IsNullOrEmpty(l.text) : d is UISprite u && !string.IsNullOrEmpty(u.spriteName))
+			.Select(d => (float?)d.transform.position.z).Min();
 	}
 
 	static GameObject Find(string idOrName)

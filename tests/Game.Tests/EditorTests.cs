@@ -46,8 +46,8 @@ public class EditorTests : PlayerTest, IDisposable
 		said += Do("click 1108", "click 9102", "click 1211");
 		MapFile map = Main.m_MapManager.GetCurMapFile();
 		Assert.Equal(5, map.m_MapIndex);
-		// The second brush: the first lies on a map cell, which would take the tap.
-		InMapObject brush = NGUI_IDManager.FindInID<UIGrid>(1201).GetComponentsInChildren<InMapObject>()[1];
+		// The first brush lies on a map cell: the tap goes to the brush, which is on top.
+		InMapObject brush = NGUI_IDManager.FindInID<UIGrid>(1201).GetComponentsInChildren<InMapObject>()[0];
 		InMapObject cell = Main.m_Stage.m_GameRoomRoot.GetComponentsInChildren<InMapObject>().First(o => o.m_ObjectType == OBJECTTYPE.EDITTILE && o.m_CurMapPosition.nX == 1 && o.m_CurMapPosition.nY == 2);
 		said += Do(Tap(brush.transform), "key LeftShift down", Tap(cell.transform), "key LeftShift up", "click 1102");
 		Assert.True(File.Exists(Path.Combine(m_SaveDir, "Map5.xml")));

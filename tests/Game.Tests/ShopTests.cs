@@ -65,8 +65,8 @@ public class ShopTests : PlayerTest
 		GameServer.UserRecord user = LoginToLobby();
 		Do("click 7002");
 		int coupons = Main.m_UserData.m_ChickenCouponManager.m_iChickenCoupon;
-		// The gold row is the second on the screen; the coupon row lies past its edge.
-		string said = Do("drag 560,640") + Tap(StoreRow("coupon_5"));
+		// The gold row is the second on the screen, the coupon row the third.
+		string said = Do("drag 560,640", "drag 360,440");
 
 		Assert.DoesNotContain("Exception", said);
 		Assert.Equal(15000, Main.m_UserData.m_GoldController.GetValue());
