@@ -233,11 +233,22 @@ public static class Player
 			GameObject found = Resources.FindObjectsOfTypeAll(typeof(NGUI_ID)).Cast<NGUI_ID>().First(n => n.m_ID == int.Parse(spec[1])).gameObject;
 			return field.FieldType == typeof(GameObject) ? (object)found : found.GetComponent(field.FieldType);
 		}
-		// "main": the main camera; "self": the part on the script's own object.
+		// "main": the main camera; "self": the part on the script's own object (with its values).
 		if (spec.Length == 1 && spec[0] == "main")
 			return Camera.main;
 		if (spec.Length == 1 && spec[0] == "self")
-			return c.GetComponent(field.FieldType) ?? c.gameObject.AddComponent(field.FieldType);
+		{
+			Component part = c.GetComponent(field.FieldType) ?? c.gameObject.AddComponent(field.FieldType);
+			foreach (KeyValuePair<string, string[]> v in m_Values.Where(v => v.Key.StartsWith(c.GetType().Name + "." + field.Name + ".")))
+			{
+				FieldInfo f = part.GetType().GetField(v.Key.Substring(v.Key.LastIndexOf('.') + 1));
+				f.SetValue(part, Value(f.FieldType, v.Value[0]));
+			}
+			return part;
+		}
+		// "parent": the object that holds the script's object.
+		if (spec.Length == 1 && spec[0] == "parent")
+			return c.transform.parent.gameObject;
 		bool prefab = spec.Length > 0 && spec[0] == "prefab";
 		int count = spec.Length > 1 && spec[spec.Length - 1].StartsWith("x") ? int.Parse(spec[spec.Length - 1].Substring(1)) : 1;
 		string[] types = spec.Skip(prefab ? 1 : 0).Take(spec.Length - (prefab ? 1 : 0) - (count > 1 || spec[spec.Length - 1] == "x1" ? 1 : 0)).ToArray();

@@ -12,9 +12,9 @@ public class TowerPopUpBtn : MonoBehaviour {
     TowerPopUpBtnType m_TowerPopUpBtnType;
 
     /// <summary>
-    /// Never assigned a nonzero value in this class, so the shown price and the gold checks in
-    /// ClickBtn use 0 unless set elsewhere.
+    /// Set in the inspector: what a build or an upgrade costs and what a sale refunds.
     /// </summary>
+    [SerializeField]
     int m_Price;
     void GetLevelUpPrice(InMapObject _Player)
     {
@@ -163,6 +163,10 @@ public class TowerPopUpBtn : MonoBehaviour {
         int iCurType;
         iCurType = 0;
 
+        // Without the gold for its price a build or an upgrade is refused, and the player is told.
+        if (m_TowerPopUpBtnType != TowerPopUpBtnType.SELL && !Main.m_UserData.m_InGameGoldController.isEnoughValue(m_Price))
+            Main.m_StackingWindowManager.m_ExportLeftTimeWindow.SetErrorMessage(ErrorList.GetErrorText(116));
+
         switch(m_TowerPopUpBtnType)
         {
             case TowerPopUpBtnType.ATTACK_LASER_TOWER       :
@@ -177,6 +181,7 @@ public class TowerPopUpBtn : MonoBehaviour {
                     Main.m_Stage.ADDIngameObject("lasertower", 0, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nX, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nY, 1);
                     // Hides the build button on the chosen spot so it cannot be built on twice.
                     Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_BtnObj.SetActive(false);
+                    Main.m_UserData.AddImageGold(-m_Price);
                 }
                 break;
             case TowerPopUpBtnType.SLOW_LASER_TOWER         :
@@ -186,6 +191,7 @@ public class TowerPopUpBtn : MonoBehaviour {
 
                     Main.m_Stage.ADDIngameObject("lasertower", 1, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nX, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nY, 1);
                     Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_BtnObj.SetActive(false);
+                    Main.m_UserData.AddImageGold(-m_Price);
 
                 }
                 break;
@@ -196,6 +202,7 @@ public class TowerPopUpBtn : MonoBehaviour {
 
                     Main.m_Stage.ADDIngameObject("lasertower", 2, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nX, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nY, 1);
                     Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_BtnObj.SetActive(false);
+                    Main.m_UserData.AddImageGold(-m_Price);
 
                 }
                 break;
@@ -206,6 +213,7 @@ public class TowerPopUpBtn : MonoBehaviour {
 
                     Main.m_Stage.ADDIngameObject("lasertower", 3, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nX, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nY, 1);
                     Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_BtnObj.SetActive(false);
+                    Main.m_UserData.AddImageGold(-m_Price);
 
                 }
                 break;
@@ -236,6 +244,7 @@ public class TowerPopUpBtn : MonoBehaviour {
                             // removal must come first so the cell is free.
                             Main.m_Stage.RemoveIngameObject(pCurInMapObj.m_ObjectTypeString, pCurInMapObj.m_Type, pCurInMapObj.m_CurMapPosition.nX, pCurInMapObj.m_CurMapPosition.nY );
                             Main.m_Stage.ADDIngameObject("lasertower", iCurType, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nX, Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj.m_CurMapPosition.nY, iNextLevel);
+                            Main.m_UserData.AddImageGold(-m_Price);
                         }
                     }
                 }
@@ -247,8 +256,8 @@ public class TowerPopUpBtn : MonoBehaviour {
 
                     iCurType = pCurInMapObj.m_Type;                    
 
-                    // Selling only removes the tower; no gold is refunded in this code.
                     Main.m_Stage.RemoveIngameObject(pCurInMapObj.m_ObjectTypeString, pCurInMapObj.m_Type, pCurInMapObj.m_CurMapPosition.nX, pCurInMapObj.m_CurMapPosition.nY );                    
+                    Main.m_UserData.AddImageGold(m_Price);
                 }
                 break;
             case TowerPopUpBtnType.LOCK        :

@@ -47,7 +47,7 @@ public class ShopTests : PlayerTest
 	public void GachaDrawWithGoldGivesThePickedWeapon()
 	{
 		GameServer.UserRecord user = LoginToLobby();
-		string said = Do("click 7006", "click 9205", "wait 3", "click 9610");
+		string said = Do("click 7006", "click 9205", "wait 3", "click 9610", "wait 1");
 
 		Assert.DoesNotContain("Exception", said);
 		Assert.Single(user.m_Weapons);
@@ -57,6 +57,8 @@ public class ShopTests : PlayerTest
 		Assert.Same(weapon.m_pWPT, NGUI_IDManager.FindInID<StageClearObtainedItemICon>(9610).m_WeaponIcon.m_pWeaponItem.m_pWPT);
 		Assert.Equal(10000 - CommonFuctions.m_iYabawePrice, Main.m_UserData.m_GoldController.GetValue());
 		Assert.Equal(user.m_Gold, Main.m_UserData.m_GoldController.GetValue());
+		// The chest's open animation ends: the cards are revealed and the end buttons show.
+		Assert.Equal(ErrorList.GetErrorText(207), NGUI_IDManager.FindInID<UILabel>(9605).text);
 	}
 
 	[Fact]

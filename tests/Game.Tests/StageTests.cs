@@ -174,9 +174,13 @@ public class StageTests : PlayerTest
 		Do("click 9063", "wait 1");
 		InMapObject spot = Main.m_Stage.ADDIngameObject("emptytower", 0, 3, 5);
 		spot.SendMessage("OnClick");
+		// The build costs the button's price.
+		Main.m_UserData.AddImageGold(100);
+		long gold = Main.m_UserData.m_InGameGoldController.GetValue();
 		Do("wait 1", "click 6310");
 		InMapObject tower = Main.m_Stage.FindObj(OBJECTTYPE.LASERTOWER, 3, 5);
 		Assert.NotNull(tower);
 		Assert.Equal(1, tower.m_Level);
+		Assert.Equal(gold - 100, Main.m_UserData.m_InGameGoldController.GetValue());
 	}
 }
