@@ -368,10 +368,10 @@ public class InMapObject : MonoBehaviour
 				// 공격 쿨타임
 				m_CharStatInfo.m_fAttackTime = 0.5f;
 				m_CharStatInfo.m_fDefense = 0;
-				// Player boss stats grow with the selected boss's showfloor. For example,
+				// Player boss stats grow with the boss's own showfloor. For example,
 				// showfloor 10 gives attack 45 + 5 = 50 and max HP 450 + 10 = 460.
-				m_CharStatInfo.m_AttackStr = 45 + Main.m_UserData.m_SelectedBossTable.showfloor * 0.5f;
-				m_CharStatInfo.m_MaxHP = 450 + Main.m_UserData.m_SelectedBossTable.showfloor;
+				m_CharStatInfo.m_AttackStr = 45 + TCBT.showfloor * 0.5f;
+				m_CharStatInfo.m_MaxHP = 450 + TCBT.showfloor;
 				m_CharStatInfo.m_DetectRange = 1200;
 			}
 			else
@@ -1962,6 +1962,9 @@ public class InMapObject : MonoBehaviour
 				{
 					m_EffectManager.CreateEffect(0);
 				}
+				// A challenge boss brings the next one; after the last, CreateNextBoss ends the stage.
+				if (m_CharStatInfo.m_isBoss && Main.m_ChallengeManger.isChallengeMode())
+					Main.m_ChallengeManger.CreateNextBoss();
 				// The boss's drop: its reply lets the boss be removed and the stage result go out.
 				if (m_CharStatInfo.m_isBoss)
 					Main.m_PHPServerLayer.CoRtn_REQ_GetBossKillItem(Main.m_Stage.m_CurSST.m_Floor, m_UniqueIndex);

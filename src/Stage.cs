@@ -30,6 +30,7 @@ public class Stage : MonoBehaviour
     private bool                m_isPlayable = false;           // Play버튼
     private int                 m_isClear = 0;                  // 스테이지 클리어 여부 1:성공 0:실패
     private bool                m_Play4XSpeed = false;
+    private float               m_PlaySpeed = 2.0f;
     public  GAMEROOMSTATE       m_PauseLastState;
     private bool                m_InitGUI = false;
 
@@ -59,6 +60,23 @@ public class Stage : MonoBehaviour
     public void Play2x()
     {
         m_Play4XSpeed = !m_Play4XSpeed;
+    }
+
+    public void ClickPlaySpeedX1()
+    {
+        m_Play4XSpeed = false;
+    }
+
+    public void ClickPlaySpeedX2()
+    {
+        m_Play4XSpeed = true;
+        m_PlaySpeed = 2.0f;
+    }
+
+    public void ClickPlaySpeedX4()
+    {
+        m_Play4XSpeed = true;
+        m_PlaySpeed = 4.0f;
     }
 
     /// <summary>
@@ -497,7 +515,7 @@ public class Stage : MonoBehaviour
                     {
                         m_StateLoop = true;
                         // The quest for the current floor is optional. With none, the flow moves
-                        // straight on to the puzzle.
+                        // straight on to the puzzle, or in challenge mode to the battle.
                         QuestTable pQST = Main.m_GameTableManager.Find_QST_Table_StartFloor(Main.m_Stage.m_CurSST.m_Floor);
                         if (pQST != null)
                         {
@@ -505,7 +523,7 @@ public class Stage : MonoBehaviour
                         }
                         else
                         {
-                            Main.m_Stage.SetState(GAMEROOMSTATE.PUZZLE);
+                            Main.m_Stage.SetState(Main.m_ChallengeManger.isChallengeMode() ? GAMEROOMSTATE.PLAYING : GAMEROOMSTATE.PUZZLE);
                         }
                     }
                     break;
@@ -725,8 +743,8 @@ public class Stage : MonoBehaviour
 
     int m_OldStageYCount = -1;
     /// <summary>
-    /// The time scale is set again on every fixed step: 2 only while PLAYING with the speed toggle
-    /// on, otherwise 1.
+    /// The time scale is set again on every fixed step: the chosen speed (2 or 4) only while PLAYING
+    /// with the speed toggle on, otherwise 1.
     /// </summary>
     private void FixedUpdate()
     {
@@ -734,7 +752,7 @@ public class Stage : MonoBehaviour
         if (m_Play4XSpeed)
         {
             if (m_RoomState == GAMEROOMSTATE.PLAYING)
-                fTimeScale = 2.0f;
+                fTimeScale = m_PlaySpeed;
         }
         else
         {

@@ -97,6 +97,24 @@ public class StageTests : PlayerTest
 	}
 
 	[Fact]
+	public void ChallengeFightsItsBossesOneAfterAnotherToTheResult()
+	{
+		LoginToLobby();
+		Do("click 7017", "click 9203", "wait 2");
+		Assert.Equal(GAMEROOMSTATE.PLAYING, Main.m_Stage.GetState());
+		string log = "";
+		for (int i = 0; i < 60 && Main.m_Stage.GetState() == GAMEROOMSTATE.PLAYING; i++)
+			log += Do("wait 10");
+		log += Do("wait 3");
+
+		// Every boss of the challenge came and fell, and the last one's fall ended the stage in its result.
+		Assert.Equal(Main.m_GameTableManager.m_BST.Where(b => b != null).Max(b => b.challengeIndex), Main.m_ChallengeManger.m_CurBossArrayIndex);
+		Assert.Null(Main.m_Stage.FindObj(OBJECTTYPE.ENEMY));
+		Assert.Contains("2012 button", Do("show"));
+		Assert.DoesNotContain("[Exception]", log);
+	}
+
+	[Fact]
 	public void ChainOfThreeOrMorePiecesBecomesACardAndAShorterOneIsDropped()
 	{
 		EnterFloor1();
