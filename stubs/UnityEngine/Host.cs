@@ -85,11 +85,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray()) if (mb.m_OnEnabled && mb.m_Started) mb.Message(message);
 		}
 
-		// Runs frames until the given game time has passed (counted in real time while timeScale is 0), or the game quits.
+		// Runs frames until the given real time has passed (the game time runs on by timeScale), or the game quits.
 		public static void RunFor(float seconds)
 		{
-			double time = Time.s_Time, real = Time.s_RealTime;
-			while (!QuitRequested && Time.s_Time - time < seconds - 1e-6 && !(Time.timeScale <= 0f && Time.s_RealTime - real >= seconds - 1e-6)) RunFrame();
+			double real = Time.s_RealTime;
+			while (!QuitRequested && Time.s_RealTime - real < seconds - 1e-6) RunFrame();
 		}
 
 		public static void SetKey(KeyCode key, bool down)
