@@ -24,6 +24,8 @@ namespace GameServer
 		public Dictionary<string, UserRecord> m_Users = new Dictionary<string, UserRecord>();
 		public readonly object m_Lock = new object();
 		public string m_TableDir;
+		// User ids whose new record is an admin's (the map editor).
+		public HashSet<string> m_AdminIDs = new HashSet<string>();
 
 		HttpListener m_Listener;
 		Thread m_Thread;
@@ -230,6 +232,7 @@ namespace GameServer
 				UserRecord user = new UserRecord();
 				user.m_ID = _ID;
 				user.m_Index = m_Users.Count + 1;
+				user.m_Admin = m_AdminIDs.Contains(_ID) ? 1 : 0;
 				m_Users[_ID] = user;
 				return user;
 			}
