@@ -387,13 +387,26 @@ public static class Player
 	{
 		Ray ray = UICamera.currentCamera.ScreenPointToRay(point);
 		RaycastHit hit;
-		// The one on top: the nearest hit, then the one drawn nearest the camera (a collider that
-		// draws nothing of its own lies where its parent is drawn).
+		// The one on top: as NGUI's UICamera, the deepest by panel and widget depth; then the nearest
+		// hit, then the one drawn nearest the camera (a collider that draws nothing of its own lies
+		// where its parent is drawn).
 		return UnityEngine.Object.FindObjectsOfType<Collider>()
 			.Where(c => c.transform.root.name == "UI Root (2D)" && Visible(c.gameObject) && c.Raycast(ray, out hit, float.MaxValue))
-			.OrderBy(c => { c.Raycast(ray, out hit, float.MaxValue); return hit.distance; })
+			.OrderByDescending(c => Depth(c.gameObject))
+			.ThenBy(c => { c.Raycast(ray, out hit, float.MaxValue); return hit.distance; })
 			.ThenBy(c => Front(c.transform) ?? Front(c.transform.parent) ?? c.transform.position.z)
 			.Select(c => c.gameObject).FirstOrDefault();
+	}
+
+	/// <summary>
+	/// NGUI's raycast depth of a collider: its own widget's, else the lowest of the widgets inside it
+	/// (0 where there is none); a widget's is its panel's depth times 1000 plus its own.
+	/// </summary>
+	static int Depth(GameObject obj)
+	{
+		UIWidget own = obj.GetComponent<UIWidget>();
+		IEnumerable<UIWidget> widgets = own != null ? new[] { own } : obj.GetComponentsInChildren<UIWidget>().Where(w => w.enabled);
+		return widgets.Select(w => (w.GetComponentInParent<UIPanel>()?.depth ?? 0) * 1000 + w.depth).DefaultIfEmpty(0).Min();
 	}
 
 	/// <summary>
