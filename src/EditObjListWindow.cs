@@ -194,8 +194,8 @@ public class EditObjListWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destroy takes effect at the end of the frame, so the old children are still counted while
-	/// this loop runs and the new entries are added next to them until then.
+	/// Destroy takes effect at the end of the frame, so the old children are taken out of the grid
+	/// at once and the new entries are laid out from its first cell.
 	/// </summary>
 	void UpdateItemList()
 	{
@@ -203,6 +203,7 @@ public class EditObjListWindow : MonoBehaviour
 	    {
 			Destroy(m_EditGrid.transform.GetChild(i).gameObject);
 		}
+		m_EditGrid.transform.DetachChildren();
 
 		for (int i = 0; i < Main.m_GameTableManager.m_OBJ.Length; ++i)
 	    {

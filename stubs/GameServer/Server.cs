@@ -219,6 +219,7 @@ namespace GameServer
 				if (user.m_FacebookID.Length == 0)
 					user.m_FacebookID = facebookID;
 			}
+			user.m_BossKills.Clear();
 			return "1&" + user.LoginRecord() + "&";
 		}
 
@@ -368,7 +369,8 @@ namespace GameServer
 
 		/// <summary>
 		/// A boss kill gives one weapon of grade 1 up to 1 + floor / 10 (at most 5), once per
-		/// unique index: itemIndex, uniqueIndex, value, isDupl 0, isCoin -1.
+		/// unique index within a login (the game numbers its objects from 0 at each launch):
+		/// itemIndex, uniqueIndex, value, isDupl 0, isCoin -1.
 		/// </summary>
 		string GetRandomItem(UserRecord _User, int _StageIndex, string _UniqueIndex)
 		{

@@ -80,6 +80,7 @@ namespace UnityEngine
 		public int childCount => m_Children.Count;
 		public int GetChildCount() => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
+		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
 
 		// Finds a child by name or by a path of names ("a/b"), active or not.
 		public Transform Find(string name)
