@@ -1,5 +1,7 @@
-// Stand-in for NGUI's UIGrid: lays the active children out in cells, sorted by name.
+// Stand-in for NGUI's UIGrid: lays the active children out in cells, sorted by name (children of one
+// name keep their order).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UIGrid : UIWidgetContainer
@@ -42,7 +44,7 @@ public class UIGrid : UIWidgetContainer
 			Transform child = t.GetChild(i);
 			if (child.gameObject.activeSelf) children.Add(child);
 		}
-		children.Sort((a, b) => string.Compare(a.name, b.name));
+		children = children.OrderBy(c => c.name, System.StringComparer.CurrentCulture).ToList();
 		int x = 0;
 		int y = 0;
 		foreach (Transform child in children)
