@@ -141,8 +141,11 @@ public static class Player
 		List<Component> added = new List<Component>();
 		foreach (string name in types)
 		{
-			// "field=value": that field of the parts named before it ("in=" is where the object sits).
+			// "field=value": that field of the parts named before it ("in=" is where the object sits,
+			// "at=x,y" its place in its parent).
 			string[] set = name.Split('=');
+			if (set[0] == "at")
+				obj.transform.localPosition = new Vector3(float.Parse(set[1].Split(',')[0], CultureInfo.InvariantCulture), float.Parse(set[1].Split(',')[1], CultureInfo.InvariantCulture), 0f);
 			if (set.Length > 1)
 			{
 				foreach (Component part in added)
