@@ -276,7 +276,8 @@ public static class Player
 			}
 			else
 				obj.transform.parent = c.transform;
-			List<Component> added = AddComponents(obj, types);
+			List<Component> added = AddComponents(obj, types.Where(t => t != "hidden"));
+			obj.SetActive(!types.Contains("hidden"));
 			// A button that is a part of a script's object relays its click to that object.
 			if (!prefab)
 				foreach (UIButtonMessage message in added.OfType<UIButtonMessage>())
