@@ -129,10 +129,14 @@ public static class Player
 			yield return id;
 	}
 
+	/// <summary>
+	/// A new object placed in its parent, as the editor places a child: at the parent's point and
+	/// scale (a Transform's parent setter would keep the new object's world place instead).
+	/// </summary>
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject obj = new GameObject(name);
-		obj.transform.parent = parent.transform;
+		obj.transform.SetParent(parent.transform, false);
 		return obj;
 	}
 
@@ -151,6 +155,8 @@ public static class Player
 				foreach (Component part in added)
 					if (part.GetType().GetField(set[0]) != null)
 						part.GetType().GetField(set[0]).SetValue(part, Value(part.GetType().GetField(set[0]).FieldType, set[1]));
+					else if (part.GetType().GetProperty(set[0]) != null)
+						part.GetType().GetProperty(set[0]).SetValue(part, Value(part.GetType().GetProperty(set[0]).PropertyType, set[1]));
 				continue;
 			}
 			// "UIButtonMessage:Function[:OnPress]": a relay of a click (or a press) to the object itself.
@@ -218,6 +224,12 @@ public static class Player
 
 	static object Value(Type type, string text)
 	{
+		// A Vector3 is written "x,y,z".
+		if (type == typeof(Vector3))
+		{
+			float[] v = text.Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+			return new Vector3(v[0], v[1], v[2]);
+		}
 		return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
@@ -275,10 +287,10 @@ public static class Player
 			else if (types.Any(t => t.StartsWith("in=")))
 			{
 				object root = c.GetType().GetField(types.First(t => t.StartsWith("in=")).Substring(3)).GetValue(c);
-				obj.transform.parent = root is GameObject ? ((GameObject)root).transform : ((Component)root).transform;
+				obj.transform.SetParent(root is GameObject ? ((GameObject)root).transform : ((Component)root).transform, false);
 			}
 			else
-				obj.transform.parent = c.transform;
+				obj.transform.SetParent(c.transform, false);
 			List<Component> added = AddComponents(obj, types.Where(t => t != "hidden"));
 			obj.SetActive(!types.Contains("hidden"));
 			// A button that is a part of a script's object relays its click to that object.
@@ -319,6 +331,7 @@ public static class Player
 	public static string Execute(string line, bool keepLog = true)
 	{
 		m_Output.Clear();
+		Zoom();
 		string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		float wait = 1f;
 		StringBuilder answer = new StringBuilder();
@@ -384,7 +397,18 @@ public static class Player
 			break;
 		}
 		Host.RunFor(wait);
+		Zoom();
 		return (keepLog ? m_Output.ToString() : "") + answer;
+	}
+
+	/// <summary>
+	/// The view that is shown and tapped follows camera 1's size (1 in the lobby and the stage, 2 in
+	/// the editor), as the game's camera zooms the scene.
+	/// </summary>
+	static void Zoom()
+	{
+		Camera zoom = Find("1")?.GetComponent<Camera>();
+		UICamera.currentCamera.orthographicSize = Screen.height * 0.5f * (zoom != null ? zoom.orthographicSize : 1f);
 	}
 
 	static GameObject Hit(Vector3 point)

@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The battle grid. Cell (x, y) has its centre at (x, y) * m_CellSize under the game room root, so
-/// y grows up the screen. A cell can be walked on when it has ground (a tile stands on it) and no
-/// obstacle; units add a weight to the cell they use, and paths prefer light cells.
+/// The battle grid. Cell (x, y) has its centre at (x, -y) * m_CellSize under the game room root: row 0
+/// is the top row and rows run down the screen, as a move UP decreases y. A cell can be walked on
+/// when it has ground (a tile stands on it) and no obstacle; units add a weight to the cell they
+/// use, and paths prefer light cells.
 /// </summary>
 public class Grid_Manager : MonoBehaviour
 {
@@ -32,7 +33,7 @@ public class Grid_Manager : MonoBehaviour
 			for (int y = 0; y < m_GridYLength; y++)
 			{
 				m_GridInfo[x, y] = new GRIDINFO();
-				m_GridInfo[x, y].m_LocalCenterPos = new Vector3(x * m_CellSize, y * m_CellSize, 0.0f);
+				m_GridInfo[x, y].m_LocalCenterPos = new Vector3(x * m_CellSize, -y * m_CellSize, 0.0f);
 			}
 		}
 	}
@@ -67,7 +68,7 @@ public class Grid_Manager : MonoBehaviour
 	{
 		if (CheckBoundary(_Pos))
 			return m_GridInfo[_Pos.nX, _Pos.nY].m_LocalCenterPos;
-		return new Vector3(_Pos.nX * m_CellSize, _Pos.nY * m_CellSize, 0.0f);
+		return new Vector3(_Pos.nX * m_CellSize, -_Pos.nY * m_CellSize, 0.0f);
 	}
 
 	public void SetGroundTileType(int _nX, int _nY, int _Type)
