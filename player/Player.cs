@@ -55,11 +55,13 @@ public static class Player
 		GameObject cameraObj = new GameObject("Main Camera");
 		cameraObj.tag = "MainCamera";
 		Camera camera = cameraObj.AddComponent<Camera>();
-		camera.orthographicSize = Screen.height * 0.5f;
+		camera.orthographicSize = 1f;
 		camera.nearClipPlane = -10f;
 		UICamera.currentCamera = camera;
 
+		// As NGUI's UIRoot: the screen is 2 world units tall, and a UI part's local unit is a pixel.
 		GameObject uiRoot = new GameObject("UI Root (2D)");
+		uiRoot.transform.localScale = Vector3.one * (2f / Screen.height);
 		uiRoot.SetActive(false);
 		GameObject mainObj = new GameObject("Main");
 		mainObj.SetActive(false);
@@ -281,6 +283,12 @@ public static class Player
 		Array items = Array.CreateInstance(elementType, count);
 		for (int i = 0; i < count; i++)
 		{
+			// An asset (a texture): a blank one.
+			if (!typeof(Component).IsAssignableFrom(elementType) && elementType != typeof(GameObject))
+			{
+				items.SetValue(Activator.CreateInstance(elementType), i);
+				continue;
+			}
 			GameObject obj = new GameObject(field.Name + (count > 1 ? i.ToString() : ""));
 			if (prefab)
 				Host.RegisterPrefab(c.GetType().Name + "." + field.Name + i, obj);
@@ -408,7 +416,7 @@ public static class Player
 	static void Zoom()
 	{
 		Camera zoom = Find("1")?.GetComponent<Camera>();
-		UICamera.currentCamera.orthographicSize = Screen.height * 0.5f * (zoom != null ? zoom.orthographicSize : 1f);
+		UICamera.currentCamera.orthographicSize = zoom != null ? zoom.orthographicSize : 1f;
 	}
 
 	static GameObject Hit(Vector3 point)

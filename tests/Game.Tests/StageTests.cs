@@ -29,16 +29,26 @@ public class StageTests : PlayerTest
 	}
 
 	/// <summary>
-	/// A drag through the longest chain of one army kind on the board (coins left out), up to 7.
+	/// The longest chain of one army kind on the board (coins left out), up to 7.
 	/// </summary>
-	static string ChainDrag()
+	static List<BoardPiece> LongestChain()
 	{
 		BoardController board = Main.m_PuzzleWindowManager.m_pBoardController;
 		List<BoardPiece> best = new List<BoardPiece>();
 		foreach (BoardPiece a in board.m_boardPiecesSpawned)
 			if (a.m_unqiueBoardPieceID != 3)
 				Longest(board, new List<BoardPiece> { a }, ref best);
-		return "drag " + string.Join(" ", best.Select(p => { Vector3 s = Camera.main.WorldToScreenPoint(p.transform.position); return (int)s.x + "," + (int)s.y; }));
+		return best;
+	}
+
+	static string Drag(IEnumerable<BoardPiece> _Pieces)
+	{
+		return "drag " + string.Join(" ", _Pieces.Select(p => { Vector3 s = Camera.main.WorldToScreenPoint(p.transform.position); return (int)s.x + "," + (int)s.y; }));
+	}
+
+	static string ChainDrag()
+	{
+		return Drag(LongestChain());
 	}
 
 	static void Longest(BoardController _Board, List<BoardPiece> _Chain, ref List<BoardPiece> _Best)
@@ -67,8 +77,12 @@ public class StageTests : PlayerTest
 		Assert.Equal(GAMEROOMSTATE.PUZZLE, Main.m_Stage.GetState());
 		MakeCards();
 		string log = Do("click 9063", "click 6003", "wait 2");
-		for (int i = 0; i < 40 && Main.m_Stage.GetState() == GAMEROOMSTATE.PLAYING; i++)
-			log += Do("wait 10");
+		for (int i = 0; i < 80 && Main.m_Stage.GetState() == GAMEROOMSTATE.PLAYING; i++)
+		{
+			log += Do("wait 5");
+			// A shot reaches its target within a second or two, so few are in flight at once.
+			Assert.InRange(Object.FindObjectsOfType<Arrow>().Count(a => a.m_Enable), 0, 9);
+		}
 		Assert.Equal(GAMEROOMSTATE.STAGECLEAR, Main.m_Stage.GetState());
 		for (int i = 0; i < 12 && Main.m_Stage.GetState() == GAMEROOMSTATE.STAGECLEAR; i++)
 			log += Do("drag 360,640");
@@ -128,6 +142,25 @@ public class StageTests : PlayerTest
 		Assert.Equal(Mathf.Clamp(length - 2, 1, 5), card.m_Level);
 		Assert.Equal(9, Main.m_StackingWindowManager.m_ExportLeftTimeWindow.m_CurExportCardCnt);
 		Assert.All(Main.m_PuzzleWindowManager.m_pBoardController.m_boardPiecesSpawned.Cast<BoardPiece>(), p => Assert.False(p.m_isDead));
+	}
+
+	[Fact]
+	public void ChainThroughACircleBombClearsItsNeighboursAndMakesALevelFiveCard()
+	{
+		EnterFloor1();
+		BoardController board = Main.m_PuzzleWindowManager.m_pBoardController;
+		// The middle piece of a chain of three becomes a bomb of its unit, as the tutorial's talk makes one.
+		List<BoardPiece> chain = LongestChain().Take(3).ToList();
+		board.ChangeBoardPiece(chain[1].GetBoardColumn(), chain[1].GetBoardRow(), (int)BoardPiece.BoardType.CIRCLE_BOMB, chain[1].m_unqiueBoardPieceID);
+		chain[1] = board.GetBoardPiece(chain[1].GetBoardIndex());
+		Assert.Equal(BoardPiece.BoardType.CIRCLE_BOMB, chain[1].m_type);
+		string[] pictures = { "ui_knight05_off_", "ui_archer05_off_", "ui_magician05_off_", "ui_coin5_", "ui_explorer05_off_" };
+		Assert.Contains("sprite " + pictures[chain[1].m_unqiueBoardPieceID], Do("wait 1", "show"));
+
+		List<BoardPiece> neighbours = chain[1].GetNeighbouringIndices().Cast<int>().Select(i => board.GetBoardPiece(i)).Except(chain).ToList();
+		Do(Drag(chain));
+		Assert.Contains(Main.m_StackingWindowManager.m_StackCharList, c => c.m_Level == 5);
+		Assert.All(neighbours, p => Assert.DoesNotContain(p, board.m_boardPiecesSpawned.Cast<BoardPiece>()));
 	}
 
 	[Fact]
