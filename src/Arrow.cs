@@ -49,7 +49,7 @@ public class Arrow : MonoBehaviour
      {
          m_Enable = true;
          gameObject.SetActive(true);
-		m_MasterHeron = null;
+		m_TargetHeron = null;
 		m_MasterHeron = null;
 		m_FireTime = 0f;
 		m_FirstActive = true;
@@ -148,11 +148,15 @@ public class Arrow : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Per-weapon multiplier on the step length; any weapon type not listed moves at 1.
+	/// Per-weapon multiplier on the step length; any weapon type not listed, or an arrow with no
+	/// shooter (SetArrowObj), moves at 1.
 	/// </summary>
 	float GetWeaponMoveSpeed()
 	{
 		float vSpeed = 1f;
+
+		if (m_MasterHeron == null)
+			return vSpeed;
 
 		switch (m_MasterHeron.m_WeaponType)
 		{
@@ -188,7 +192,7 @@ public class Arrow : MonoBehaviour
 
 		// Checked before anything else, so an arrow whose target has already died is removed
 		// without dealing damage.
-		if (m_TargetHeron.isDie())
+		if (m_TargetHeron && m_TargetHeron.isDie())
 		{
 			Disable();
 			return;
@@ -231,6 +235,12 @@ public class Arrow : MonoBehaviour
 				if (m_TargetHeron)
 				{
 					m_TargetPos = m_TargetHeron.m_AnimationMangerObj.transform.position + m_TargetRandomAddPos;
+					m_TrailDisapearEnable = true;
+					vArrowDir = m_TargetPos - m_MyTransform.position;
+				}
+				else if (m_isTargetisObj)
+				{
+					m_TargetPos = TargetObj.position + m_TargetRandomAddPos;
 					m_TrailDisapearEnable = true;
 					vArrowDir = m_TargetPos - m_MyTransform.position;
 				}

@@ -30,7 +30,7 @@ public class BigArrow : MonoBehaviour
 		transform.up = m_Dir;
 
 		// The arrow starts 42 local units out along the aim direction.
-		transform.localPosition = _Dir * 42.0f;
+		transform.localPosition = m_Dir * 42.0f;
 		m_CurPos = transform.localPosition;
 		gameObject.SetActive (true);
 

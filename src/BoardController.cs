@@ -517,6 +517,9 @@ public class BoardController : MonoBehaviour {
 		if (m_spawnBoardPieceCircleBomb) {
 			newPiece = m_boardPieceCircleBomb;
 		}
+		if (m_spawnBoardPieceOneTap) {
+			newPiece = m_boardPieceOneTap;
+		}
 		
 		Vector3 finalPos = a_spawnInThisBoardPiecesPlace.transform.localPosition;
 
@@ -832,9 +835,8 @@ public class BoardController : MonoBehaviour {
 
 	/// <summary>
 	/// Follows chains step by step: from the current piece it moves to the first neighbour with the
-	/// same ID that is not yet in the chain. At each step where the chain has at least
-	/// m_minNumOfPiecesLinked pieces, a copy of the chain is stored, so one long chain can add
-	/// several entries to m_allMatches.
+	/// same ID that is not yet in the chain. Once the chain has m_minNumOfPiecesLinked pieces, a
+	/// copy of it is stored in m_allMatches and a fresh chain starts from the next board piece.
 	/// </summary>
 	IEnumerator FoundMatch() {
 
@@ -912,6 +914,7 @@ public class BoardController : MonoBehaviour {
 						}
 
 						m_allMatches.Add (matchStore);
+						match.Clear();
 						if (boardPiecesSpawnedCount < m_boardPiecesSpawned.Count) {
 							piece = m_boardPiecesSpawned[boardPiecesSpawnedCount] as BoardPiece;
 							++boardPiecesSpawnedCount;

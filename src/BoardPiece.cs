@@ -206,9 +206,9 @@ public class BoardPiece : MonoBehaviour
 					}
 					else
 					{
-						// With no unit found, no tween starts, so MoveEnd is not called from this
-						// path.
+						// With no unit found, no tween starts, so the piece is disabled at once.
 						print("pSpawnChar null");
+						MoveEnd();
 					}
 				}
 
@@ -245,7 +245,7 @@ public class BoardPiece : MonoBehaviour
                     BoardPiece board = m_boardController.GetBoardPiece(index);
                     if (board)
                     {
-                        Color color = new Color(Random.Range(100f, 255f), Random.Range(100f, 255f), Random.Range(100f, 255f), 255f);
+                        Color color = new Color(Random.Range(100f, 255f) / 255f, Random.Range(100f, 255f) / 255f, Random.Range(100f, 255f) / 255f, 1f);
                         Debug.DrawLine(board.transform.position, transform.position, color);
                     }
                 }

@@ -11,14 +11,14 @@ public class ChickenCouponManager : MonoBehaviour
 	public float m_fRespawnTime = 10.0f * 60;
 	public float m_fChickenCouponRewapwnRemainTime;
 	public UILabel m_ChickenCouponRespawnTimerLabel;
-	public float m_fUpdateLastTime = Time.time;
+	public float m_fUpdateLastTime;
 
 	public int m_LastUseCouponType = 0; 
 
 	public void InitGUI(int _iGUI_ID)
 	{
 		m_ChickenCouponRespawnTimerLabel = NGUI_IDManager.FindInID< UILabel>(_iGUI_ID);
-		m_fUpdateLastTime = Time.time;
+		m_fUpdateLastTime = RealTime.time;
 	}
 
 	public void SetChickenCoupon(int _iChickenCoupon)

@@ -63,6 +63,7 @@ public class EnemyDieDropItem : MonoBehaviour
 		m_DropItemSprite.gameObject.SetActive(false);
 		m_DropItemSprite.transform.localPosition = Vector3.zero;
 		m_vUpForce = m_Default_vUpForce;
+		m_vTotalForce = Vector3.zero;
 		m_DelayTime = m_Default_DelayTime;
 		m_LifeTime = m_Default_LifeTime;
 		m_SetActiveOnce = true; 
@@ -228,7 +229,6 @@ public class EnemyDieDropItem : MonoBehaviour
 		{
 			m_vUpForce.y = 0;
 		}
-		// m_vTotalForce is never cleared in Reset, so a reused drop starts with its old velocity.
 		m_vTotalForce = m_vTotalForce + m_vUpForce + m_vGavity;
 
 		Vector3 vPos = new Vector3();

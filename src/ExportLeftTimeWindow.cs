@@ -202,5 +202,13 @@ public class ExportLeftTimeWindow : MonoBehaviour
 			m_LeftErrorMessageShowTime -= Time.deltaTime;
 			if(m_LeftErrorMessageShowTime < 0f)		m_ExportErrorMessage.gameObject.SetActive(false);
 		}
+
+		// In time mode the placement time runs down while placing is open and locks the cards at zero.
+		if(m_Active == true && m_CurExportType == ExportGameType.TIME)
+		{
+			m_fLeftTime = Mathf.Max(m_fLeftTime - Time.deltaTime, 0f);
+			m_ExportLeftTime.text = string.Format("{0:F2}", m_fLeftTime);
+			if(m_fLeftTime == 0f)		LockCardPanel();
+		}
 	}
 }

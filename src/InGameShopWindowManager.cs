@@ -41,8 +41,12 @@ public class InGameShopWindowManager : MonoBehaviour {
         m_PreviewItemIcon.Init(_target.m_ItemType);
 
         // Preview and explain text are set before the gold check, so selecting an item always
-        // shows it even when the player cannot afford it.
-        if(Main.m_UserData.m_InGameGoldController.isEnoughValue(_target.m_Price)==false)
+        // shows it even when the player cannot afford it. The check uses the price charged below,
+        // floor surcharge included.
+        int checkValue = _target.m_Price;
+        if (_target.m_ItemType != INGAMEITEMTYPE.FOURCARD)
+            checkValue += Main.m_Stage.m_CurSST.m_Floor * 20;
+        if(Main.m_UserData.m_InGameGoldController.isEnoughValue(checkValue)==false)
             return;
 
 
@@ -60,8 +64,7 @@ public class InGameShopWindowManager : MonoBehaviour {
             case INGAMEITEMTYPE.SEVENCARD:
 		        for(int i =0 ;i < 7; ++i)
 		            Main.m_StackingWindowManager.CreateStackCard(-1,1);
-            // The price check above used only the base price, so this surcharge can take gold
-            // below what was checked. Example: base 100 on floor 3 charges 160.
+            // Base 100 on floor 3 charges 160.
             useValue = _target.m_Price +(Main.m_Stage.m_CurSST.m_Floor*20);
                 Main.m_UserData.AddImageGold(-useValue);
 		        break;

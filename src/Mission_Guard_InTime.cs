@@ -36,6 +36,8 @@ public class Mission_Guard_InTime
     iMinute = iMinute % 60;
 
     string strMin = string.Format( "{0:00}:{1:00}", iMinute , iSecond);
+    if ( iHour > 0 )
+      strMin = string.Format( "{0}:{1:00}:{2:00}", iHour, iMinute , iSecond);
       
     return strMin;
   }

@@ -25,7 +25,7 @@ public class ObjGUI : MonoBehaviour
                     "amount", m_hitPunchScale,
                     "time", m_hitPunchTransitionTime,
                     "looptype", m_loopOption,
-                    "oncomplete", "PathingEnded"
+                    "oncomplete", "PunchStopped"
                 )
             );
         }
@@ -57,7 +57,7 @@ public class ObjGUI : MonoBehaviour
                     "amount", m_hitPunchScale,
                     "time", m_hitPunchTransitionTime,
                     "looptype", m_loopOption,
-                    "oncomplete", "PathingEnded"
+                    "oncomplete", "PunchStopped"
                 )
             );
         }
@@ -84,7 +84,7 @@ public class ObjGUI : MonoBehaviour
                 "amount", m_hitPunchScale,
                 "time", m_hitPunchTransitionTime,
                 "looptype", m_loopOption,
-                "oncomplete", "PathingEnded"
+                "oncomplete", "PunchStopped"
             )
         );
     }

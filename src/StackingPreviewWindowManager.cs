@@ -203,7 +203,7 @@ public class StackingPreviewWindowManager : MonoBehaviour {
                         // 같은게 2개 이상 안나오도록 처리
                         if(m_Level2StackCnt >= 2) {
                             m_Level2StackCnt = 0;
-                            m_SlotArray[0].m_ArmyType = (int)m_Level2StackLastArmyType;
+                            m_SlotArray[0].m_ArmyType = ((int)m_Level2StackLastArmyType + 1) % 3;
                         }
 
                         m_Level2StackLastArmyType = (ARMYTYPE)m_SlotArray[0].m_ArmyType;

@@ -321,8 +321,8 @@ public class StackingWindowManager : MonoBehaviour
     {        
         if (m_CraeteCardCnt != 0)
         {
-            // Average level as a fraction of 5, e.g. levels 3 and 5 give 8 / 10 = 0.8; skipped
-            // when no card exists to avoid dividing by zero.
+            // Average level as a fraction of 5, e.g. levels 3 and 5 give 8 / 10 = 0.8; with no
+            // card the gauge shows zero, which also avoids dividing by zero.
             float _QuityPoint = m_TotalCardCostPoint / (m_CraeteCardCnt * 5.0f);
 
             Main.m_MyBossHPAndSkillWindow.m_CurManCnt.SetManGaugeValue(_QuityPoint);
@@ -330,7 +330,7 @@ public class StackingWindowManager : MonoBehaviour
         }
         else
         {
-
+            Main.m_MyBossHPAndSkillWindow.m_CurManCnt.SetManGaugeValue(0f);
         }
     }
 

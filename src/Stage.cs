@@ -278,6 +278,7 @@ public class Stage : MonoBehaviour
             {
                 m_InMapObjects[i].SetState(OBJECTSTATE.DELETE);
                 m_InMapObjects.RemoveAt(i);
+                i--;
             }
         }
     }

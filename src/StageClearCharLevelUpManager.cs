@@ -31,6 +31,7 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
     {
         m_iCurExp = _Exp;
         m_iTargetExp = _Exp;
+        m_LastExp = _Exp;
 
         // Records the starting level so the first UpdateWindow does not fire a level-up effect.
         m_iLastGaugeValue = (int)(m_iCurExp / 100f);
@@ -95,12 +96,12 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
 
             case StageClearCharLevelUpState.UPDATING    :
                 {
-                    // Once past the target, snap to it and stop; the final frame is not redrawn,
-                    // so the label can stay slightly below the target.
+                    // Once past the target, snap to it, redraw and stop.
                     if (m_iCurExp > m_iTargetExp)
                     {
                         m_iCurExp = m_iTargetExp;
                         m_StageClearCharLevelUpState = StageClearCharLevelUpState.IDLE;
+                        UpdateWindow();
                         return;
                     }
 

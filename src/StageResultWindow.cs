@@ -182,19 +182,19 @@ public class StageResultWindow : MonoBehaviour
 		StageStateTable _pSST = Main.m_Stage.GetCurStageTable();
 
 		Main.m_UserData.m_isRetryOrNext = true;
-		if( Main.m_UserData.m_ChickenCouponManager.UseCoupon() == -1 )
+		// The check uses the floor just played: the player may only move on when that floor is at
+		// most one past the last cleared floor. It comes before the coupon is used, so a refused
+		// move costs no coupon.
+		if( _pSST.m_Floor > Main.m_UserData.m_LastClearStageIndex + 1 )
 		{
-			Main.m_NPCNotice.Add_Message( 30, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
+			Main.m_NPCNotice.Add_Message( 12, GameMessageType.NorMessage, ErrorList.GetErrorText( 218 ) );
 			m_ClickOnce = true;
 			return;
 		}
 
-		// The check uses the floor just played: the player may only move on when that floor is at
-		// most one past the last cleared floor. The coupon has already been used by the time this
-		// check fails.
-		if( _pSST.m_Floor > Main.m_UserData.m_LastClearStageIndex + 1 )
+		if( Main.m_UserData.m_ChickenCouponManager.UseCoupon() == -1 )
 		{
-			Main.m_NPCNotice.Add_Message( 12, GameMessageType.NorMessage, ErrorList.GetErrorText( 218 ) );
+			Main.m_NPCNotice.Add_Message( 30, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
 			m_ClickOnce = true;
 			return;
 		}
@@ -297,9 +297,9 @@ public class StageResultWindow : MonoBehaviour
 					StageStateTable pSST = Main.m_GameTableManager.Find_SST_Table( pStageClearData.m_StageIndex );
 					if( pSST != null )
 					{
-						// Stars are written straight into the shared stage table and marked for
-						// update, so a later worse result replaces a better one.
-						pSST.m_StarCost = pStageClearData.m_StarCnt;
+						// The best star count is kept in the shared stage table and marked for
+						// update, so a later worse result does not replace a better one.
+						pSST.m_StarCost = Mathf.Max( pSST.m_StarCost, pStageClearData.m_StarCnt );
 						pSST.m_StarCostUpdate = true;
 						print( "m_StarCostUpdate " + pStageClearData.m_StageIndex );
 					}

@@ -75,6 +75,8 @@ public class StageTests : PlayerTest
 	{
 		GameServer.UserRecord user = EnterFloor1();
 		Assert.Equal(GAMEROOMSTATE.PUZZLE, Main.m_Stage.GetState());
+		// A best of three stars from an earlier clear.
+		Main.m_Stage.m_CurSST.m_StarCost = 3;
 		MakeCards();
 		string log = Do("click 9063", "click 6003", "wait 2");
 		for (int i = 0; i < 80 && Main.m_Stage.GetState() == GAMEROOMSTATE.PLAYING; i++)
@@ -98,6 +100,16 @@ public class StageTests : PlayerTest
 		// Sounds by SDT name (the battle music) and by SoundManager's enum (a result star).
 		Assert.Contains("bgm_battle_2", Host.PlayedClips);
 		Assert.Contains("Star_Cost", Host.PlayedClips);
+		// This clear earns fewer stars, and the best stays.
+		Assert.InRange(user.m_StageStars[1], 1, 2);
+		Assert.Equal(3, Main.m_GameTableManager.Find_SST_Table(1).m_StarCost);
+
+		// Next past the floor after the last cleared one is refused, and costs no coupon.
+		Main.m_UserData.m_LastClearStageIndex = -1;
+		long coupons = Main.m_UserData.m_ChickenCouponController.GetValue();
+		Do("click 2013", "wait 1");
+		Assert.Equal(coupons, Main.m_UserData.m_ChickenCouponController.GetValue());
+		Main.m_UserData.m_LastClearStageIndex = 1;
 
 		Do("click 2012", "wait 3");
 		Assert.Equal(LOBBYSTATE.LOBBY, Main.m_Lobby.GetState());
@@ -161,6 +173,12 @@ public class StageTests : PlayerTest
 		Do(Drag(chain));
 		Assert.Contains(Main.m_StackingWindowManager.m_StackCharList, c => c.m_Level == 5);
 		Assert.All(neighbours, p => Assert.DoesNotContain(p, board.m_boardPiecesSpawned.Cast<BoardPiece>()));
+
+		// A one-tap change spawns the one-tap piece.
+		Do("wait 2");
+		BoardPiece other = board.GetBoardPiece(0);
+		board.ChangeBoardPiece(other.GetBoardColumn(), other.GetBoardRow(), (int)BoardPiece.BoardType.ONE_TAP, other.m_unqiueBoardPieceID);
+		Assert.Equal(BoardPiece.BoardType.ONE_TAP, board.GetBoardPiece(0).m_type);
 	}
 
 	[Fact]
@@ -215,6 +233,13 @@ public class StageTests : PlayerTest
 		Main.m_UserData.AddImageGold(1);
 		fourCards.SendMessage("OnClick");
 		Assert.Equal(0, Main.m_UserData.m_InGameGoldController.GetValue());
+
+		// Every other item adds floor times 20 to its price, and the check counts it.
+		InGameShopItemIcon sevenCards = Object.FindObjectsOfType<InGameShopItemIcon>().First(i => i.m_ItemType == INGAMEITEMTYPE.SEVENCARD && i.GetComponent<NGUI_ID>() == null);
+		Assert.Equal(1, Main.m_Stage.m_CurSST.m_Floor);
+		Main.m_UserData.AddImageGold(sevenCards.m_Price + 19);
+		sevenCards.SendMessage("OnClick");
+		Assert.Equal(sevenCards.m_Price + 19, Main.m_UserData.m_InGameGoldController.GetValue());
 	}
 
 	[Fact]
