@@ -168,15 +168,14 @@ public class ConstantObj : MonoBehaviour
 
 
     /// <summary>
-    /// This only ever sets the flag to true. Losing the connection later does not clear it.
+    /// Sets the flag from the current reachability, so a lost connection clears it.
     /// </summary>
     public void RefreshCheckInternetConnection()
     {
         if (Instance != this) return;
 
-        if (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork ||
-           iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaCarrierDataNetwork)
-            m_isConnectedToInternet = true;
+        m_isConnectedToInternet = (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork ||
+           iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaCarrierDataNetwork);
     }
 
 	public void GameOver(bool a_didWin, int a_score)

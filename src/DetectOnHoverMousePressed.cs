@@ -15,7 +15,7 @@ public class DetectOnHoverMousePressed : MonoBehaviour
 
 	/// <summary>
 	/// Static, so only one object across all instances counts as last hit; the previous one gets
-	/// OnHover false.
+	/// OnHover false. It is cleared when the mouse is released.
 	/// </summary>
 	private static GameObject m_LastHit;
 	public GameObject target;
@@ -45,6 +45,12 @@ public class DetectOnHoverMousePressed : MonoBehaviour
 					}
 				}
 			}
+		}
+		else
+		{
+			// A release ends the press, so the next press sends the click again, even on the same
+			// object.
+			m_LastHit = null;
 		}
 	}
 }

@@ -47,7 +47,7 @@ public static class ErrorList
 			if( _EntireSplit[i][0].Length < 1 ) {
 				continue;
 			}
-			if( _EntireSplit[i][1].Length < 1 ) {
+			if( _EntireSplit[i].Length < 2 || _EntireSplit[i][1].Length < 1 ) {
 				continue;
 			}
 			

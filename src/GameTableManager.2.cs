@@ -319,7 +319,7 @@ public class GameTableManager : MonoBehaviour {
 			Tbl[n_Table].m_iIndex = int.Parse(strElement[i][0]);
 			Tbl[n_Table].m_SoundFileName = strElement[i][1];
 			Tbl[n_Table].m_isBGM = int.Parse(strElement[i][2]);
-			Tbl[n_Table].m_fDefaultVolume = float.Parse(strElement[i][3]);
+			Tbl[n_Table].m_fDefaultVolume = float.Parse(strElement[i][3], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return Tbl;
 	}
@@ -393,12 +393,12 @@ public class GameTableManager : MonoBehaviour {
 			Tbl[n_Table].m_SubType = int.Parse(strElement[i][j++]);
 			Tbl[n_Table].m_iLevel = int.Parse(strElement[i][j++]);
 			Tbl[n_Table].m_iPrice = int.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_WalkingTime = float.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_AttackRange = float.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_fAttackTime = float.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_AttackStr = float.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_MaxHP = float.Parse(strElement[i][j++]);
-			Tbl[n_Table].m_DetectRange = float.Parse(strElement[i][j++]);
+			Tbl[n_Table].m_WalkingTime = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].m_AttackRange = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].m_fAttackTime = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].m_AttackStr = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].m_MaxHP = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].m_DetectRange = float.Parse(strElement[i][j++], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return Tbl;
 	}
@@ -532,7 +532,7 @@ public class GameTableManager : MonoBehaviour {
 			Tbl[n_Table].m_fBossLevel = int.Parse(strElement[i][2]);
 			Tbl[n_Table].m_MapIndex = int.Parse(strElement[i][3]);
 			DotSplit(ref Tbl[n_Table].m_MonsterTypeIndex , strElement[i][4]);
-			Tbl[n_Table].m_fMonsterLevel = float.Parse(strElement[i][5]);
+			Tbl[n_Table].m_fMonsterLevel = float.Parse(strElement[i][5], System.Globalization.CultureInfo.InvariantCulture);
 			// Intro talk sits in columns 6 to 8 and end talk in columns 9 to 11, one per language.
 			// So the language index must stay below 3.
 			Tbl[n_Table].StageIntroTalk = StringParser(strElement[i][6+ Main.m_UserData.m_SelectedLanguageIndex]);
@@ -789,13 +789,13 @@ public class GameTableManager : MonoBehaviour {
 			Tbl[n_Table].challengeIndex = int.Parse(strElement[i][7]);
 			Tbl[n_Table].strJobText = strElement[i][8];
 			Tbl[n_Table].WeaponType = strElement[i][10];
-			Tbl[n_Table].AttackAniSpeed = float.Parse(strElement[i][11]);
-			Tbl[n_Table].WalkAniSpeed = float.Parse(strElement[i][12]);
+			Tbl[n_Table].AttackAniSpeed = float.Parse(strElement[i][11], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].WalkAniSpeed = float.Parse(strElement[i][12], System.Globalization.CultureInfo.InvariantCulture);
 			Tbl[n_Table].AniType = int.Parse(strElement[i][13]);
 			Tbl[n_Table].StackImageName = strElement[i][14];
-			Tbl[n_Table].WalkingTime = float.Parse(strElement[i][15]);
-			Tbl[n_Table].AttackRange = float.Parse(strElement[i][16]);
-			Tbl[n_Table].AttackTime = float.Parse(strElement[i][17]);
+			Tbl[n_Table].WalkingTime = float.Parse(strElement[i][15], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].AttackRange = float.Parse(strElement[i][16], System.Globalization.CultureInfo.InvariantCulture);
+			Tbl[n_Table].AttackTime = float.Parse(strElement[i][17], System.Globalization.CultureInfo.InvariantCulture);
 			Tbl[n_Table].AttckSound = strElement[i][18];
 			Tbl[n_Table].isMyUnitAble = int.Parse(strElement[i][19]);
 			Tbl[n_Table].SeletctTalk = strElement[i][20+ Main.m_UserData.m_SelectedLanguageIndex];

@@ -96,7 +96,7 @@ public class ItemGotchaWindow : MonoBehaviour
 
         int a_iItemIndex = int.Parse( averageData[i][0] );
         string a_strWeaponKey = averageData[i][1];
-        float a_fQuantity = float.Parse( averageData[i][2] );
+        float a_fQuantity = float.Parse( averageData[i][2] , System.Globalization.CultureInfo.InvariantCulture);
         long a_lGold = long.Parse( averageData[i][3] );
         long a_lJewel = long.Parse( averageData[i][4] );
 
@@ -512,6 +512,11 @@ public class ItemGotchaWindow : MonoBehaviour
     if ( m_GotchaOpenType == GotchaOpenType.Yabawe ) {
       Main.m_NPCNotice.Add_Message( ChatScriptType.GOTCHA, GameMessageType.YABAWE, ErrorList.GetErrorText( 208 ) );
       return;
+    }
+
+    // A retry left over from an earlier draw starts as a new jewel draw, as ClickReset does.
+    if ( m_CurGotchaType == GotchaType.JEWEL_RETRY ) {
+      m_CurGotchaType = GotchaType.JEWEL;
     }
 
     StartYabawe();

@@ -146,7 +146,7 @@ public class Lobby : MonoBehaviour {
 							}
 
 							// 앱 버전 체크
-							if(1.3f < float.Parse(Main.m_UserData.m_MaintenanceStruct.LimitEnterBundleVersion)){
+							if(1.3f < float.Parse(Main.m_UserData.m_MaintenanceStruct.LimitEnterBundleVersion, System.Globalization.CultureInfo.InvariantCulture)){
 								
 								string strMessage = ErrorList.GetErrorText(505);
 

@@ -715,8 +715,7 @@ public class NGUI_MyPanelManager : MonoBehaviour
 			{
 				{
 					Hashtable ht = new Hashtable();
-					// Up starts from a fixed y of -79 instead of from the saved y, unlike Down.
-					ht.Add("from", -79f);
+					ht.Add("from", m_SaveLocalPos.y);
 					ht.Add("to", m_SaveLocalPos.y + m_InBring_MoveLength);
 					ht.Add("time", 0.5f);
 					ht.Add("easetype", iTween.EaseType.easeOutElastic);
@@ -772,12 +771,13 @@ public class NGUI_MyPanelManager : MonoBehaviour
 #endregion
 
 	/// <summary>
-	/// Stops every running tween on this object first, so loops from an earlier opening cannot
-	/// fight the new intro.
+	/// Stops every running tween and coroutine on this object first, so loops or a pending auto
+	/// dismiss from an earlier opening cannot fight the new intro.
 	/// </summary>
 	public void BringIn()
 	{
 		iTween.Stop(gameObject);
+		StopAllCoroutines();
 		if(gameObject.activeSelf==false)
 			gameObject.SetActive(true);
 

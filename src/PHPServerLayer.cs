@@ -629,7 +629,7 @@ public class PHPServerLayer : MonoBehaviour
 
 					Main.m_UserData.m_ChickenCouponManager.m_iChickenCoupon = int.Parse(userData[i][24]);
 					Main.m_UserData.m_ChickenCouponManager.m_iChickenCouponTimeCnt = int.Parse(userData[i][25]);
-					Main.m_UserData.m_ChickenCouponManager.m_fChickenCouponRewapwnRemainTime = float.Parse(userData[i][26]);
+					Main.m_UserData.m_ChickenCouponManager.m_fChickenCouponRewapwnRemainTime = float.Parse(userData[i][26], System.Globalization.CultureInfo.InvariantCulture);
 					// The displayed coupon count is the stored coupons plus the time-earned
 					// coupons, for example 3 plus 2 shows 5.
 					Main.m_UserData.m_ChickenCouponController.SetValue(Main.m_UserData.m_ChickenCouponManager.m_iChickenCoupon + Main.m_UserData.m_ChickenCouponManager.m_iChickenCouponTimeCnt);
@@ -731,7 +731,7 @@ public class PHPServerLayer : MonoBehaviour
                     string tempWeaponName = tempDatas[i][0];//0
                     int tempWeaponIndex = int.Parse(tempDatas[i][1]);//1
                     string tempUniqueIndexString = tempDatas[i][2];//2
-                    float tempWeaponOptionValue = float.Parse(tempDatas[i][3]);//3
+                    float tempWeaponOptionValue = float.Parse(tempDatas[i][3], System.Globalization.CultureInfo.InvariantCulture);//3
 
 					int tempGotchaWeaponType = int.Parse(tempDatas[i][4]);//4
                     Main.m_UserData.m_WeaponInven.AddWeaponItem(tempWeaponIndex, tempUniqueIndexString, tempWeaponOptionValue, tempGotchaWeaponType);

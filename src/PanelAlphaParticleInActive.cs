@@ -3,7 +3,7 @@ using UnityEngine;
 public class PanelAlphaParticleInActive : MonoBehaviour
 {
 	public UIPanel m_ParentPanel = null;
-	float	m_OldAlpha = 0;
+	float	m_OldAlpha = -1;
 	public ParticleSystem[]	m_Particles = null;
 	
 	void	Start()

@@ -79,6 +79,8 @@ public class QuestListSlot : MonoBehaviour
 			m_RequiredItemUI.gameObject.SetActive(false);
 		}
 		else
+		{
+			m_RequiredItemUI.gameObject.SetActive(true);
 			if (m_pQST.QuestType == 3)
 			{
 				m_RequiredItemUI.m_ItemSprite.gameObject.SetActive(true);
@@ -87,6 +89,7 @@ public class QuestListSlot : MonoBehaviour
 			{
 				m_RequiredItemUI.m_ItemSprite.gameObject.SetActive(false);
 			}
+		}
 
 		// 슬라이딩바 활성화? 혹은 잠금? or 클리어?
 		if (m_pQST.m_QuestState - 1 >= m_pQST.m_NeedItems.m_Cnt)

@@ -41,7 +41,7 @@ public class QuestRewardWindow : MonoBehaviour {
 
         // The fields are read only by name, e.g. "F.{0}" with floor 12 gives "F.12".
         m_LvLabel.text = string.Format("F.{0}", m_pQST.QuestStartFloor);
-        m_QuestNameLabel.text = string.Format("{0}", m_pQST.QuestText);
+        m_QuestNameLabel.text = string.Format("{0}", m_pQST.QuestTitle);
         m_RewardGoldCntLabel.text = string.Format("{0:N0}", m_pQST.RewardGold);
 
         // RewardRuby of -1 means no ruby reward, so the ruby row is hidden.

@@ -245,6 +245,8 @@ public class ScoreWindow : MonoBehaviour {
 
                 if (pFriendData.m_UserFaceImage != null) {
                     pSlot.m_FriendFace.mainTexture = pFriendData.m_UserFaceImage;
+                } else {
+                    pSlot.m_FriendFace.mainTexture = null;
                 }
                 pSlot.m_RankNumLabel.text = string.Format("{0}", i + 1);
                 pSlot.m_UserIDLabel.text = string.Format("{0}", pFriendData.m_UserName);

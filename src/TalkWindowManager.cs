@@ -236,11 +236,12 @@ public class TalkWindowManager : MonoBehaviour {
 			m_MatchPieaceList.Clear();
 			m_BlackPanelObj.SetActive(true);
 			// Keys are matched with Contains, so one entry could trigger several branches; values
-			// are the text left after removing "key=". Without a "speech" entry the loop reaches
-			// the end and the index does not move.
+			// are the text left after removing "key=". Without a "speech" entry the index still
+			// moves past the entries read, so the next call closes the window.
 			for (int i = m_CurCTT_SubIndex; i < m_CurTalkList.Count; ++i)
 			{
 				string _CurTalkListItem = m_CurTalkList[i];
+				m_CurCTT_SubIndex = i + 1;
 
 				if (_CurTalkListItem.Contains("charindex"))
 				{
@@ -366,6 +367,10 @@ public class TalkWindowManager : MonoBehaviour {
 
 			if (m_TalkWindowState.m_LoadFileName.Length > 0)
 			{
+				if (m_pCurAnimatorObj != null)
+				{
+					Destroy(m_pCurAnimatorObj);
+				}
 				m_pCurAnimatorObj = (GameObject)Instantiate(Resources.Load(m_TalkWindowState.m_LoadFileName));
 
 				if (m_pCurAnimatorObj != null)

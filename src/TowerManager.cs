@@ -287,7 +287,7 @@ public class TowerManager : MonoBehaviour
             CurBottomFloorSlotNum = (int)((vSlotRootPos.y * -1.0f) / 186.0f);
 
             // Keeps slots for the five floors below and the five floors above the bottom floor.
-            for (i = CurBottomFloorSlotNum - m_DownFloorCnt; i < CurBottomFloorSlotNum + m_UpFloorCnt; ++i)
+            for (i = CurBottomFloorSlotNum - m_DownFloorCnt; i <= CurBottomFloorSlotNum + m_UpFloorCnt; ++i)
             {
                 if (m_TowerSlots.Find(_rdm => _rdm.m_FloorNum == i) == null)
                 {

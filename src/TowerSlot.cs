@@ -125,8 +125,16 @@ public class TowerSlot : MonoBehaviour {
                 {
                     m_FriendFaceTexture.mainTexture = m_FriendData[0].m_UserFaceImage;
                 }
+                else
+                {
+                    m_FriendFaceTexture.mainTexture = null;
+                }
 
                 m_FriendFaceRoot.SetActive(true);
+            }
+            else
+            {
+                m_FriendFaceRoot.SetActive(false);
             }
         }
         else

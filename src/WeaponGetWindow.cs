@@ -118,7 +118,7 @@ public class WeaponGetWindow : MonoBehaviour
                 // Skips the last entry, which comes from a trailing '&' after the final record.
                 for (int i = 0; i < Datas2.Length - 1; i++)
                 {
-                    float tmpValue = float.Parse(Datas2[i][2]);
+                    float tmpValue = float.Parse(Datas2[i][2], System.Globalization.CultureInfo.InvariantCulture);
                     int tmpItemIndex = int.Parse(Datas2[i][0]);
                     string tmpGradeIndex = Datas2[i][1];
                     long tmpIsDupl = long.Parse(Datas2[i][3]);

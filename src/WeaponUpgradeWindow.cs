@@ -150,7 +150,7 @@ public class WeaponUpgradeWindow : MonoBehaviour
 				for (int i = 0; i < Rows.Length - 1; i++)
 				{
 					string[] Cells = Rows[i].Split('`');
-					Main.m_UserData.m_WeaponInven.UpdateWeaponItemStat(Cells[0], float.Parse(Cells[1]), int.Parse(Cells[2]));
+					Main.m_UserData.m_WeaponInven.UpdateWeaponItemStat(Cells[0], float.Parse(Cells[1], System.Globalization.CultureInfo.InvariantCulture), int.Parse(Cells[2]));
 					Main.m_UserData.m_GoldController.SetValue(long.Parse(Cells[3]));
 				}
 

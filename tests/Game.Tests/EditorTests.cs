@@ -49,6 +49,12 @@ public class EditorTests : PlayerTest, IDisposable
 		// The first brush lies on a map cell: the tap goes to the brush, which is on top.
 		InMapObject brush = NGUI_IDManager.FindInID<UIGrid>(1201).GetComponentsInChildren<InMapObject>()[0];
 		InMapObject cell = Main.m_Stage.m_GameRoomRoot.GetComponentsInChildren<InMapObject>().First(o => o.m_ObjectType == OBJECTTYPE.EDITTILE && o.m_CurMapPosition.nX == 1 && o.m_CurMapPosition.nY == 2);
+		said += Do(Tap(brush.transform), "key LeftShift down", Tap(cell.transform), "key LeftShift up");
+		// A new press held on the same cell paints it again, here with the second brush.
+		InMapObject brush2 = NGUI_IDManager.FindInID<UIGrid>(1201).GetComponentsInChildren<InMapObject>()[1];
+		Main.m_Stage.m_CurDrawObj = brush2;
+		said += Do("key LeftShift down", Tap(cell.transform) + Tap(cell.transform).Substring(4), "key LeftShift up");
+		Assert.Contains(Main.m_Stage.m_InMapObjects, o => o.m_Type == brush2.m_Type && o.m_CurMapPosition.nX == 1 && o.m_CurMapPosition.nY == 2);
 		said += Do(Tap(brush.transform), "key LeftShift down", Tap(cell.transform), "key LeftShift up", "click 1102");
 		Assert.True(File.Exists(Path.Combine(m_SaveDir, "Map5.xml")));
 

@@ -162,6 +162,14 @@ public class ShopTests : PlayerTest
 		Assert.Equal("F.3", NGUI_IDManager.FindInID<UILabel>(9051).text);
 		Assert.False(Main.m_QuestListWindow.GetExistCompleteQuest());
 		Assert.DoesNotContain("Exception", said);
+
+		// Quest 2, an item quest taken next, gets the row quest 3 had, with its required item shown.
+		QuestTable itemQuest = Main.m_GameTableManager.Find_QST_Table(2);
+		itemQuest.m_QuestState = 1;
+		Main.m_QuestListWindow.UpdateWindow();
+		QuestListSlot row = Object.FindObjectsOfType<QuestListSlot>().Single(s => s.m_isUse);
+		Assert.Same(itemQuest, row.m_pQST);
+		Assert.True(row.m_RequiredItemUI.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class TablesTests : PlayerTest
@@ -5,8 +6,14 @@ public class TablesTests : PlayerTest
 	[Fact]
 	public void TablesLoadAfterLoginAndEveryLookupFindsItsRow()
 	{
-		LoginToLobby();
+		// On a device whose culture writes a decimal comma, the tables' decimal points read the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { LoginToLobby(); } finally { CultureInfo.CurrentCulture = culture; }
 		GameTableManager tables = Main.m_GameTableManager;
+		Assert.Equal(0.8f, tables.Find_CST_Table("player", 0, 1).m_WalkingTime);
+		// The server's lowest version, 1.0, asks for no update.
+		Assert.DoesNotContain(ErrorList.GetErrorText(505), Do("show"));
 
 		Assert.NotNull(tables.Find_SDT_Table("bgm_title"));
 		Assert.Equal("Quit the game?", ErrorList.GetErrorText(516));
