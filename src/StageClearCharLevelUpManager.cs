@@ -41,6 +41,8 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
     public void SetCurExp(int _iArmyType, int _iExp)
     {
         m_iArmyType = _iArmyType;
+        // Redrawn for this army's type, which SetDefaultExp drew before it was known.
+        UpdateWindow();
 
         // Only increases start an animation; equal or lower values are ignored.
         if ( _iExp > m_iCurExp)

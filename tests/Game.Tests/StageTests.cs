@@ -75,7 +75,8 @@ public class StageTests : PlayerTest
 	{
 		GameServer.UserRecord user = EnterFloor1();
 		Assert.Equal(GAMEROOMSTATE.PUZZLE, Main.m_Stage.GetState());
-		// A best of three stars from an earlier clear.
+		// Earlier exp in each army, and a best of three stars from an earlier clear.
+		user.m_ArmyExp = new[] { 300, 300, 300 };
 		Main.m_Stage.m_CurSST.m_StarCost = 3;
 		MakeCards();
 		string log = Do("click 9063", "click 6003", "wait 2");
@@ -100,6 +101,12 @@ public class StageTests : PlayerTest
 		// Sounds by SDT name (the battle music) and by SoundManager's enum (a result star).
 		Assert.Contains("bgm_battle_2", Host.PlayedClips);
 		Assert.Contains("Star_Cost", Host.PlayedClips);
+		// Each army's bonus and its gain from this clear, zero where it earned nothing.
+		for (int i = 0; i < 3; i++)
+		{
+			float bonus = CommonFuctions.GetArmyExpBonus(300 + Main.m_UserData.m_AddArmyExp[i], i);
+			Assert.Equal(string.Format("{0:N0} (+{1:N0})", bonus, bonus - CommonFuctions.GetArmyExpBonus(300, i)), NGUI_IDManager.FindInID<StageClearCharLevelUpManager>(2005 + i).m_LevelLabel.text);
+		}
 		// This clear earns fewer stars, and the best stays.
 		Assert.InRange(user.m_StageStars[1], 1, 2);
 		Assert.Equal(3, Main.m_GameTableManager.Find_SST_Table(1).m_StarCost);
