@@ -96,7 +96,7 @@ public class ItemGotchaWindow : MonoBehaviour
 
         int a_iItemIndex = int.Parse( averageData[i][0] );
         string a_strWeaponKey = averageData[i][1];
-        float a_fQuantity = float.Parse( averageData[i][2] , System.Globalization.CultureInfo.InvariantCulture);
+        float a_fQuantity = float.Parse( averageData[i][2], System.Globalization.CultureInfo.InvariantCulture );
         long a_lGold = long.Parse( averageData[i][3] );
         long a_lJewel = long.Parse( averageData[i][4] );
 
