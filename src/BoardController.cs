@@ -85,7 +85,7 @@ public class BoardController : MonoBehaviour {
 				
 				// ID 5 is the rainbow piece; the flag must be set both for reused and for new
 				// pieces.
-				if (_pBoardPiece.m_unqiueBoardPieceID == 5) {
+				if (_pBoardPiece.m_unqiueBoardPieceID == (int)ARMYTYPE.RAINBOW) {
 					m_BoardPieceReUseList[i].m_isRainbow = true;
 				} else {
 
@@ -114,7 +114,7 @@ public class BoardController : MonoBehaviour {
 		BoardPiece EmptyBP = Instantiate (_pBoardPiece, Vector3.zero, Quaternion.identity) as BoardPiece;
 		EmptyBP.Enable ();
 
-		if (_pBoardPiece.m_unqiueBoardPieceID == 5) {
+		if (_pBoardPiece.m_unqiueBoardPieceID == (int)ARMYTYPE.RAINBOW) {
 			EmptyBP.m_isRainbow = true;
 		} else {
 			
@@ -709,7 +709,7 @@ public class BoardController : MonoBehaviour {
 		m_boardPiecesSpawned[source] = null;
 		
 		
-		BoardPiece newOne  = GetBoardPiece (_dx,_dy) as BoardPiece;
+		BoardPiece newOne  = GetBoardPiece (_dx,_dy);
 		newOne.SetBoardIndex (dest);
 		newOne.TransitionTooRestingPlace (m_BoardPiecesinitPositionSave[dest], 0.5f);
 	}
@@ -724,7 +724,7 @@ public class BoardController : MonoBehaviour {
 			for (int y = m_rows-1; y >= 0; --y) {
 				bool bCreateNew = false;
 
-				BoardPiece current  = GetBoardPiece (x,y) as BoardPiece;
+				BoardPiece current  = GetBoardPiece (x,y);
 				if (current == null) {
 					bCreateNew = true;
 				
@@ -738,7 +738,7 @@ public class BoardController : MonoBehaviour {
 
 					for (int i = y-1; i >= 0; --i) {
 						bool isDead = false;
-						BoardPiece cur  = GetBoardPiece (x,i) as BoardPiece;
+						BoardPiece cur  = GetBoardPiece (x,i);
 						if (cur == null) {
 							isDead = true;
 						} else if (cur.m_isDead == true) {
