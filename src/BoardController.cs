@@ -302,7 +302,7 @@ public class BoardController : MonoBehaviour {
 			fChanger = (m_rowSpacing * b);
 			rowStartPos.y -= fChanger;
 			
-			bool bRedoRow = false;
+			bool bOddColumn = false;
 
 			for (int i=0; i<m_cols; ++i) {
 
@@ -313,13 +313,13 @@ public class BoardController : MonoBehaviour {
 					float cc = (m_rowSpacing * b);
 					rowStartPos.y = m_boardPosStartPos.y - cc + (m_rowSpacing/2.0f);
 					
-					bRedoRow = true;
+					bOddColumn = true;
 				} else { 
 					
 					float cc = (m_rowSpacing * b);
 					rowStartPos.y = m_boardPosStartPos.y - cc;
 					
-					bRedoRow = false;
+					bOddColumn = false;
 				}
 				
 				rowStartPos.x = m_boardPosStartPos.x + (m_colSpacing * i);
@@ -330,7 +330,7 @@ public class BoardController : MonoBehaviour {
 				// Odd columns link to up-left, up, up-right, left, right and down. Even columns
 				// link to left, up, right, down-left, down-right and down. Edge checks drop the
 				// cells that are off the board, so a cell has at most six neighbours.
-				if (bRedoRow) {
+				if (bOddColumn) {
 					//odd column
 					if ((b != 0) && (i != 0)) {
 						neighbouringIndice.Add (iBoardIndex - 1 - m_cols);
