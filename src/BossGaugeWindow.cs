@@ -84,7 +84,7 @@ public class BossGaugeWindow : MonoBehaviour
 		{
 			m_CurTime = m_CurBossRespawnTime;
 			// Boss Respawn!
-			InMapObject vTempMasterHeron = Main.m_Stage.FindObj(OBJECTTYPE.ENEMYCASTLE, -1, -1);
+			Main.m_Stage.FindObj(OBJECTTYPE.ENEMYCASTLE, -1, -1);
 
 			SetBossRespawn();
 		}
