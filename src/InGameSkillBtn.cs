@@ -105,12 +105,12 @@ public class InGameSkillBtn : MonoBehaviour
 		case InGameSkillType.ICE: Main.m_MyBossHPAndSkillWindow.ClickSkillBtn(InGameSkillType.ICE); break;
 		case InGameSkillType.FIREBALL: Main.m_MyBossHPAndSkillWindow.ClickSkillBtn(InGameSkillType.FIREBALL); break;
 		case InGameSkillType.MYUNIT: 
-		InMapObject Player = Main.m_Stage.FindObj ( OBJECTTYPE.PLAYERCASTLE , - 1 , - 1 );
+		InMapObject PlayerCastle = Main.m_Stage.FindObj ( OBJECTTYPE.PLAYERCASTLE , - 1 , - 1 );
 		// If no player castle is found, the cooldown is still spent but no boss spawns and no gold
 		// is taken.
-		if( Player != null && Main.m_UserData.m_SelectedBossTable != null )
+		if( PlayerCastle != null && Main.m_UserData.m_SelectedBossTable != null )
 		{
-			Main.m_Stage.ADDIngameObject ( "player", m_pBST.Bossindex , Player.m_CurMapPosition.nX , Player.m_CurMapPosition.nY , 5 );
+			Main.m_Stage.ADDIngameObject ( "player", m_pBST.Bossindex , PlayerCastle.m_CurMapPosition.nX , PlayerCastle.m_CurMapPosition.nY , 5 );
 			// m_isCall is set before the deductions, so GetBossCallPrice returns this price from
 			// now on. Gold is taken from both the earned display and the real gold.
 			Main.m_UserData.m_SelectedBossTable.m_isCall = true;
