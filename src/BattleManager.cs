@@ -44,7 +44,7 @@ public class BattleManager : MonoBehaviour
 	/// </summary>
 	public static InMapObject FindNearEnemy(InMapObject _Source, float _fRange)	
 	{
-		InMapObject IMBenemy = null;
+		InMapObject pNearEnemy = null;
 
 		float fDist = 9999.0f;  //선택될 적까지 의 거리                           
 
@@ -70,7 +70,7 @@ public class BattleManager : MonoBehaviour
 				if(fTemp <= _fRange && fTemp < fDist)
 				{
 					fDist = fTemp;
-					IMBenemy = Main.m_Stage.m_InMapObjects[i];
+					pNearEnemy = Main.m_Stage.m_InMapObjects[i];
 
 
 					if (fTemp <= _Source.m_CharStatInfo.m_AttackRange)
@@ -89,13 +89,13 @@ public class BattleManager : MonoBehaviour
 						}
 						else
 						{
-							return IMBenemy;
+							return pNearEnemy;
 						}
 					}
 				}
 			}
 		}
-		return IMBenemy;
+		return pNearEnemy;
 	}
 
 
