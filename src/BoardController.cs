@@ -758,9 +758,9 @@ public class BoardController : MonoBehaviour {
 						BoardPiece nextBoardPeice = GetEmptyBoardPiece (nextBoardPieceTmp);
 						
 						nextBoardPeice.gameObject.transform.parent = this.transform;
-						Vector3 Set = m_BoardPiecesinitPositionSave[Piece2Index];
-						Set.y += 70.0f;
-						nextBoardPeice.gameObject.transform.localPosition = Set;
+						Vector3 startPos = m_BoardPiecesinitPositionSave[Piece2Index];
+						startPos.y += 70.0f;
+						nextBoardPeice.gameObject.transform.localPosition = startPos;
 						nextBoardPeice.gameObject.transform.localScale = Vector3.one;
 						
 						// The new piece has to be in row 0 before SwapPiece, which reads from that
