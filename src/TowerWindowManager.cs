@@ -48,7 +48,7 @@ public class TowerWindowManager : MonoBehaviour
     public int m_isGetDayJewel = 0;
 
     private GameObject[] m_Brids = new GameObject[3];
-    float   m_isBirdsFlyDelay = 4.0f;
+    float   m_BirdsFlyDelay = 4.0f;
 
     public GameObject   m_FirstFinger;
     public GameObject   m_QuestFocusObj;
@@ -113,11 +113,11 @@ public class TowerWindowManager : MonoBehaviour
 
         // Resources.Load returns null for a missing prefab and Instantiate would then throw, so
         // the null check below does not cover that case.
-        GameObject targetPrefab = Instantiate(Resources.Load(objPath)) as GameObject;
+        GameObject floorObj = Instantiate(Resources.Load(objPath)) as GameObject;
 
-        if (targetPrefab != null)
+        if (floorObj != null)
         {
-            Transform Trf = targetPrefab.transform;
+            Transform Trf = floorObj.transform;
             Transform Parant = NGUI_IDManager.FindInID<Transform>(IDList.TOWER_SLOTROOT);
             Trf.parent = Parant;
             Trf.localPosition = new Vector3(134.0f, -346.0f, 0.0f);
@@ -170,12 +170,12 @@ public class TowerWindowManager : MonoBehaviour
         if (m_CurFocusFloorIndex < 6)
             return;
 
-        m_isBirdsFlyDelay -= Time.deltaTime;
-        if (m_isBirdsFlyDelay > 0.0f)
+        m_BirdsFlyDelay -= Time.deltaTime;
+        if (m_BirdsFlyDelay > 0.0f)
             return;
         // After each flight the next one waits a random 10 to 20 seconds; the first flight waits 4
         // seconds.
-        m_isBirdsFlyDelay = UnityEngine.Random.Range(10.0f, 20.0f);
+        m_BirdsFlyDelay = UnityEngine.Random.Range(10.0f, 20.0f);
 
         Vector3 vec = new Vector3(UnityEngine.Random.Range(466, 560), UnityEngine.Random.Range(-546, 603), 0.0f);
         Vector3 end = new Vector3(-506, UnityEngine.Random.Range(-546, 603), 0.0f);
