@@ -62,13 +62,13 @@ public class OptionWindow : MonoBehaviour
     /// </summary>
     public string GetOptionData()
     {
-        string strCollectRate = string.Empty;
+        string strOptionData = string.Empty;
 
-        strCollectRate += m_BGMSoundToggle.GetStateString();
-        strCollectRate += ",";
-        strCollectRate += m_EffectSoundToggle.GetStateString();
+        strOptionData += m_BGMSoundToggle.GetStateString();
+        strOptionData += ",";
+        strOptionData += m_EffectSoundToggle.GetStateString();
         
-        return strCollectRate;
+        return strOptionData;
     }
 
     /// <summary>
