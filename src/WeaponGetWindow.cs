@@ -88,8 +88,6 @@ public class WeaponGetWindow : MonoBehaviour
         m_isVisible = false;
     }
 
-    static Dictionary<string, int> hz;
-
     /// <summary>
     /// Handles the server reply for a boss item request and clears the pending-request flag
     /// whatever the result.
@@ -108,28 +106,28 @@ public class WeaponGetWindow : MonoBehaviour
             case "2": 
                 break;
             case "1":
-                string[] Datas1 = _text.Split('&');
-                string[][] Datas2 = new string[Datas1.Length][];
+                string[] Rows = _text.Split('&');
+                string[][] Cells = new string[Rows.Length][];
                 // Records are split by '&' and fields by '`'.
-                for (int i = 0; i < Datas1.Length; i++) 
-                    Datas2[i] = Datas1[i].Split('`');
+                for (int i = 0; i < Rows.Length; i++) 
+                    Cells[i] = Rows[i].Split('`');
 
 
                 // Skips the last entry, which comes from a trailing '&' after the final record.
-                for (int i = 0; i < Datas2.Length - 1; i++)
+                for (int i = 0; i < Cells.Length - 1; i++)
                 {
-                    float tmpValue = float.Parse(Datas2[i][2], System.Globalization.CultureInfo.InvariantCulture);
-                    int tmpItemIndex = int.Parse(Datas2[i][0]);
-                    string tmpGradeIndex = Datas2[i][1];
-                    long tmpIsDupl = long.Parse(Datas2[i][3]);
-                    long tmpIsCoin = long.Parse(Datas2[i][4]);
+                    float tmpValue = float.Parse(Cells[i][2], System.Globalization.CultureInfo.InvariantCulture);
+                    int tmpItemIndex = int.Parse(Cells[i][0]);
+                    string tmpUniqueIndex = Cells[i][1];
+                    long tmpMonsterUniqueIndex = long.Parse(Cells[i][3]);
+                    long tmpIsCoin = long.Parse(Cells[i][4]);
 
                     WeaponItem newWeapon = null;
                     // A coin value of -1 means a real weapon goes to the inventory; any other
                     // value turns the drop into gold worth tmpValue, with a weapon used only for
                     // display.
                     if (tmpIsCoin == -1) {
-                        newWeapon = Main.m_UserData.m_WeaponInven.AddWeaponItem(tmpItemIndex, tmpGradeIndex, tmpValue, 0);
+                        newWeapon = Main.m_UserData.m_WeaponInven.AddWeaponItem(tmpItemIndex, tmpUniqueIndex, tmpValue, 0);
                     }
                     else {
                         newWeapon = new WeaponItem(); 
@@ -143,7 +141,7 @@ public class WeaponGetWindow : MonoBehaviour
                     if (Main.m_Stage.GetState() == GAMEROOMSTATE.PLAYING) 
                         Main.m_WeaponGetWindow.OpenWindow(newWeapon);
 
-                    Main.m_EnemyDieDropItemManager.CreateEnemyDieDropItem(DropItemType.WEAPON, tmpItemIndex, Vector3.zero, tmpIsDupl);
+                    Main.m_EnemyDieDropItemManager.CreateEnemyDieDropItem(DropItemType.WEAPON, tmpItemIndex, Vector3.zero, tmpMonsterUniqueIndex);
 
                     Main.m_StageResultWindow.AddObtainedBossItem(tmpItemIndex);
                 }
