@@ -38,8 +38,6 @@ public class ScoreWindow : MonoBehaviour {
     private UIGrid m_Grid;
     private GameObject m_SlotPrefab;
 
-    static Dictionary<string, int> hw;
-
     private List<ScoreSlot> m_SlotList = new List<ScoreSlot>();
 
     public void InitGUI() {
@@ -91,14 +89,14 @@ public class ScoreWindow : MonoBehaviour {
             }
         }
 
-        GameObject pIcon = NGUITools.AddChild(m_Grid.gameObject, m_SlotPrefab);
-        UIPanel pedit = pIcon.GetComponent<UIPanel>();
-        if (pedit) {
+        GameObject pClone = NGUITools.AddChild(m_Grid.gameObject, m_SlotPrefab);
+        UIPanel pPanel = pClone.GetComponent<UIPanel>();
+        if (pPanel) {
             // The panel copied from the prefab is removed, presumably so the row draws inside the
             // scroll view's panel.
-            Destroy(pedit);
+            Destroy(pPanel);
         }
-        ScoreSlot pScript = pIcon.GetComponent<ScoreSlot>();
+        ScoreSlot pScript = pClone.GetComponent<ScoreSlot>();
         if (pScript != null) {
             pScript.m_isUse = true;
             pScript.gameObject.SetActive(true);
