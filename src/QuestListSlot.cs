@@ -74,14 +74,14 @@ public class QuestListSlot : MonoBehaviour
 		}
 
 		// Only quest types 3, 4 and 8 show the required item block; only type 3 shows its icon.
-		if (m_pQST.QuestType != 3 && m_pQST.QuestType != 8  && m_pQST.QuestType != 4)
+		if (m_pQST.QuestType != (int)QuestType.GETITEM && m_pQST.QuestType != (int)QuestType.Kill_Boss  && m_pQST.QuestType != (int)QuestType.CALLBOSS)
 		{
 			m_RequiredItemUI.gameObject.SetActive(false);
 		}
 		else
 		{
 			m_RequiredItemUI.gameObject.SetActive(true);
-			if (m_pQST.QuestType == 3)
+			if (m_pQST.QuestType == (int)QuestType.GETITEM)
 			{
 				m_RequiredItemUI.m_ItemSprite.gameObject.SetActive(true);
 			}
