@@ -203,16 +203,16 @@ public class StatWindow : MonoBehaviour
 	/// </summary>
 	public void LoadStatString( string _ServerStatString )
 	{
-		string[] Split_0 = _ServerStatString.Split( ',' );
+		string[] StatPoints = _ServerStatString.Split( ',' );
 
-		for( int i=0; i<Split_0.Length; ++i )
+		for( int i=0; i<StatPoints.Length; ++i )
 		{
 
   			LevelUpTable pLUT = Main.m_GameTableManager.Find_LUT_Table( i );
 		
 			if( pLUT != null )
 			{			
-				pLUT.m_CurStatPoint = int.Parse( Split_0[i] );
+				pLUT.m_CurStatPoint = int.Parse( StatPoints[i] );
 				if( pLUT.m_CurStatPoint < pLUT.m_MaxStatPoint )
 				{
 					pLUT.m_CurUpgradePrice = pLUT.m_LevelPerValue[ pLUT.m_CurStatPoint ].Price;
