@@ -2288,11 +2288,11 @@ public class InMapObject : MonoBehaviour
 			Main.m_UserData.AddArmyExp((int)Data.m_ArmyType, 5);
 		}
 		
-		int Tempvall = UnityEngine.Random.Range(0, Main.m_Stage.m_CurSST.m_MonsterTypeIndex.Length);
-		int MonsterType = Main.m_Stage.m_CurSST.m_MonsterTypeIndex[Tempvall];
+		int MonsterIndex = UnityEngine.Random.Range(0, Main.m_Stage.m_CurSST.m_MonsterTypeIndex.Length);
+		int MonsterType = Main.m_Stage.m_CurSST.m_MonsterTypeIndex[MonsterIndex];
 
-		InMapObject	PlayerCastle = Main.m_Stage.FindObj(OBJECTTYPE.ENEMYCASTLE, -1);
-		if (PlayerCastle != null)
+		InMapObject	EnemyCastle = Main.m_Stage.FindObj(OBJECTTYPE.ENEMYCASTLE, -1);
+		if (EnemyCastle != null)
 		{
 			int CharInfo = Random.Range(0, 8);
 			
@@ -2300,12 +2300,12 @@ public class InMapObject : MonoBehaviour
 			// the stage's monster list. Both are spawned at level 2 on the enemy castle's cell.
 			if (Main.m_Stage.m_CurSST.m_Floor <= 10)
 			{
-				Main.m_Stage.ADDIngameObject("enemy", 47, PlayerCastle.m_CurMapPosition.nX, PlayerCastle.m_CurMapPosition.nY, 2);
+				Main.m_Stage.ADDIngameObject("enemy", 47, EnemyCastle.m_CurMapPosition.nX, EnemyCastle.m_CurMapPosition.nY, 2);
 			}
 			else
 			{
 				
-				Main.m_Stage.ADDIngameObject("enemy", MonsterType, PlayerCastle.m_CurMapPosition.nX, PlayerCastle.m_CurMapPosition.nY, 2);				
+				Main.m_Stage.ADDIngameObject("enemy", MonsterType, EnemyCastle.m_CurMapPosition.nX, EnemyCastle.m_CurMapPosition.nY, 2);				
 			}
 		}
 	}
