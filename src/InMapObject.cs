@@ -731,7 +731,7 @@ public class InMapObject : MonoBehaviour
 
 		string NamePreFix = string.Empty;
 		string TargetPath = string.Empty;
-		int	IdleFrame = 12;
+		int	AttackFrame = 12;
 		int	WalkingFrame = 12;
 		int AniType = 0;
 
@@ -742,7 +742,7 @@ public class InMapObject : MonoBehaviour
 		
 		if (TCBT.AttackAniSpeed != 0)
 		{
-			IdleFrame = (int)TCBT.AttackAniSpeed;
+			AttackFrame = (int)TCBT.AttackAniSpeed;
 		}
 		AniType = TCBT.AniType;
 
@@ -839,16 +839,16 @@ public class InMapObject : MonoBehaviour
 			AddAnimationInfo("walk_right", WalkingFrame, NamePreFix, 3, true, false);
 				
 			NamePreFix = string.Format("cha_{0}_0{1}_attack_up_", TargetPath, FirstIndex);
-			AddAnimationInfo("attack_up", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_up", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("cha_{0}_0{1}_attack_down_", TargetPath, FirstIndex);
-			AddAnimationInfo("attack_down", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_down", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("cha_{0}_0{1}_attack_left_", TargetPath, FirstIndex);
-			AddAnimationInfo("attack_left", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_left", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("cha_{0}_0{1}_attack_right_", TargetPath, FirstIndex);
-			AddAnimationInfo("attack_right", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_right", AttackFrame, NamePreFix, 3, false, false);
 			break;
 		case 1 :			
 			NamePreFix = string.Format("boss{0}_walk_", TargetPath);
@@ -867,16 +867,16 @@ public class InMapObject : MonoBehaviour
 			AddAnimationInfo("walk_right", WalkingFrame, NamePreFix, 3, true, true);
 				
 			NamePreFix = string.Format("boss{0}_attack_", TargetPath);
-			AddAnimationInfo("attack_up", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_up", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("boss{0}_attack_", TargetPath);
-			AddAnimationInfo("attack_down", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_down", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("boss{0}_attack_", TargetPath);
-			AddAnimationInfo("attack_left", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_left", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("boss{0}_attack_", TargetPath);
-			AddAnimationInfo("attack_right", IdleFrame, NamePreFix, 3, false, false);			
+			AddAnimationInfo("attack_right", AttackFrame, NamePreFix, 3, false, false);			
 			break;
 		case 2 :						
 			NamePreFix = string.Format("{0}", TargetPath);
@@ -895,16 +895,16 @@ public class InMapObject : MonoBehaviour
 			AddAnimationInfo("walk_right", WalkingFrame, NamePreFix, 3, true, true);
 				
 			NamePreFix = string.Format("{0}", TargetPath);
-			AddAnimationInfo("attack_up", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_up", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("{0}", TargetPath);
-			AddAnimationInfo("attack_down", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_down", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("{0}", TargetPath);
-			AddAnimationInfo("attack_left", IdleFrame, NamePreFix, 3, false, false);
+			AddAnimationInfo("attack_left", AttackFrame, NamePreFix, 3, false, false);
 				
 			NamePreFix = string.Format("{0}", TargetPath);
-			AddAnimationInfo("attack_right", IdleFrame, NamePreFix, 3, false, false);				
+			AddAnimationInfo("attack_right", AttackFrame, NamePreFix, 3, false, false);				
 			break;
 		}	
 	}
