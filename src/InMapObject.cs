@@ -358,20 +358,20 @@ public class InMapObject : MonoBehaviour
 		if (m_ObjectType == OBJECTTYPE.PLAYER)
 		{
 			m_HpBarForegroundSprite.color = Color.cyan;
-			BossTable TCBT = Main.m_GameTableManager.Find_BST_Table(m_Type);
+			BossTable CurBossTable = Main.m_GameTableManager.Find_BST_Table(m_Type);
 			StageStateTable CurStateTable = Main.m_Stage.GetCurStageTable();
-			if (TCBT.isBoss == 1)
+			if (CurBossTable.isBoss == 1)
 			{
 				m_CharStatInfo.m_isBoss = true;
 				m_CharStatInfo.m_WalkingTime = 0.7f;
-				m_CharStatInfo.m_AttackRange = TCBT.AttackRange;
+				m_CharStatInfo.m_AttackRange = CurBossTable.AttackRange;
 				// 공격 쿨타임
 				m_CharStatInfo.m_fAttackTime = 0.5f;
 				m_CharStatInfo.m_fDefense = 0;
 				// Player boss stats grow with the boss's own showfloor. For example,
 				// showfloor 10 gives attack 45 + 5 = 50 and max HP 450 + 10 = 460.
-				m_CharStatInfo.m_AttackStr = 45 + TCBT.showfloor * 0.5f;
-				m_CharStatInfo.m_MaxHP = 450 + TCBT.showfloor;
+				m_CharStatInfo.m_AttackStr = 45 + CurBossTable.showfloor * 0.5f;
+				m_CharStatInfo.m_MaxHP = 450 + CurBossTable.showfloor;
 				m_CharStatInfo.m_DetectRange = 1200;
 			}
 			else
@@ -397,10 +397,10 @@ public class InMapObject : MonoBehaviour
 			StageStateTable CurStateTable = Main.m_Stage.GetCurStageTable();
 			float CurFloor = CurStateTable.m_Floor;
 
-			BossTable TCBT = Main.m_GameTableManager.Find_BST_Table(m_Type);
+			BossTable CurBossTable = Main.m_GameTableManager.Find_BST_Table(m_Type);
 
-			m_CharStatInfo.m_AttackRange = TCBT.AttackRange;
-			if (TCBT.isBoss == 1)
+			m_CharStatInfo.m_AttackRange = CurBossTable.AttackRange;
+			if (CurBossTable.isBoss == 1)
 				m_CharStatInfo.m_isBoss = true;
 			else
 				m_CharStatInfo.m_isBoss = false;
@@ -709,8 +709,8 @@ public class InMapObject : MonoBehaviour
 				
 				if (m_ObjectType == OBJECTTYPE.ENEMY || m_ObjectType == OBJECTTYPE.PLAYER)
 				{
-					BossTable TCBT = Main.m_GameTableManager.Find_BST_Table(m_Type);
-					if (TCBT.isBoss == 1)
+					BossTable CurBossTable = Main.m_GameTableManager.Find_BST_Table(m_Type);
+					if (CurBossTable.isBoss == 1)
 					{
 						m_ShadowSprite.SetSprite("shadow_02");
 					}
@@ -736,19 +736,19 @@ public class InMapObject : MonoBehaviour
 		int AniType = 0;
 
 #region Align Ani Type
-		BossTable TCBT = Main.m_GameTableManager.Find_BST_Table(m_Type);
-		TargetPath = TCBT.strJobText;
-		m_FirePos.localPosition = TCBT.FirePos;
+		BossTable CurBossTable = Main.m_GameTableManager.Find_BST_Table(m_Type);
+		TargetPath = CurBossTable.strJobText;
+		m_FirePos.localPosition = CurBossTable.FirePos;
 		
-		if (TCBT.AttackAniSpeed != 0)
+		if (CurBossTable.AttackAniSpeed != 0)
 		{
-			AttackFrame = (int)TCBT.AttackAniSpeed;
+			AttackFrame = (int)CurBossTable.AttackAniSpeed;
 		}
-		AniType = TCBT.AniType;
+		AniType = CurBossTable.AniType;
 
-		if (TCBT.WeaponType != null)
+		if (CurBossTable.WeaponType != null)
 		{
-			switch (TCBT.WeaponType)
+			switch (CurBossTable.WeaponType)
 			{
 			case "ARROW":				
 				SetWeaponType(WEAPONTYPE.ARROW);
@@ -911,12 +911,12 @@ public class InMapObject : MonoBehaviour
 	
 	public void PlayAttackSound()
 	{		
-		BossTable TCBT = Main.m_GameTableManager.Find_BST_Table(m_Type);
+		BossTable CurBossTable = Main.m_GameTableManager.Find_BST_Table(m_Type);
 		
-		if (TCBT == null)
+		if (CurBossTable == null)
 			return;
 		
-		switch (TCBT.AttckSound)
+		switch (CurBossTable.AttckSound)
 		{
 		case "SWORDATTACK":
 			Main.m_SFXManager.PlaySound("SwordAttack", false, 1.0f);
