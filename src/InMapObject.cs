@@ -662,19 +662,19 @@ public class InMapObject : MonoBehaviour
 		// Depth z comes from height on screen plus the animation's depth. Objects lower on the map
 		// get a smaller z and draw in front. For example, y = 200 with depth 3 gives 0.2 - 3 =
 		// -2.8.
-		float YPos = gameObject.transform.localPosition.y / 1000.0f + m_DefaultDepthZ;
+		float DepthZ = gameObject.transform.localPosition.y / 1000.0f + m_DefaultDepthZ;
 		if (m_ObjectType == OBJECTTYPE.TILE || m_ObjectType == OBJECTTYPE.EDITTILE)
 		{
 			// Tiles are pushed 10 further back so they always stay behind units.
-			YPos += 10;
+			DepthZ += 10;
 		}
 		Vector3 SpritePos = m_Sprite.transform.localPosition;
-		SpritePos.z = YPos;
+		SpritePos.z = DepthZ;
 		m_Sprite.transform.localPosition = SpritePos;
 
 		Vector3 ShadowPos = m_ShadowAnimationMangerObj.transform.localPosition;
 		// The shadow sits 0.01 behind its sprite so it never draws over it.
-		ShadowPos.z = YPos + 0.01f;
+		ShadowPos.z = DepthZ + 0.01f;
 		m_ShadowAnimationMangerObj.transform.localPosition = ShadowPos;
 				
 		if (AniInfo != null)
@@ -699,13 +699,13 @@ public class InMapObject : MonoBehaviour
 						
 			if (m_ObjectType != OBJECTTYPE.TILE && m_ObjectType != OBJECTTYPE.EDITTILE)
 			{
-				Vector3 SpritePosX = m_AnimationMangerObj.transform.localPosition;				
+				Vector3 AniRootPos = m_AnimationMangerObj.transform.localPosition;				
 				tk2dSpriteDefinition CurTK2DSprit = m_Sprite.GetCurrentSpriteDef();
 				float Scale = m_Sprite.gameObject.transform.localScale.x;
 				// The animation root is lifted to half the scaled sprite height minus 25, so
 				// sprites of different heights stand on the same foot line.
-				SpritePosX.y = (CurTK2DSprit.untrimmedBoundsData[1].y * Scale)/2.0f - 25;
-				m_AnimationMangerObj.transform.localPosition = SpritePosX;				
+				AniRootPos.y = (CurTK2DSprit.untrimmedBoundsData[1].y * Scale)/2.0f - 25;
+				m_AnimationMangerObj.transform.localPosition = AniRootPos;				
 				
 				if (m_ObjectType == OBJECTTYPE.ENEMY || m_ObjectType == OBJECTTYPE.PLAYER)
 				{
@@ -2501,17 +2501,17 @@ public class InMapObject : MonoBehaviour
 
 		BrightUpdate();
 
-		float YPos = gameObject.transform.localPosition.y / 1000.0f + m_DefaultDepthZ;
+		float DepthZ = gameObject.transform.localPosition.y / 1000.0f + m_DefaultDepthZ;
 		if (m_ObjectType == OBJECTTYPE.TILE || m_ObjectType == OBJECTTYPE.EDITTILE)
 		{
-			YPos += 10;
+			DepthZ += 10;
 		}
 		Vector3 SpritePos = m_Sprite.transform.localPosition;
-		SpritePos.z = YPos;
+		SpritePos.z = DepthZ;
 		m_Sprite.transform.localPosition = SpritePos;
 		
 		Vector3 ShadowPos = m_ShadowAnimationMangerObj.transform.localPosition;
-		ShadowPos.z = YPos + 0.01f;
+		ShadowPos.z = DepthZ + 0.01f;
 		m_ShadowAnimationMangerObj.transform.localPosition = ShadowPos;
 
 		switch (m_ObjectState)
