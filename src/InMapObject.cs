@@ -1236,11 +1236,11 @@ public class InMapObject : MonoBehaviour
 		m_RandomPosForMove.x = Random.Range(-15f, 15f);
 		m_RandomPosForMove.y = Random.Range(0f , 30f);
 		m_RandomPosForMove.z = 0;
-		XY_INT_POSITION temp = new XY_INT_POSITION(_nX, _nY);
+		XY_INT_POSITION StartPos = new XY_INT_POSITION(_nX, _nY);
 				
 		m_StartOrder = new OrderStruct();
 		m_StartOrder.m_Order = OBJECTSTATE.IDLE;
-		m_StartOrder.m_TargetPos = temp;
+		m_StartOrder.m_TargetPos = StartPos;
 
 		m_ObjectTypeString = _ObjType;
 		m_Type = _Type;
@@ -1251,7 +1251,7 @@ public class InMapObject : MonoBehaviour
 		
 		m_UISpriteAnimation.enabled = false;
 		
-		m_CurMapPosition = temp;
+		m_CurMapPosition = StartPos;
 		m_CurOrderListIndex = 0;
 		if (_Edit == false)
 		{
@@ -1758,31 +1758,31 @@ public class InMapObject : MonoBehaviour
 
 	private bool iamStuck()
 	{
-		int AccessCnt = 0;
+		int BlockedCnt = 0;
 		XY_INT_POSITION CurPos = new XY_INT_POSITION(m_CurMapPosition.nX - 1, m_CurMapPosition.nY);
 		if (Main.m_Grid_Manager.CheckBoundary(CurPos))
 		{
-			if(!PreCheckTileForMove(CurPos))	AccessCnt++;
+			if(!PreCheckTileForMove(CurPos))	BlockedCnt++;
 		}
 		CurPos = new XY_INT_POSITION(m_CurMapPosition.nX + 1, m_CurMapPosition.nY);
 		if (Main.m_Grid_Manager.CheckBoundary(CurPos))
 		{
-			if(!PreCheckTileForMove(CurPos))	AccessCnt++;
+			if(!PreCheckTileForMove(CurPos))	BlockedCnt++;
 		}
 		CurPos = new XY_INT_POSITION(m_CurMapPosition.nX, m_CurMapPosition.nY + 1);
 		if (Main.m_Grid_Manager.CheckBoundary(CurPos))
 		{
-			if(!PreCheckTileForMove(CurPos))	AccessCnt++;
+			if(!PreCheckTileForMove(CurPos))	BlockedCnt++;
 		}
 		CurPos = new XY_INT_POSITION(m_CurMapPosition.nX, m_CurMapPosition.nY - 1);
 		if (Main.m_Grid_Manager.CheckBoundary(CurPos))
 		{
-			if(!PreCheckTileForMove(CurPos))	AccessCnt++;
+			if(!PreCheckTileForMove(CurPos))	BlockedCnt++;
 		}
 
 		// Only neighbours inside the grid are counted. A cell on the map edge has at most three
 		// and can never reach 4.
-		if (AccessCnt >= 4)
+		if (BlockedCnt >= 4)
 			return true;
 		return false;
 	}
