@@ -132,12 +132,12 @@ public class LaserTestCode : MonoBehaviour {
 			break;
 		}
 
-		Vector3 vPosition = m_LaserTransform.localScale;
-		vPosition.z = m_fCurLaserLength;
+		Vector3 vScale = m_LaserTransform.localScale;
+		vScale.z = m_fCurLaserLength;
 		// Width is forced to 20 every frame, whatever the prefab's x scale was.
-		vPosition.x = 20f;
+		vScale.x = 20f;
 
-		m_LaserTransform.localScale = vPosition;
+		m_LaserTransform.localScale = vScale;
 	}
 
 
