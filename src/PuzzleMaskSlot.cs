@@ -22,17 +22,17 @@ public class PuzzleMaskSlot : MonoBehaviour
 		// width and height.
 		m_c.MakePixelPerfect();
 
-		Vector3 CenterPos = m_r.gameObject.transform.localPosition;
-		CenterPos.x = m_c.width;
-		m_r.gameObject.transform.localPosition = CenterPos;
+		Vector3 RightPos = m_r.gameObject.transform.localPosition;
+		RightPos.x = m_c.width;
+		m_r.gameObject.transform.localPosition = RightPos;
 
 		m_t.width = m_c.width;
 		m_b.width = m_c.width;
 
-		Vector3 CenterPos2 = m_b.gameObject.transform.localPosition;
+		Vector3 BottomPos = m_b.gameObject.transform.localPosition;
 		// The bottom edge sits one center height below the origin.
-		CenterPos2.y = -m_c.height + 0.0f;
-		m_b.gameObject.transform.localPosition = CenterPos2;
+		BottomPos.y = -m_c.height;
+		m_b.gameObject.transform.localPosition = BottomPos;
 
 		this.gameObject.transform.localPosition = new Vector3(_X, _Y, 0f);
 	}
