@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class FPSDisplay : MonoBehaviour 
 {
-	private float timeA;
+	private float lastShowTime;
 	public int fps;
 	public UILabel FpsLabel;
 
 	// Use this for initialization
 	void Start () 
 	{
-		timeA = 0;
+		lastShowTime = 0;
 	}
 	
 	// Update is called once per frame
@@ -20,13 +20,13 @@ public class FPSDisplay : MonoBehaviour
 	{
 		fps++;
 		
-		if (Time.time - timeA > 1)
+		if (Time.time - lastShowTime > 1)
 		{
-			timeA = Time.time;  
+			lastShowTime = Time.time;  
 			// The count is multiplied by timeScale, so the shown value reads 0 while the game is
 			// paused (timeScale 0).
-			float fefpps = (float)((float)fps * Time.timeScale);
-			FpsLabel.text = "" + fefpps;
+			float shownFps = (float)fps * Time.timeScale;
+			FpsLabel.text = "" + shownFps;
 			fps = 0;
 		}
 	}
