@@ -86,7 +86,7 @@ public static class NGUI_IDManager
 		if( _find != null ) {
 			T _Component = _find.GetComponent<T>();
 			if( _Component != null ){
-				return (T)_Component;
+				return _Component;
 			}
 		}
 		return null;

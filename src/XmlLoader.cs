@@ -21,10 +21,9 @@ public class XmlLoader : MonoBehaviour
         string xmlString = str.ReadToEnd();
         str.Close();
 
-        string Li = xmlString;
         Debug.Log("File Read");        
         
-        _pData = (T)DeserializeObject<T>(Li);
+        _pData = (T)DeserializeObject<T>(xmlString);
 
         Debug.Log("load save data");
     }
