@@ -792,10 +792,10 @@ public class NGUI_MyPanelManager : MonoBehaviour
 	/// </summary>
 	public void Disable()
 	{
-		iTween[] temp= GetComponents<iTween> ();
-		for(int i=0,max=temp.Length;i<max;i++)
+		iTween[] tweens= GetComponents<iTween> ();
+		for(int i=0,max=tweens.Length;i<max;i++)
 		{
-			Destroy(temp[i]);
+			Destroy(tweens[i]);
 		}
 		m_DismissComplete=true;
 	}
@@ -1064,7 +1064,7 @@ public class NGUI_MyPanelManager : MonoBehaviour
 		m_CurLocalPos=mTrans.localPosition;
 	}
 
-	void ScaleActionInBring (float newPosValue)
+	void ScaleActionInBring (float newScaleValue)
 	{
 		Vector3 v = mTrans.localScale;
 		
@@ -1073,8 +1073,8 @@ public class NGUI_MyPanelManager : MonoBehaviour
 			case enum_InBring_Actions.Up:
 			case enum_InBring_Actions.Down:
 			{
-				v.x = newPosValue*m_StartLocalScale.x;
-				v.y = newPosValue*m_StartLocalScale.y;
+				v.x = newScaleValue*m_StartLocalScale.x;
+				v.y = newScaleValue*m_StartLocalScale.y;
 				break;
 			}
 		}
@@ -1086,7 +1086,7 @@ public class NGUI_MyPanelManager : MonoBehaviour
 	/// onupdate target for scale tweens; the value is a factor on the start scale. Blink explosion
 	/// overrides the mode and scales both axes.
 	/// </summary>
-	void ScaleAction(float newPosValue)
+	void ScaleAction(float newScaleValue)
 	{
 		Vector3 v = mTrans.localScale;
 		Vector3 localPos = mTrans.localPosition;
@@ -1095,28 +1095,28 @@ public class NGUI_MyPanelManager : MonoBehaviour
 		{
 			case enum_Actions.X:
 			{
-				v.x = newPosValue * m_StartLocalScale.x;
+				v.x = newScaleValue * m_StartLocalScale.x;
 				break;
 			}
 			case enum_Actions.Y:
 			{
-				v.y = newPosValue * m_StartLocalScale.y;
+				v.y = newScaleValue * m_StartLocalScale.y;
 				break;
 			}
 			case enum_Actions.XY:
 			case enum_Actions.XYInverse:
 			case enum_Actions.XYExplo:
 			{
-				v.x = newPosValue * m_StartLocalScale.x;
-				v.y = newPosValue * m_StartLocalScale.y;
+				v.x = newScaleValue * m_StartLocalScale.x;
+				v.y = newScaleValue * m_StartLocalScale.y;
 			break;
 			}
 		}
 
 		if(m_BlickScaleExplo)
 		{
-			v.x = newPosValue * m_StartLocalScale.x;
-			v.y = newPosValue * m_StartLocalScale.y;
+			v.x = newScaleValue * m_StartLocalScale.x;
+			v.y = newScaleValue * m_StartLocalScale.y;
 		}
 		
 		mTrans.localScale = v;
@@ -1125,8 +1125,8 @@ public class NGUI_MyPanelManager : MonoBehaviour
 		// 0.999 it snaps exactly onto it so rounding leaves no offset.
 		if(m_TransformRoot)
 		{
-			m_TransformRootLerpPos=Vector3.Lerp(m_TransformRoot.position, m_TransformRootStartPos, newPosValue);
-			if(newPosValue>0.999)
+			m_TransformRootLerpPos=Vector3.Lerp(m_TransformRoot.position, m_TransformRootStartPos, newScaleValue);
+			if(newScaleValue>0.999)
 				m_TransformRootLerpPos=m_TransformRootStartPos;
 			mTrans.position=m_TransformRootLerpPos;
 		}
