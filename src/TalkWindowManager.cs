@@ -68,7 +68,7 @@ public class TalkWindowManager : MonoBehaviour {
 	/// Ignored unless the action matches the one the current speech waits for; count-based actions
 	/// pass only on an exact count match.
 	/// </summary>
-	public void SetTalkPassAction(string _TalkPassAction, int _TempValue)
+	public void SetTalkPassAction(string _TalkPassAction, int _ActionCnt)
 	{
 		if (m_TalkWindowState.m_CurTalkPassActionString != _TalkPassAction)
 			return;
@@ -81,14 +81,14 @@ public class TalkWindowManager : MonoBehaviour {
 
 			case "normalpiece":
 				
-				if (_TempValue == m_TalkWindowState.m_CurTalkPassActionRequireCnt)
+				if (_ActionCnt == m_TalkWindowState.m_CurTalkPassActionRequireCnt)
 				{
 					m_TalkPass = true;
 				}
 			break;
 
 			case "settingend":
-				if (_TempValue == m_TalkWindowState.m_CurTalkPassActionRequireCnt)
+				if (_ActionCnt == m_TalkWindowState.m_CurTalkPassActionRequireCnt)
 				{
 					m_TalkPass = true;
 				}
@@ -144,10 +144,9 @@ public class TalkWindowManager : MonoBehaviour {
 
 	public Point2D FindPiecePosition(Point2D _Pos)
 	{
-		Point2D _FindPoint2DP = m_MatchPieaceList.Find(rdm =>
+		return m_MatchPieaceList.Find(rdm =>
 				rdm._mX == _Pos._mX && rdm._mY == _Pos._mY
 		);
-		return _FindPoint2DP;
 	}
 
 	/// <summary>
@@ -156,16 +155,16 @@ public class TalkWindowManager : MonoBehaviour {
 	/// </summary>
 	public bool isMatchPiece(System.Collections.ArrayList _piecesSelected)
 	{
-		List<BoardPiece> _SelectedType = new List<BoardPiece>();
+		List<BoardPiece> _SelectedPieces = new List<BoardPiece>();
 		for (int i = 0; i < _piecesSelected.Count; i++)
 		{
 			BoardPiece _BoardPiece = _piecesSelected[i] as BoardPiece;
-			_SelectedType.Add(_BoardPiece);
+			_SelectedPieces.Add(_BoardPiece);
 		}
 		
-		for (int i = 0; i < _SelectedType.Count; i++)
+		for (int i = 0; i < _SelectedPieces.Count; i++)
 		{
-			Point2D _PosPoint = Main.m_PuzzleWindowManager.m_pBoardController.GetBoardXYPosition(_SelectedType[i].GetBoardIndex());
+			Point2D _PosPoint = Main.m_PuzzleWindowManager.m_pBoardController.GetBoardXYPosition(_SelectedPieces[i].GetBoardIndex());
 			if(FindPiecePosition(_PosPoint) == null)
 			{
 				return false;
