@@ -50,7 +50,7 @@ public class FxmTestSingleMainDirectInput : MonoBehaviour {
         }
     }
 
-    public GameObject CreateEffect(int m_nIndex = 0)
+    public GameObject CreateEffect(int nIndex = 0)
     {
         if (m_Root == null)
         {
@@ -62,9 +62,7 @@ public class FxmTestSingleMainDirectInput : MonoBehaviour {
         }
 
         // Instantiate 대신 NGUI 함수 씀.
-        GameObject objTemp = NGUITools.AddChild(gameObject, m_EffectPrefabs[m_nIndex]);
-
-        return objTemp;
+        return NGUITools.AddChild(gameObject, m_EffectPrefabs[nIndex]);
     }
 	
 	// Update is called once per frame
