@@ -31,14 +31,14 @@ public class CharTalkManager : MonoBehaviour
 		switch (_TalkType)
 		{
 		case CharTalkType.WIN:
-			pCTT = GetRandomCTT(CharTalkType.WIN);
+			pCTT = GetLeastUsedCTT(CharTalkType.WIN);
 			if (pCTT != null)
 			{
 				m_StageResultMessageLabel.text = pCTT.Talk[0].m_Message;
 			}
 			break;
 		case CharTalkType.LOSE:
-			pCTT = GetRandomCTT(CharTalkType.LOSE);
+			pCTT = GetLeastUsedCTT(CharTalkType.LOSE);
 			if (pCTT != null)
 			{
 				m_StageResultMessageLabel.text = pCTT.Talk[0].m_Message;
@@ -48,7 +48,7 @@ public class CharTalkManager : MonoBehaviour
 		{
 			if (_pTargetInMapObj != null)
 			{
-				pCTT = GetRandomCTT(CharTalkType.PUZZLE_INIT, _pTargetInMapObj.m_Type);
+				pCTT = GetLeastUsedCTT(CharTalkType.PUZZLE_INIT, _pTargetInMapObj.m_Type);
 				if (pCTT != null)
 				{
 					if (pCTT.Talk.Count > 0)
@@ -78,10 +78,10 @@ public class CharTalkManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Not random despite the name: it returns the first matching entry after sorting by use count
-	/// and bumps that count, so matching lines take turns. Returns null when nothing matches.
+	/// Returns the first matching entry after sorting by use count and bumps that count, so
+	/// matching lines take turns. Returns null when nothing matches.
 	/// </summary>
-	private CharTalkTable GetRandomCTT(CharTalkType _TalkType, int _CharType = -1)
+	private CharTalkTable GetLeastUsedCTT(CharTalkType _TalkType, int _CharType = -1)
 	{
 		m_pCTT.Sort(ListSort);
 		CharTalkTable[] arrCTT = Main.m_GameTableManager.m_CTT;
@@ -130,7 +130,7 @@ public class CharTalkManager : MonoBehaviour
 			{
 				case GAMEROOMSTATE.PUZZLE:
 				{
-					pCTT = GetRandomCTT(CharTalkType.PUZZLE);
+					pCTT = GetLeastUsedCTT(CharTalkType.PUZZLE);
 					if (pCTT != null)
 					{
 						for (int i = 0; i < pCTT.Talk.Count; ++i)
@@ -152,7 +152,7 @@ public class CharTalkManager : MonoBehaviour
 					break;
 				case GAMEROOMSTATE.PLAYING:
 				{
-					pCTT = GetRandomCTT(CharTalkType.INGAME);
+					pCTT = GetLeastUsedCTT(CharTalkType.INGAME);
 					if (pCTT != null)
 					{
 						for (int i = 0; i < pCTT.Talk.Count; ++i)
