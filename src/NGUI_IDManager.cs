@@ -24,15 +24,15 @@ public static class NGUI_IDManager
 	public static void Init(){
 		if( m_Init ){  return; }
 		
-		string _RootTag = "UI Root (2D)";
+		string _RootName = "UI Root (2D)";
 		
-		if( GameObject.Find( _RootTag ) == null )
+		if( GameObject.Find( _RootName ) == null )
 		{
 			return;
 		}
 		
 
-		Transform _Root = GameObject.Find( _RootTag ).transform;
+		Transform _Root = GameObject.Find( _RootName ).transform;
 		if( _Root == null ){
 			return;	
 		}
