@@ -75,9 +75,9 @@ public class StackingPreviewWindowManager : MonoBehaviour {
     /// Returns the lowest free index before the card's own slot, or -1 if the card is already as
     /// low as it can go.
     /// </summary>
-    int GetEmptySlot(StackingItemIcon _pMobile) {
+    int GetEmptySlot(StackingItemIcon _pCard) {
         for (int i = 0; i < m_SlotArray.Length; ++i) {
-            if (m_SlotArray[i] == _pMobile) {
+            if (m_SlotArray[i] == _pCard) {
                 return -1;
             }
             else if (m_SlotArray[i] == null) {
@@ -146,8 +146,8 @@ public class StackingPreviewWindowManager : MonoBehaviour {
     public void UpdateListPos() {
         for(int i=0;i < m_SlotArray.Length; ++i) {
             if(m_SlotArray[i] != null) {
-                StackingItemIcon pMobile = m_SlotArray[i];
-                int emptySlot = GetEmptySlot(pMobile);
+                StackingItemIcon pCard = m_SlotArray[i];
+                int emptySlot = GetEmptySlot(pCard);
                 if (emptySlot == -1)
                     continue;
 
@@ -155,7 +155,7 @@ public class StackingPreviewWindowManager : MonoBehaviour {
                 m_SlotArray[emptySlot] = m_SlotArray[i];
                 m_SlotArray[i] = null;
 
-                Vector3 vPos = new Vector3(pMobile.m_iX * 20f, 0, 0);
+                Vector3 vPos = new Vector3(pCard.m_iX * 20f, 0, 0);
 
                 Hashtable args = new Hashtable();
                 args.Add("position", vPos);
@@ -166,7 +166,7 @@ public class StackingPreviewWindowManager : MonoBehaviour {
                 args.Add("onComplete", "MoveEndEvent");
                 args.Add("oncompletetarget", gameObject);
 
-                iTween.MoveTo(pMobile.gameObject, args);
+                iTween.MoveTo(pCard.gameObject, args);
             }
         }
     }

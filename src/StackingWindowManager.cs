@@ -106,11 +106,11 @@ public class StackingWindowManager : MonoBehaviour
         // New cards start off-screen at x 1000 until UpdateListPos tweens them into a slot.
         _Obj.transform.localPosition = new Vector3(1000, 0, 0);
 
-        StackingItemIcon pSR = (StackingItemIcon)_Obj.GetComponent<StackingItemIcon>();
-        pSR.Enable();
-        m_CardList.Add(pSR);
+        StackingItemIcon pCard = _Obj.GetComponent<StackingItemIcon>();
+        pCard.Enable();
+        m_CardList.Add(pCard);
 
-        return pSR;
+        return pCard;
     }
 
     public void AddFirstCard()
@@ -163,7 +163,7 @@ public class StackingWindowManager : MonoBehaviour
 	public void ClickBtn(StackingItemIcon _target)    
     {
         // m_iX holds the card's current slot index, kept in step by UpdateListPos.
-        m_SlotArray[(int)_target.m_iX] = null;
+        m_SlotArray[_target.m_iX] = null;
         _target.Disable();
 		UpdateListPos();
 	}
@@ -172,11 +172,11 @@ public class StackingWindowManager : MonoBehaviour
     /// Returns the first null slot before the given card, or -1 when the card is already leftmost,
     /// so cards only ever slide left.
     /// </summary>
-    private int GetEmptySlot(StackingItemIcon _pMobile)
+    private int GetEmptySlot(StackingItemIcon _pCard)
     {
         for (int i = 0; i < m_SlotArray.Length; i++)
         {
-            if (m_SlotArray[i] == _pMobile)
+            if (m_SlotArray[i] == _pCard)
                 return -1;
 
             if (m_SlotArray[i] == null)
@@ -207,17 +207,17 @@ public class StackingWindowManager : MonoBehaviour
 
         if (m_SlotArray[m_MaxSlotCnt] == null)
         {
-            StackingItemIcon pSR = GetEmptyCard();                            
+            StackingItemIcon pCard = GetEmptyCard();                            
             
-            if (pSR)
+            if (pCard)
             {
                 if (m_Army3LevelExport == true)
                 {
-                    pSR.Init((ARMYTYPE)(m_LastExportArmyType), 3);
+                    pCard.Init((ARMYTYPE)(m_LastExportArmyType), 3);
                 }
                 else
                 {
-                    pSR.Init((ARMYTYPE)(m_LastExportArmyType), 2); 
+                    pCard.Init((ARMYTYPE)(m_LastExportArmyType), 2); 
                 }
 
                 m_Army3LevelExport = !m_Army3LevelExport;
@@ -230,7 +230,7 @@ public class StackingWindowManager : MonoBehaviour
                 
                 // Placed in the entry slot; UpdateListPos then slides it left into the first free
                 // slot.
-                m_SlotArray[m_MaxSlotCnt] = pSR;
+                m_SlotArray[m_MaxSlotCnt] = pCard;
             }            
 
             UpdateListPos();
@@ -290,9 +290,9 @@ public class StackingWindowManager : MonoBehaviour
 		{
 			if ( m_SlotArray[i] != null)
 			{                
-				StackingItemIcon pMob =m_SlotArray[i];
+				StackingItemIcon pCard =m_SlotArray[i];
 				
-				int _x = GetEmptySlot(pMob);
+				int _x = GetEmptySlot(pCard);
 				if ( _x == -1)
 					continue;
 
@@ -302,7 +302,7 @@ public class StackingWindowManager : MonoBehaviour
 				
 
 				// Slots are 75 units apart in local x, so slot 3 sits at x 225.
-				Vector3 _pos = new Vector3(pMob.m_iX*75,0,0);
+				Vector3 _pos = new Vector3(pCard.m_iX*75,0,0);
 
 				Hashtable _var = new Hashtable();
 				_var.Add("position",_pos);
@@ -312,7 +312,7 @@ public class StackingWindowManager : MonoBehaviour
 				_var.Add("islocal",true);
 				_var.Add("onComplete","MoveEndEvent");
 				_var.Add("oncompletetarget",gameObject);
-				iTween.MoveTo(pMob.gameObject,_var);				
+				iTween.MoveTo(pCard.gameObject,_var);				
 			}
 		}		
 	}
