@@ -47,7 +47,7 @@ public class StackingItemIcon : MonoBehaviour {
 
 	public void ShowMaxLevelStackEffect()
 	{
-		GameObject StackEffectNewGameObject = NGUITools.AddChild(m_MaxLevelStackEffectRoot,m_MaxLevelStackEffect);
+		NGUITools.AddChild(m_MaxLevelStackEffectRoot,m_MaxLevelStackEffect);
 	}
 
 	void MoveCardToPotal()

@@ -145,8 +145,7 @@ public class StageClearStarAction : MonoBehaviour {
                 // higher.
                 Main.m_StageResultWindow.m_fStarSoundPitch += 1.0f / 4;
                 SoundManager.Instance.PlaySound(true, SoundManager.Sounds.Star_Cost, false, Main.m_StageResultWindow.m_fStarSoundPitch, Main.m_StageResultWindow.m_fStarSoundPitch, true);
-                GameObject pTweenEffect;
-                pTweenEffect = NGUITools.AddChild(base.gameObject, Main.m_EffectLink.m_StageResultStarExplotionEffect);
+                NGUITools.AddChild(base.gameObject, Main.m_EffectLink.m_StageResultStarExplotionEffect);
 
                 ht.Clear();
                 ht.Add("delay", 0);
