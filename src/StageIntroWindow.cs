@@ -31,7 +31,7 @@ public class StageIntroWindow : MonoBehaviour
 
     private GameObject[] m_StarSpriteObj = new GameObject[3];
 
-    private GameObject m_StartSpriteRoot;
+    private GameObject m_StarSpriteRoot;
 
     private MyUnit3Weapon[] m_MyUnitPrevieUI = new MyUnit3Weapon[3];
 
@@ -84,7 +84,7 @@ public class StageIntroWindow : MonoBehaviour
         }
 
 
-        m_StartSpriteRoot = NGUI_IDManager.FindInID<Transform>(7714).gameObject;
+        m_StarSpriteRoot = NGUI_IDManager.FindInID<Transform>(7714).gameObject;
         for (int i = 0; i < m_StarSpriteObj.Length; i++)
         {
             m_StarSpriteObj[i] = NGUI_IDManager.FindInID<Transform>(7702 + i).gameObject;
@@ -120,7 +120,7 @@ public class StageIntroWindow : MonoBehaviour
             _iMonsterIndex = 47;
 
 
-        int[] m_Types = new int[5] 
+        int[] _Types = new int[5] 
         {            
             _iMonsterIndex
             , _iMonsterIndex
@@ -130,13 +130,13 @@ public class StageIntroWindow : MonoBehaviour
             , _iBossIndex
             };
         
-        for (int i = 0; i < m_Types.Length; ++i)
+        for (int i = 0; i < _Types.Length; ++i)
         {
             InMapObject pSlot = GetEmptySlot2();
 
             if (pSlot != null)
             {
-                pSlot.Init(true, "enemy", m_Types[i], 0, 0, 1);
+                pSlot.Init(true, "enemy", _Types[i], 0, 0, 1);
                 // Names are zero-padded from a counter that is never reset, so grid order follows
                 // creation order.
                 pSlot.name = string.Format("{0:00000}", m_iExportCnt);
@@ -287,7 +287,7 @@ public class StageIntroWindow : MonoBehaviour
 
         if (m_pSST.m_StarCost == 0)
         {            
-            m_StartSpriteRoot.SetActive(false);
+            m_StarSpriteRoot.SetActive(false);
         }
         else
         {
@@ -304,7 +304,7 @@ public class StageIntroWindow : MonoBehaviour
             }
 
 
-            m_StartSpriteRoot.SetActive(true);
+            m_StarSpriteRoot.SetActive(true);
         }
     }
 
