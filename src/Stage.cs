@@ -29,7 +29,7 @@ public class Stage : MonoBehaviour
     private int                 m_StageYCount;
     private bool                m_isPlayable = false;           // Play버튼
     private int                 m_isClear = 0;                  // 스테이지 클리어 여부 1:성공 0:실패
-    private bool                m_Play4XSpeed = false;
+    private bool                m_PlaySpeedUp = false;
     private float               m_PlaySpeed = 2.0f;
     public  GAMEROOMSTATE       m_PauseLastState;
     private bool                m_InitGUI = false;
@@ -59,23 +59,23 @@ public class Stage : MonoBehaviour
 
     public void Play2x()
     {
-        m_Play4XSpeed = !m_Play4XSpeed;
+        m_PlaySpeedUp = !m_PlaySpeedUp;
     }
 
     public void ClickPlaySpeedX1()
     {
-        m_Play4XSpeed = false;
+        m_PlaySpeedUp = false;
     }
 
     public void ClickPlaySpeedX2()
     {
-        m_Play4XSpeed = true;
+        m_PlaySpeedUp = true;
         m_PlaySpeed = 2.0f;
     }
 
     public void ClickPlaySpeedX4()
     {
-        m_Play4XSpeed = true;
+        m_PlaySpeedUp = true;
         m_PlaySpeed = 4.0f;
     }
 
@@ -750,7 +750,7 @@ public class Stage : MonoBehaviour
     private void FixedUpdate()
     {
         float fTimeScale = 1.0f;
-        if (m_Play4XSpeed)
+        if (m_PlaySpeedUp)
         {
             if (m_RoomState == GAMEROOMSTATE.PLAYING)
                 fTimeScale = m_PlaySpeed;
