@@ -32,11 +32,8 @@ public class TowerPopUpBtn : MonoBehaviour {
         // Activated up front so only NONE ends up hidden.
         gameObject.SetActive(true);
 
-        CharStateTable pCurCST;
-        pCurCST = null;
-
-        InMapObject pCurPlayer;
-        pCurPlayer = null;
+        InMapObject pCurInMapObj;
+        pCurInMapObj = null;
 
         int iNextLevel;
         iNextLevel = 0;
@@ -83,10 +80,10 @@ public class TowerPopUpBtn : MonoBehaviour {
 
                     // Assumes OpenWindow already stored the selected tower; a null selection would
                     // throw here.
-                    pCurPlayer = Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj;
+                    pCurInMapObj = Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj;
 
                     // Level 5 is treated as the cap, so the upgrade costs nothing to display.
-                    if(pCurPlayer.m_Level == 5)
+                    if(pCurInMapObj.m_Level == 5)
                     {
                         m_Price = 0;
                     }
@@ -95,9 +92,9 @@ public class TowerPopUpBtn : MonoBehaviour {
                         gameObject.SetActive(true);
 
                         // 그 다음레벨의 슬롯 정보를 들고 오기
-                        iNextLevel = pCurPlayer.m_Level + 1;
+                        iNextLevel = pCurInMapObj.m_Level + 1;
 
-                        iCurType = pCurPlayer.m_Type;
+                        iCurType = pCurInMapObj.m_Type;
                     }
                 }
                 break;
@@ -106,9 +103,9 @@ public class TowerPopUpBtn : MonoBehaviour {
                     m_ItemIcon.spriteName = "UI_towersell";
                     m_PriceBgRoot.SetActive(true);
 
-                    pCurPlayer = Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj;
+                    pCurInMapObj = Main.m_TowerPopupWindowManager.m_pPopUpSelectedInMapObj;
 
-                    iCurType = pCurPlayer.m_Type;
+                    iCurType = pCurInMapObj.m_Type;
                 }
                 break;
             case TowerPopUpBtnType.LOCK   :
@@ -150,12 +147,6 @@ public class TowerPopUpBtn : MonoBehaviour {
 
         InMapObject pCurInMapObj;
         pCurInMapObj = null;
-
-        CharStateTable pCST;
-        pCST = null;
-
-        InMapObject pCurPlayer;
-        pCurPlayer = null;
 
         int iNextLevel;
         iNextLevel = 0;
