@@ -11,7 +11,7 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
     public UILabel m_LevelLabel;
     public UILabel m_LevelLabel2;
 
-    private float m_iCurExp;
+    private float m_fCurExp;
     private int m_iTargetExp;
 
     int m_TestExp = 120;
@@ -29,12 +29,12 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
 
     public void SetDefaultExp(int _Exp)
     {
-        m_iCurExp = _Exp;
+        m_fCurExp = _Exp;
         m_iTargetExp = _Exp;
         m_LastExp = _Exp;
 
         // Records the starting level so the first UpdateWindow does not fire a level-up effect.
-        m_iLastGaugeValue = (int)(m_iCurExp / 100f);
+        m_iLastGaugeValue = (int)(m_fCurExp / 100f);
         UpdateWindow();
     }
 
@@ -45,7 +45,7 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
         UpdateWindow();
 
         // Only increases start an animation; equal or lower values are ignored.
-        if ( _iExp > m_iCurExp)
+        if ( _iExp > m_fCurExp)
         {
             // The previous target becomes the baseline for the "(+n)" gain shown in the label.
             m_LastExp = m_iTargetExp;
@@ -57,21 +57,21 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
 
     void UpdateWindow()
     {
-        m_LevelLabel.text = string.Format("{0:N0} (+{1:N0})", CommonFuctions.GetArmyExpBonus(m_iCurExp, m_iArmyType), CommonFuctions.GetArmyExpBonus(m_iCurExp, m_iArmyType) - CommonFuctions.GetArmyExpBonus(m_LastExp, m_iArmyType));
+        m_LevelLabel.text = string.Format("{0:N0} (+{1:N0})", CommonFuctions.GetArmyExpBonus(m_fCurExp, m_iArmyType), CommonFuctions.GetArmyExpBonus(m_fCurExp, m_iArmyType) - CommonFuctions.GetArmyExpBonus(m_LastExp, m_iArmyType));
         
         // The gauge shows progress within the current level, e.g. 250 experience fills it to 0.5
         // at Lv.3.
-        m_ExpGauge.value = (m_iCurExp % 100.0f) / 100f;
+        m_ExpGauge.value = (m_fCurExp % 100.0f) / 100f;
 
         int iLv;
-        iLv = (int)(m_iCurExp / 100f);
+        iLv = (int)(m_fCurExp / 100f);
 
         m_LevelLabel2.text = string.Format("Lv.{0}",iLv + 1); 
 
         if (m_StageClearCharLevelUpState == StageClearCharLevelUpState.UPDATING)
         {
             int iCurLv;
-            iCurLv = (int)(m_iCurExp / 100f);
+            iCurLv = (int)(m_fCurExp / 100f);
 
             if (m_iLastGaugeValue != iCurLv)
             {    
@@ -99,16 +99,16 @@ public class StageClearCharLevelUpManager : MonoBehaviour {
             case StageClearCharLevelUpState.UPDATING    :
                 {
                     // Once past the target, snap to it, redraw and stop.
-                    if (m_iCurExp > m_iTargetExp)
+                    if (m_fCurExp > m_iTargetExp)
                     {
-                        m_iCurExp = m_iTargetExp;
+                        m_fCurExp = m_iTargetExp;
                         m_StageClearCharLevelUpState = StageClearCharLevelUpState.IDLE;
                         UpdateWindow();
                         return;
                     }
 
                     // 현재 레벨업의 x1 +@ 처럼 보여질 정도로만!
-                    m_iCurExp += 50 * Time.deltaTime;
+                    m_fCurExp += 50 * Time.deltaTime;
 
                     UpdateWindow();
                 }
