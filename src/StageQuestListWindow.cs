@@ -57,12 +57,12 @@ public class StageQuestListWindow : MonoBehaviour
 
     public void UpdateWindow()
     {             
-        StageStateTable[] _Value = Main.m_GameTableManager.m_SST;
+        StageStateTable[] _StageTables = Main.m_GameTableManager.m_SST;
 
 
-        for (int i = 0; i < _Value.Length; i++)
+        for (int i = 0; i < _StageTables.Length; i++)
         {
-            if (_Value[i] == null)
+            if (_StageTables[i] == null)
                 continue;
 
             // Table entries past the 12th have no slot and are not shown; null entries leave their
@@ -70,7 +70,7 @@ public class StageQuestListWindow : MonoBehaviour
             if (i >= m_StageSlots.Length)
                 break;
 
-            StageStateTable pSST = _Value[i];
+            StageStateTable pSST = _StageTables[i];
             m_StageSlots[i].SetData(pSST);
         }
 
