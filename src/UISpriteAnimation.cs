@@ -127,7 +127,7 @@ public class UISpriteAnimation : MonoBehaviour
 	public CCharSpriteCollection FindSpriteCollectionList(string _ObjName, int _Type, string _AniName, string _NamePrefix)
 	{
 		// Returns the first entry in insertion order whose four keys all match, or null.
-		CCharSpriteCollection getCharAniSet = m_CharSpriteCollectionList.Find(rdm => rdm.m_ObjectName == _ObjName && rdm.m_ObjectType == _Type && rdm.m_AniName == _AniName && rdm.m_NamePrefix == _NamePrefix);
+		CCharSpriteCollection getCharAniSet = m_CharSpriteCollectionList.Find(pAniSet => pAniSet.m_ObjectName == _ObjName && pAniSet.m_ObjectType == _Type && pAniSet.m_AniName == _AniName && pAniSet.m_NamePrefix == _NamePrefix);
 		if(getCharAniSet != null)
 			return getCharAniSet;
 
