@@ -18,17 +18,17 @@ public class IntroTextChangeLanguage : MonoBehaviour {
 	void Start () {
         // Index 0 selects Korean, 1 English and 2 Japanese; any other index keeps the sprite set
         // in the scene.
-        if (Main.m_UserData.m_SelectedLanguageIndex == 0)
+        if (Main.m_UserData.m_SelectedLanguageIndex == (int)LanguageType.Kor)
         {
             pSP.sprite = m_Sprite_Kor;
         }
 
-        if (Main.m_UserData.m_SelectedLanguageIndex == 1)
+        if (Main.m_UserData.m_SelectedLanguageIndex == (int)LanguageType.Eng)
         {
             pSP.sprite = m_Sprite_Eng;
         }
 
-        if (Main.m_UserData.m_SelectedLanguageIndex == 2)
+        if (Main.m_UserData.m_SelectedLanguageIndex == (int)LanguageType.Jap)
         {
             pSP.sprite = m_Sprite_Jap;
         }
