@@ -53,10 +53,10 @@ public class MyUnitSlot : MonoBehaviour {
         m_BossSprite.spriteName = string.Format("ui_charimage_{0:00}",m_pBST.Bossindex);
         // Stats scale linearly with floor: at showfloor 25 the factor is 2, giving attack 60 and
         // defense 600.
-        int a = (int)(30 * ((m_pBST.showfloor + 25f) / 25f));
-        int b = (int)(300 * ((m_pBST.showfloor + 25f) / 25f));
-        m_AttackValueLabel.text = string.Format("{0:N0}", a);
-        m_DefenseValueLabel.text = string.Format("{0:N0}",b);
+        int iAttack = (int)(30 * ((m_pBST.showfloor + 25f) / 25f));
+        int iDefense = (int)(300 * ((m_pBST.showfloor + 25f) / 25f));
+        m_AttackValueLabel.text = string.Format("{0:N0}", iAttack);
+        m_DefenseValueLabel.text = string.Format("{0:N0}",iDefense);
 
         m_CallPriceLabel.text = string.Format("{0:N0}", m_pBST.m_CallPrice);
 
