@@ -139,9 +139,9 @@ public class CreateNickName : MonoBehaviour {
                 {
 
 						string StrState = ResultText[i][0];
-						string m_CreateNickName = ResultText[i][1];
+						string StrNickName = ResultText[i][1];
 
-						Main.m_UserData.SetUserNickName(m_CreateNickName);
+						Main.m_UserData.SetUserNickName(StrNickName);
 
                 }
 
