@@ -9,7 +9,7 @@ public class ChickenCouponManager : MonoBehaviour
 	/// Ten minutes per refill, in seconds.
 	/// </summary>
 	public float m_fRespawnTime = 10.0f * 60;
-	public float m_fChickenCouponRewapwnRemainTime;
+	public float m_fChickenCouponRespawnElapsedTime;
 	public UILabel m_ChickenCouponRespawnTimerLabel;
 	public float m_fUpdateLastTime;
 
@@ -61,15 +61,15 @@ public class ChickenCouponManager : MonoBehaviour
 	private void Update()
 	{		
 		// Elapsed real time accumulates; RealTime keeps counting regardless of timeScale.
-		m_fChickenCouponRewapwnRemainTime += RealTime.time - m_fUpdateLastTime;
+		m_fChickenCouponRespawnElapsedTime += RealTime.time - m_fUpdateLastTime;
 		m_fUpdateLastTime = RealTime.time;
 
 		// Whole intervals passed are granted at once, e.g. 1500 s accumulated gives 2 coupons and
 		// leaves 300 s.
-		int iBonus = (int)(m_fChickenCouponRewapwnRemainTime / m_fRespawnTime);
+		int iBonus = (int)(m_fChickenCouponRespawnElapsedTime / m_fRespawnTime);
 		if(iBonus >= 1)
 		{
-			m_fChickenCouponRewapwnRemainTime -= iBonus * m_fRespawnTime;
+			m_fChickenCouponRespawnElapsedTime -= iBonus * m_fRespawnTime;
 
 			m_iChickenCouponTimeCnt += iBonus;
 			// Timed coupons cap at 5, but the timer keeps running at the cap.
@@ -82,7 +82,7 @@ public class ChickenCouponManager : MonoBehaviour
 		}
 
 		// Countdown to the next refill, e.g. 450 s left shows "07:30".
-		int _RemainSec = (int)(m_fRespawnTime - m_fChickenCouponRewapwnRemainTime);
+		int _RemainSec = (int)(m_fRespawnTime - m_fChickenCouponRespawnElapsedTime);
 
 		int _RemainMin = _RemainSec/60;
 		int _RemainSecMin = _RemainSec % 60;

@@ -629,7 +629,7 @@ public class PHPServerLayer : MonoBehaviour
 
 					Main.m_UserData.m_ChickenCouponManager.m_iChickenCoupon = int.Parse(userData[i][24]);
 					Main.m_UserData.m_ChickenCouponManager.m_iChickenCouponTimeCnt = int.Parse(userData[i][25]);
-					Main.m_UserData.m_ChickenCouponManager.m_fChickenCouponRewapwnRemainTime = float.Parse(userData[i][26], System.Globalization.CultureInfo.InvariantCulture);
+					Main.m_UserData.m_ChickenCouponManager.m_fChickenCouponRespawnElapsedTime = float.Parse(userData[i][26], System.Globalization.CultureInfo.InvariantCulture);
 					// The displayed coupon count is the stored coupons plus the time-earned
 					// coupons, for example 3 plus 2 shows 5.
 					Main.m_UserData.m_ChickenCouponController.SetValue(Main.m_UserData.m_ChickenCouponManager.m_iChickenCoupon + Main.m_UserData.m_ChickenCouponManager.m_iChickenCouponTimeCnt);
