@@ -280,7 +280,7 @@ public class Main : MonoBehaviour {
 		// queues an exit notice for the player to confirm.
 		if (Input.GetKeyDown(KeyCode.Escape) == true)
 		{
-			Main.m_NPCNotice.Add_Message(32, GameMessageType.ExitGame, ErrorList.GetErrorText(516));
+			Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.ExitGame, ErrorList.GetErrorText(516));
 		}
 	}
 }
