@@ -86,19 +86,19 @@ public class ItemGotchaWindow : MonoBehaviour
 
       string[] recieved = _text.Split( '&' );
 
-      string[][] averageData = new string[recieved.Length][];
+      string[][] recordData = new string[recieved.Length][];
 
       for ( int i = 0; i < recieved.Length; i++ ) {
-        averageData[i] = recieved[i].Split( '`' );
+        recordData[i] = recieved[i].Split( '`' );
       }
 
-      for ( int i = 0; i < averageData.Length-1; i++ ) {
+      for ( int i = 0; i < recordData.Length-1; i++ ) {
 
-        int a_iItemIndex = int.Parse( averageData[i][0] );
-        string a_strWeaponKey = averageData[i][1];
-        float a_fQuantity = float.Parse( averageData[i][2], System.Globalization.CultureInfo.InvariantCulture );
-        long a_lGold = long.Parse( averageData[i][3] );
-        long a_lJewel = long.Parse( averageData[i][4] );
+        int a_iItemIndex = int.Parse( recordData[i][0] );
+        string a_strWeaponKey = recordData[i][1];
+        float a_fQuantity = float.Parse( recordData[i][2], System.Globalization.CultureInfo.InvariantCulture );
+        long a_lGold = long.Parse( recordData[i][3] );
+        long a_lJewel = long.Parse( recordData[i][4] );
 
         WeaponItem wItem = new WeaponItem();
 
