@@ -434,7 +434,7 @@ public class ItemGotchaWindow : MonoBehaviour
 
 
     int LotRank = UnityEngine.Random.Range( 0, 1000 );
-    bool m_isAllGrade1Item = false;
+    bool isAllGrade1Item = false;
 
     if ( m_CurGotchaType == GotchaType.JEWEL ) {
       item1 = Main.m_GameTableManager.GetRandomItem_Grade( 3, 5 );
@@ -445,7 +445,7 @@ public class ItemGotchaWindow : MonoBehaviour
       m_SampleWeaponList.Add( item2 );
       m_SampleWeaponList.Add( item3 );
 
-      m_isAllGrade1Item = true;
+      isAllGrade1Item = true;
 
 
     }
@@ -459,41 +459,41 @@ public class ItemGotchaWindow : MonoBehaviour
       m_SampleWeaponList.Add( item2 );
       m_SampleWeaponList.Add( item3 );
 
-      m_isAllGrade1Item = true;
+      isAllGrade1Item = true;
 
     }
 
 
     int iRand = UnityEngine.Random.Range( 0, 1000 );
 
-    bool m_isGetItem = false;
+    bool isGetItem = false;
 
     if ( iRand < 10 * fGotchaRatio ) {
       m_SampleWeaponSortList.Add( item1 );
       m_SampleWeaponSortList.Add( item2 );
-      m_isGetItem = true;
+      isGetItem = true;
 
     }
-    if ( iRand < 50 * fGotchaRatio && m_isGetItem == false ) {
+    if ( iRand < 50 * fGotchaRatio && isGetItem == false ) {
       m_SampleWeaponSortList.Add( item2 );
       m_SampleWeaponSortList.Add( item1 );
-      m_isGetItem = true;
+      isGetItem = true;
 
     }
-    if ( iRand < 100 * fGotchaRatio && m_isGetItem == false ) {
+    if ( iRand < 100 * fGotchaRatio && isGetItem == false ) {
       m_SampleWeaponSortList.Add( item3 );
       m_SampleWeaponSortList.Add( item1 );
-      m_isGetItem = true;
+      isGetItem = true;
 
     }
-    if ( iRand < 300 * fGotchaRatio && m_isGetItem == false ) {
+    if ( iRand < 300 * fGotchaRatio && isGetItem == false ) {
       m_SampleWeaponSortList.Add( item2 );
       m_SampleWeaponSortList.Add( item3 );
-      m_isGetItem = true;
+      isGetItem = true;
 
     }
 
-    if (m_isGetItem == false) {
+    if (isGetItem == false) {
       m_SampleWeaponSortList.Add( item3 );
       m_SampleWeaponSortList.Add( item2 );
     }
