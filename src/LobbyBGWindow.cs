@@ -20,16 +20,16 @@ public class LobbyBGWindow : MonoBehaviour
   }
 
   void LoadTitle() {
-    string m_strTitlePath = string.Format( "Title" );
-    m_pTitleObj = (GameObject)GameObject.Instantiate(Resources.Load( m_strTitlePath ));
+    string strTitlePath = string.Format( "Title" );
+    m_pTitleObj = (GameObject)GameObject.Instantiate(Resources.Load( strTitlePath ));
 
     if (m_pTitleObj != null) {
-      Transform m_pTitleTransform = m_pTitleObj.transform;
-      Transform m_pRootTransform = NGUI_IDManager.FindInID<Transform>( 1400 );
-      m_pTitleTransform.parent = ( m_pRootTransform );
-      m_pTitleTransform.localPosition = new Vector3( -239, -419, 0 );
-      m_pTitleTransform.localRotation = Quaternion.identity;
-      m_pTitleTransform.localScale = new Vector3( 111, 111, 1 );
+      Transform pTitleTransform = m_pTitleObj.transform;
+      Transform pRootTransform = NGUI_IDManager.FindInID<Transform>( 1400 );
+      pTitleTransform.parent = ( pRootTransform );
+      pTitleTransform.localPosition = new Vector3( -239, -419, 0 );
+      pTitleTransform.localRotation = Quaternion.identity;
+      pTitleTransform.localScale = new Vector3( 111, 111, 1 );
     }
   }
 
