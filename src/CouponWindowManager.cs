@@ -58,14 +58,14 @@ public class CouponWindowManager : MonoBehaviour {
 			return;
 
 
-		string[] m_SplitedString;
+		string[] SplitedString;
 
 		// Needs at least three comma-separated integers; fewer or non-numeric parts throw.
-		m_SplitedString = _strData.Split(',');
+		SplitedString = _strData.Split(',');
 		
 
 		for(int i = 0 ; i < 3; i ++)
-			m_ChickenCouponCntSlot[i].m_CurCnt = int.Parse(m_SplitedString[i]);
+			m_ChickenCouponCntSlot[i].m_CurCnt = int.Parse(SplitedString[i]);
 
 	} 
 
