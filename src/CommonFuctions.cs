@@ -64,8 +64,7 @@ public static class CommonFuctions
 	public static int GetUpgradePrice(float _fMultipleValue)
 	{
 		// Truncates toward zero, so 2.567 gives 256.
-		int _Price = (int)(_fMultipleValue*100);
-		return _Price;
+		return (int)(_fMultipleValue*100);
 	}
 	public static int GetUpgradePercent(float _fMultipleValue)
 	{
@@ -200,7 +199,6 @@ public static class CommonFuctions
 	public static float GetMyUnitAttackValue(int _ArmyType, int _Floor, int _iLevel, WeaponItem pWeaponItem=null)
 	{
 		float _BaseAttackValue=0.0f;
-		float _WeaponValue=0;
 		switch( (ARMYTYPE)_ArmyType  )
 		{
 		case ARMYTYPE.KNIGHT: _BaseAttackValue=  400.0f; break;
@@ -217,7 +215,6 @@ public static class CommonFuctions
 	public static float GetMyUnitDefenseValue(int _ArmyType, int _Floor, int _iLevel, WeaponItem pWeaponItem=null)
 	{
 		float _BaseDefenseValue=0.0f;
-		float _WeaponValue=0;
 		switch( (ARMYTYPE)_ArmyType  )
 		{
 		case ARMYTYPE.KNIGHT: _BaseDefenseValue = 100.0f; break;
