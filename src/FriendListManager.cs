@@ -39,10 +39,8 @@ public class FriendListManager : MonoBehaviour
 	
 	public void UpdateFriendInfo_Floor(string _UserID, int _OtherUserLastClearStageIndex)
 	{	
-		FriendData temp = new FriendData();
-		// Find returns null for an unknown id. The object created on the line before is discarded
-		// either way.
-		temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
+		// Find returns null for an unknown id.
+		FriendData temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
 		if(temp == null) return;
 		temp.m_CurFloor = _OtherUserLastClearStageIndex;		
 		
@@ -53,16 +51,14 @@ public class FriendListManager : MonoBehaviour
 	
 	public void UpdateFriendInfo_PlayTime(string _UserID, int _PlayTime)
 	{
-		FriendData temp = new FriendData();
-		temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
+		FriendData temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
 		if(temp == null) return;
 		temp.m_PlayTime = _PlayTime;
 	}
 	
 	public void UpdateFriendInfo_NickName(string _UserID, string _NickName)
 	{
-		FriendData temp = new FriendData();
-		temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
+		FriendData temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
 		if(temp == null) return;
 		temp.m_UserName = _NickName;		
 	}		
@@ -92,8 +88,7 @@ public class FriendListManager : MonoBehaviour
 	/// </summary>
 	public void AddFriend(string _UserName, string _UserID)
 	{
-		FriendData temp = new FriendData();
-		temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
+		FriendData temp = m_FriendList.Find(rdm => rdm.m_UserID == _UserID);
 		
 		if(temp != null) return;
 		
@@ -109,11 +104,7 @@ public class FriendListManager : MonoBehaviour
 	/// </summary>
 	public List<FriendData> FindFriendThisFloor(int _Floor)
 	{
-		List<FriendData> ListFriend = new List<FriendData>();	    
-
-	    ListFriend =  m_FriendList.FindAll(rdm => rdm.m_CurFloor == _Floor);
-	    
-	    return ListFriend;
+		return m_FriendList.FindAll(rdm => rdm.m_CurFloor == _Floor);
 	}     	
 	
 	
