@@ -43,7 +43,6 @@ public static class ErrorList
 		}
 		
 		for ( int i = 1; i < _EntireSplit.Length-1; ++i ) {
-			int _index = i-1;
 			if( _EntireSplit[i][0].Length < 1 ) {
 				continue;
 			}
@@ -52,11 +51,10 @@ public static class ErrorList
 			}
 			
 			ErrorListStruct _col = new ErrorListStruct();
-			int _inerIndex = 0;
 			
 			// int.Parse throws on a non-numeric id field.
 			_col.m_Index = int.Parse(_EntireSplit[i][0]);
-			_col.m_Text = _EntireSplit[i][1+Main.m_UserData.m_SelectedLanguageIndex]; ;
+			_col.m_Text = _EntireSplit[i][1+Main.m_UserData.m_SelectedLanguageIndex];
 			
 			m_ErrorList.Add( _col );
 		}
