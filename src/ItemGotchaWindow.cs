@@ -296,7 +296,6 @@ public class ItemGotchaWindow : MonoBehaviour
 
           m_CurStateActiveOnce = false;
 
-          int iCnt = 0;
           // 카드 가운데로 모아주고
           for ( int i = 0; i < m_Cards.Length; i++ ) {
             if ( m_Cards[i].m_isOpen == false ) {

@@ -229,8 +229,6 @@ public class Lobby : MonoBehaviour {
 										
 					Main.m_LoginWindow.CloseWindow();
 
-					List<string> IntroTalk = new List<string>();
-
 					StageStateTable pSST = Main.m_GameTableManager.Find_SST_Table(0);
 					
 					Main.m_TalkWindowManager.OpenWindow(TalkType.Intro,pSST.StageIntroTalk);
