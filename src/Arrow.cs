@@ -10,8 +10,8 @@ public class Arrow : MonoBehaviour
 	[HideInInspector]
 	public bool m_Enable = false;
 
-	InMapObject m_TargetHeron;
-	InMapObject m_MasterHeron;
+	InMapObject m_Target;
+	InMapObject m_Master;
 	float m_FireTime = 0f;
 	Transform m_MyTransform;
 
@@ -49,8 +49,8 @@ public class Arrow : MonoBehaviour
      {
          m_Enable = true;
          gameObject.SetActive(true);
-		m_TargetHeron = null;
-		m_MasterHeron = null;
+		m_Target = null;
+		m_Master = null;
 		m_FireTime = 0f;
 		m_FirstActive = true;
 		m_isTargetisObj = false;
@@ -115,8 +115,8 @@ public class Arrow : MonoBehaviour
 	}
 	public void SetArrow(InMapObject _Target,InMapObject _Master) 
 	{
-		m_TargetHeron = _Target;
-		m_MasterHeron = _Master;
+		m_Target = _Target;
+		m_Master = _Master;
 		
 		m_MyTransform = transform;
 
@@ -125,20 +125,20 @@ public class Arrow : MonoBehaviour
 		// units.
 		m_TargetRandomAddPos /= 700f;
 		
-		m_MyTransform.position = m_MasterHeron.m_FirePos.position;
+		m_MyTransform.position = m_Master.m_FirePos.position;
 		m_MyTransform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 		
-		Vector3 vDirVec = m_TargetHeron.m_AnimationMangerObj.transform.position + m_TargetRandomAddPos - m_MasterHeron.m_FirePos.position;
+		Vector3 vDirVec = m_Target.m_AnimationMangerObj.transform.position + m_TargetRandomAddPos - m_Master.m_FirePos.position;
 		
 		
 		// Castles and towers are left unmoved; other shooters get a small push opposite the firing
 		// direction.
-		if (m_MasterHeron.m_ObjectType != OBJECTTYPE.ENEMYCASTLE &&
-			m_MasterHeron.m_ObjectType != OBJECTTYPE.PLAYERCASTLE &&
-			m_MasterHeron.m_ObjectType != OBJECTTYPE.ENEMYTOWER &&
-			m_MasterHeron.m_ObjectType != OBJECTTYPE.PLAYERTOWER)
+		if (m_Master.m_ObjectType != OBJECTTYPE.ENEMYCASTLE &&
+			m_Master.m_ObjectType != OBJECTTYPE.PLAYERCASTLE &&
+			m_Master.m_ObjectType != OBJECTTYPE.ENEMYTOWER &&
+			m_Master.m_ObjectType != OBJECTTYPE.PLAYERTOWER)
 		{
-			m_MasterHeron.HitDir(-vDirVec.normalized * 2f);
+			m_Master.HitDir(-vDirVec.normalized * 2f);
 		}
 		
 		m_UpdateEnable = true;
@@ -155,10 +155,10 @@ public class Arrow : MonoBehaviour
 	{
 		float vSpeed = 1f;
 
-		if (m_MasterHeron == null)
+		if (m_Master == null)
 			return vSpeed;
 
-		switch (m_MasterHeron.m_WeaponType)
+		switch (m_Master.m_WeaponType)
 		{
 		case WEAPONTYPE.ARROW:
 			vSpeed = 0.7f;
@@ -192,7 +192,7 @@ public class Arrow : MonoBehaviour
 
 		// Checked before anything else, so an arrow whose target has already died is removed
 		// without dealing damage.
-		if (m_TargetHeron && m_TargetHeron.isDie())
+		if (m_Target && m_Target.isDie())
 		{
 			Disable();
 			return;
@@ -232,9 +232,9 @@ public class Arrow : MonoBehaviour
 
 				// 타겟잡고 추적
 				Vector3 vArrowDir = new Vector3(0f, 0f, 0f);
-				if (m_TargetHeron)
+				if (m_Target)
 				{
-					m_TargetPos = m_TargetHeron.m_AnimationMangerObj.transform.position + m_TargetRandomAddPos;
+					m_TargetPos = m_Target.m_AnimationMangerObj.transform.position + m_TargetRandomAddPos;
 					m_TrailDisapearEnable = true;
 					vArrowDir = m_TargetPos - m_MyTransform.position;
 				}
@@ -269,27 +269,27 @@ public class Arrow : MonoBehaviour
 					m_UpdateEnable = false;
 					m_TrailDisapearEnable = true;
 
-					if (m_TargetHeron)
+					if (m_Target)
 					{
-						if ((m_MasterHeron.m_SpecificType & SPECIFICTYPE.HEAL) != 0)
+						if ((m_Master.m_SpecificType & SPECIFICTYPE.HEAL) != 0)
 						{
-							m_TargetHeron.AddHP(m_MasterHeron.m_CharStatInfo.m_AttackStr);
+							m_Target.AddHP(m_Master.m_CharStatInfo.m_AttackStr);
 						}
 						else
 						{
-							float vAddDamageFinal = m_MasterHeron.m_CharStatInfo.m_AttackStr;
+							float vAddDamageFinal = m_Master.m_CharStatInfo.m_AttackStr;
 
 							bool is_critical = false;
-							if (m_MasterHeron.m_ObjectType == OBJECTTYPE.PLAYER && !m_MasterHeron.m_CharStatInfo.m_isBoss && m_MasterHeron.m_CharStatInfo.m_CriticalPercent != 0f)
+							if (m_Master.m_ObjectType == OBJECTTYPE.PLAYER && !m_Master.m_CharStatInfo.m_isBoss && m_Master.m_CharStatInfo.m_CriticalPercent != 0f)
 							{
-								float critical_gene = m_MasterHeron.m_CharStatInfo.m_CriticalPercent;
+								float critical_gene = m_Master.m_CharStatInfo.m_CriticalPercent;
 								int d100 = Random.Range(0, 100);
 								// Roll 0 to 99 against the critical percent, so a value of 25
 								// crits on 25 of the 100 outcomes; a CriticalDamage of 150 then
 								// turns 40 damage into 60.
 								if (d100 < critical_gene)
 								{
-									vAddDamageFinal *= m_MasterHeron.m_CharStatInfo.m_CriticalDamage / 100f;
+									vAddDamageFinal *= m_Master.m_CharStatInfo.m_CriticalDamage / 100f;
 									is_critical = true;
 								}
 							}
@@ -300,9 +300,9 @@ public class Arrow : MonoBehaviour
 								vAddDamageFinal = 0f;
 							}
 
-							m_TargetHeron.AddDamage(m_MasterHeron, vAddDamageFinal, is_critical);
+							m_Target.AddDamage(m_Master, vAddDamageFinal, is_critical);
 						}
-						m_TargetHeron.HitDir(vArrowDir.normalized * 10f);
+						m_Target.HitDir(vArrowDir.normalized * 10f);
 						
 						Disable();
 						return;
