@@ -185,7 +185,7 @@ public class BoardPiece : MonoBehaviour
 				}
 				else
 				{	
-					InMapObject pSpawnChar = Main.m_PuzzleWindowManager.m_FindSpawnIndex(m_StackCharIndex);
+					InMapObject pSpawnChar = Main.m_PuzzleWindowManager.FindSpawnIndex(m_StackCharIndex);
 
 					if(pSpawnChar != null)
 					{

@@ -135,7 +135,7 @@ public class CharTalkManager : MonoBehaviour
 					{
 						for (int i = 0; i < pCTT.Talk.Count; ++i)
 						{
-							InMapObject pTargetInMapObj = Main.m_PuzzleWindowManager.GetRandomChar(pCTT.Talk[i].m_CharTypeIndex);
+							InMapObject pTargetInMapObj = Main.m_PuzzleWindowManager.GetLeastTalkedChar(pCTT.Talk[i].m_CharTypeIndex);
 							if (pTargetInMapObj != null)
 							{
 								// Each line in a conversation starts m_MessageShowTime later than
@@ -157,7 +157,7 @@ public class CharTalkManager : MonoBehaviour
 					{
 						for (int i = 0; i < pCTT.Talk.Count; ++i)
 						{
-							InMapObject pTargetInMapObj = Main.m_Stage.GetRandomChar(pCTT.Talk[i].m_CharTypeIndex);
+							InMapObject pTargetInMapObj = Main.m_Stage.GetLeastTalkedChar(pCTT.Talk[i].m_CharTypeIndex);
 							if (pTargetInMapObj != null)
 							{
 								pTargetInMapObj.SetTalk(pCTT.Talk[i].m_Message, i * m_MessageShowTime);

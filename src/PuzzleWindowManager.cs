@@ -23,7 +23,7 @@ public class PuzzleWindowManager : MonoBehaviour {
     public int m_LastSpawnCharIndexCnt = 0;
     private List<InMapObject> m_SlotList = new List<InMapObject>();
     /// <summary>
-    /// Holds the same slots as m_SlotList, but GetRandomChar re-sorts it by m_TalkUse, so
+    /// Holds the same slots as m_SlotList, but GetLeastTalkedChar re-sorts it by m_TalkUse, so
     /// m_SlotList keeps creation order.
     /// </summary>
     private List<InMapObject> m_SlotList_ForTalk = new List<InMapObject>();
@@ -222,7 +222,7 @@ public class PuzzleWindowManager : MonoBehaviour {
     /// Returns the enabled slot with the lowest m_TalkUse, limited to type _CharType unless it is
     /// -1. Returns null if none matches.
     /// </summary>
-    public InMapObject GetRandomChar(int _CharType = -1) {
+    public InMapObject GetLeastTalkedChar(int _CharType = -1) {
         //정렬
         m_SlotList_ForTalk.Sort(ListSort);
 
@@ -282,7 +282,7 @@ public class PuzzleWindowManager : MonoBehaviour {
     /// Linear search by StackCharIndex that also looks at disabled slots, which may still hold an
     /// old index.
     /// </summary>
-    public InMapObject m_FindSpawnIndex(int _StackCharIndex) {
+    public InMapObject FindSpawnIndex(int _StackCharIndex) {
         for(int i=0;i< m_SlotList.Count; ++i) {
             if(m_SlotList[i].StackCharIndex == _StackCharIndex) {
                 return m_SlotList[i];

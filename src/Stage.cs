@@ -150,7 +150,7 @@ public class Stage : MonoBehaviour
     /// Returns the first enabled player in m_TalkUse order, optionally with a matching m_Type (-1
     /// means any type), or null if none match.
     /// </summary>
-    public InMapObject GetRandomChar(int _CharType = -1)
+    public InMapObject GetLeastTalkedChar(int _CharType = -1)
     {
         m_InMapObjects_ForTalk.Sort(ListSort);
 
