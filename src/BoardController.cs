@@ -700,8 +700,6 @@ public class BoardController : MonoBehaviour {
 	/// animates the piece to the destination's saved position.
 	/// </summary>
 	void SwapPiece (int _dx, int _dy, int _sx, int _sy) {
-		string sprint = string.Format ("swappiece = {0} {1} {2} {3}", _dx, _dy, _sx, _sy);
-
 		int source = GetBoardPosIndex (_sx, _sy);
 		int dest = GetBoardPosIndex (_dx, _dy);
 		m_boardPiecesSpawned[dest] = m_boardPiecesSpawned[source];
@@ -733,7 +731,6 @@ public class BoardController : MonoBehaviour {
 				}
 				
 				if (bCreateNew) {
-					string sloog = string.Format ("findemptyslot = {0} {1}", x, y);
 					bool bFoundSlot = false;
 
 					for (int i = y-1; i >= 0; --i) {

@@ -1149,9 +1149,6 @@ public class NGUI_MyPanelManager : MonoBehaviour
 			m_UIPanel.alpha=newAlphaValue;
 	}
 
-	static Dictionary<string, int> ih;
-	static Dictionary<string, int> ii;
-
 	public void UpdateAlphaList()
 	{
 	}

@@ -60,8 +60,6 @@ public class StageClearStarAction : MonoBehaviour {
         m_WhiteStarUISprite.alpha = fAlpha;
     }
 
-    static Dictionary<string, int> gv;
-
     /// <summary>
     /// Steps are strings because iTween passes onCompleteParams back as the argument of the next
     /// call.
