@@ -214,7 +214,7 @@ public class OptionWindow : MonoBehaviour
         Main.m_InteractiveConsole.CallFBInitLogOut();
         m_isSendMessage = true;
 
-        Main.m_NPCNotice.Add_Message(32, GameMessageType.NorMessage, ErrorList.GetErrorText(512));
+        Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.NorMessage, ErrorList.GetErrorText(512));
 
         // Closing here also triggers the option save if settings changed.
         CloseWindow();

@@ -89,7 +89,7 @@ public class PuzzleWindowManager : MonoBehaviour {
         // in UseClearItem.
         Main.m_UserData.m_RainbowBugItemController.SetValue(Main.m_UserData.m_RainbowBugItemController.GetValue() - 1);
 
-        Main.m_NPCNotice.Add_Message(32, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Rainbow_Bug_ActiveText));
+        Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Rainbow_Bug_ActiveText));
     }
     //ClearItem
     void ClickClearItem() {
@@ -108,14 +108,14 @@ public class PuzzleWindowManager : MonoBehaviour {
             m_ClearItemCheckBox.value = false;
             m_ActiveClearItem = false;
 
-            Main.m_NPCNotice.Add_Message(32, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Clean_Bug_Return));
+            Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Clean_Bug_Return));
             return;
         }
 
         // Toggling only arms or disarms the item; nothing is spent until UseClearItem.
         m_ActiveClearItem = !m_ActiveClearItem;
         if (m_ActiveClearItem == true) {
-            Main.m_NPCNotice.Add_Message(32, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Clean_Bug_ActiveText));
+            Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.NorMessage, ErrorList.GetErrorText((int)ErroList.Clean_Bug_ActiveText));
         }
     }
     /// <summary>

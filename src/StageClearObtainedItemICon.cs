@@ -45,19 +45,19 @@ public class StageClearObtainedItemICon : MonoBehaviour {
             switch (m_WeaponIcon.m_pWeaponItem.m_pWPT.weapon_lv)
             {
                 case 1:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(211));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(211));
                     break;
                 case 2:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(212));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(212));
                     break;
                 case 3:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(213));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(213));
                     break;
                 case 4:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(214));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(214));
                     break;
                 case 5:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(215));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(215));
                     break;
             }
         }
@@ -66,19 +66,19 @@ public class StageClearObtainedItemICon : MonoBehaviour {
             switch (m_WeaponIcon.m_pWeaponItem.m_pWPT.weapon_lv)
             {
                 case 1:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(200));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(200));
                     break;
                 case 2:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(201));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(201));
                     break;
                 case 3:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(202));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(202));
                     break;
                 case 4:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(203));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(203));
                     break;
                 case 5:
-                    Main.m_NPCNotice.Add_Message(32, GameMessageType.Notice, ErrorList.GetErrorText(204));
+                    Main.m_NPCNotice.Add_Message((int)NPCTYPE.YABAWE, GameMessageType.Notice, ErrorList.GetErrorText(204));
                     break;
             }
         }

@@ -221,7 +221,7 @@ public class StageIntroWindow : MonoBehaviour
 		// 몇개 남았는지 체크
         if (Main.m_UserData.m_ChickenCouponManager.UseCoupon() == -1)
         {            
-            Main.m_NPCNotice.Add_Message(30, GameMessageType.NorMessage, ErrorList.GetErrorText(122));
+            Main.m_NPCNotice.Add_Message((int)NPCTYPE.SHOP, GameMessageType.NorMessage, ErrorList.GetErrorText(122));
             return;
         }
 

@@ -161,7 +161,7 @@ public class StageResultWindow : MonoBehaviour
 		// window stays open.
 		if( Main.m_UserData.m_ChickenCouponManager.UseCoupon() == -1 )
 		{
-			Main.m_NPCNotice.Add_Message( 30, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
+			Main.m_NPCNotice.Add_Message( (int)NPCTYPE.SHOP, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
 			m_ClickOnce = true;
 			return;
 		}
@@ -194,7 +194,7 @@ public class StageResultWindow : MonoBehaviour
 
 		if( Main.m_UserData.m_ChickenCouponManager.UseCoupon() == -1 )
 		{
-			Main.m_NPCNotice.Add_Message( 30, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
+			Main.m_NPCNotice.Add_Message( (int)NPCTYPE.SHOP, GameMessageType.NorMessage, ErrorList.GetErrorText( 122 ) );
 			m_ClickOnce = true;
 			return;
 		}
